@@ -1,0 +1,304 @@
+namespace Lorsavel.BarcodeStudio {
+	//
+	// CODE128AI配列用構造体
+	//
+	internal struct _ean128ai
+	{
+		public string AI;						// GS1-128AI
+		public int AILength;					// AI番号長さ
+		public int MIN;							// AI番号に続くデータ長さ(min)
+		public int MAX;							// AI番号に続くデータ長さ(max)
+		/// <summary>
+		/// The Type value decides the data check. With 0 the data is alphanumeric, with 1 it is
+		/// digits only, and with 2 the entry goes to CheckEx, which handles its own layout.
+		/// </summary>
+		public int Type;						// AI番号校验种类。a/n:0, n:1, n&ex:2
+
+		public void setdata(string ai, int len, int min, int max, int type)
+		{
+			AI = ai;
+			AILength = len;
+			MIN = min;
+			MAX = max;
+			Type = type;
+		}
+	}
+
+	//
+	// 候補AIをチェックするクラス
+	//
+	internal class EAN128AI
+	{
+		protected const string ASCIINUMBER = "1234567890";
+		internal const int	DEF_ARRLEN      = 62;
+		public _ean128ai[]	arrEAN128AI;
+
+		/// <summary>
+		/// CheckAI tries the table in order and takes the first prefix that matches. A shorter
+		/// identifier placed earlier therefore hides any longer one that shares its prefix.
+		/// </summary>
+		public EAN128AI()			// 构造函数
+		{
+			arrEAN128AI = new _ean128ai[DEF_ARRLEN];
+			arrEAN128AI[0].setdata("00", 2,18,18, 1 );
+			arrEAN128AI[1].setdata("01", 2,14,14, 1 );
+			arrEAN128AI[2].setdata("02", 2,14,14, 2 );
+			arrEAN128AI[3].setdata("10", 2, 1,20, 0 );
+			arrEAN128AI[4].setdata("11", 2, 6, 6, 1 );
+			arrEAN128AI[5].setdata("12", 2, 6, 6, 1 );
+			arrEAN128AI[6].setdata("13", 2, 6, 6, 1 );
+			arrEAN128AI[7].setdata("15", 2, 6, 6, 1 );
+			arrEAN128AI[8].setdata("17", 2, 6, 6, 1 );
+			arrEAN128AI[9].setdata("20", 2, 2, 2, 1 );
+			arrEAN128AI[10].setdata("21", 2, 1,20, 0 );
+			arrEAN128AI[11].setdata("22", 2, 1,29, 0 );
+			// Here AILength can exceed the length of the AI string. The data digits that come
+			// after the string are still checked as digits and are placed inside the parentheses.
+			arrEAN128AI[12].setdata("23", 3, 0,19, 2 );
+			arrEAN128AI[13].setdata("240", 3, 1,30, 0 );
+			arrEAN128AI[14].setdata("241", 3, 1,30, 0 );
+			arrEAN128AI[15].setdata("242", 3, 1, 6, 1 );
+			arrEAN128AI[16].setdata("250", 3, 1,30, 0 );
+			arrEAN128AI[17].setdata("251", 3, 1,30, 0 );
+			arrEAN128AI[18].setdata("253", 3,13,30, 1 );
+			arrEAN128AI[19].setdata("254", 3, 1,20, 0 );
+			arrEAN128AI[20].setdata("30", 2, 1, 8, 1 );
+			arrEAN128AI[21].setdata("31", 4, 6, 6, 1 );
+			arrEAN128AI[22].setdata("32", 4, 6, 6, 1 );
+			arrEAN128AI[23].setdata("33", 4, 6, 6, 1 );
+			arrEAN128AI[24].setdata("34", 4, 6, 6, 1 );
+			arrEAN128AI[25].setdata("35", 4, 6, 6, 1 );
+			arrEAN128AI[26].setdata("36", 4, 6, 6, 1 );
+			// This entry is reached only through entry 2. On its own, CheckEx rejects it.
+			arrEAN128AI[27].setdata("37", 2, 1, 8, 2 );
+			arrEAN128AI[28].setdata("390", 4, 1,15, 1 );
+			arrEAN128AI[29].setdata("391", 4, 3,18, 1 );
+			arrEAN128AI[30].setdata("392", 4, 1,15, 1 );
+			arrEAN128AI[31].setdata("393", 4, 3,18, 1 );
+			arrEAN128AI[32].setdata("400", 3, 1,30, 0 );
+			arrEAN128AI[33].setdata("401", 3, 1,30, 0 );
+			arrEAN128AI[34].setdata("402", 3,17,17, 1 );
+			arrEAN128AI[35].setdata("403", 3, 1,30, 0 );
+			arrEAN128AI[36].setdata("41", 3,13,13, 1 );
+			arrEAN128AI[37].setdata("420", 3, 1,20, 0 );
+			arrEAN128AI[38].setdata("421", 3, 3,12, 2 );
+			arrEAN128AI[39].setdata("422", 3, 3, 3, 1 );
+			arrEAN128AI[40].setdata("423", 3, 3,15, 1 );
+			arrEAN128AI[41].setdata("424", 3, 3, 3, 1 );
+			arrEAN128AI[42].setdata("425", 3, 3, 3, 1 );
+			arrEAN128AI[43].setdata("426", 3, 3, 3, 1 );
+			arrEAN128AI[44].setdata("7001", 4,13,13, 1 );
+			arrEAN128AI[45].setdata("7002", 4, 1,30, 0 );
+			arrEAN128AI[46].setdata("703", 4, 3,30, 2 );
+			arrEAN128AI[47].setdata("7003", 4,10,10, 1 );
+			arrEAN128AI[48].setdata("8001", 4,14,14, 1 );
+			arrEAN128AI[49].setdata("8002", 4, 1,20, 0 );
+			arrEAN128AI[50].setdata("8003", 4,14,30, 2 );
+			arrEAN128AI[51].setdata("8004", 4, 1,30, 0 );
+			arrEAN128AI[52].setdata("8005", 4, 6, 6, 1 );
+			arrEAN128AI[53].setdata("8006", 4,18,18, 1 );
+			arrEAN128AI[54].setdata("8007", 4, 1,30, 0 );
+			arrEAN128AI[55].setdata("8008", 4, 8,12, 1 );
+			arrEAN128AI[56].setdata("8018", 4,18,18, 1 );
+			arrEAN128AI[57].setdata("8020", 4, 1,25, 0 );
+			arrEAN128AI[58].setdata("8100", 4, 6, 6, 1 );
+			arrEAN128AI[59].setdata("8101", 4,10,10, 1 );
+			arrEAN128AI[60].setdata("8102", 4, 2, 2, 1 );
+			arrEAN128AI[61].setdata("9", 2, 1,30, 0 );
+		}
+
+		//
+		// Character０～９の判定
+		//
+		protected bool IsASCNumber(char c)
+		{
+			bool bret = false;
+			if (ASCIINUMBER.IndexOf(c) != -1) {
+				bret = true;
+			}
+			return bret;
+		}
+
+		//
+		// AI数字をチェック
+		//
+		public bool CheckAI(System.Text.StringBuilder strHRCCode)
+		{
+			int i, j;
+			bool bret = false;
+			System.Text.StringBuilder strRest = new System.Text.StringBuilder(strHRCCode.ToString());
+			System.Text.StringBuilder strOut = new System.Text.StringBuilder(strHRCCode.Length);
+
+			do {
+				if (strRest.Length < 3) {
+					return false;
+				}
+				// When no entry matches, i ends at DEF_ARRLEN and bret keeps the result from the
+				// previous pass, so the loop ends. A first pass with no match returns false.
+				for (i = 0; i < DEF_ARRLEN; i++ ) {
+					if (strRest.Length < arrEAN128AI[i].AI.Length) {
+						continue;
+					}
+					// Searches only within the first AI.Length characters, so the match is a
+					// prefix test.
+					j = strRest.ToString().IndexOf(arrEAN128AI[i].AI, 0, arrEAN128AI[i].AI.Length);
+					if (j == -1) {
+						continue;
+					}
+					switch (arrEAN128AI[i].Type) {
+						case 0:
+						case 1:
+							bret = CheckAN(strRest, strOut, i);
+							break;
+						case 2:
+							bret = CheckEx(strRest, strOut, i);
+							break;
+					}
+					break;											// 找到后退出
+				}
+			} while (bret == true && i < DEF_ARRLEN && strRest.Length != 0);
+
+			if (bret == true) {
+				strHRCCode.Remove(0, strHRCCode.Length);
+				strHRCCode.Append(strOut.ToString());
+			}
+
+			return bret;
+		}
+
+		//
+		//	AI部数字チェック
+		//
+		private bool CheckAN(System.Text.StringBuilder strIN, System.Text.StringBuilder strOut, int i)
+		{
+			for (int j = 0; j < arrEAN128AI[i].AILength; j++) {
+				if (IsASCNumber(strIN[j]) == false) {
+					return false;							// AI番号でない場合
+				}
+			}
+
+			strOut.Append('(');
+			strOut.Append(strIN.ToString(), 0, arrEAN128AI[i].AILength);
+			strOut.Append(')');
+			strIN.Remove(0, arrEAN128AI[i].AILength);
+			return MoveAN(strIN, strOut, arrEAN128AI[i].MAX, arrEAN128AI[i].MIN, arrEAN128AI[i].Type);
+		}
+
+		//
+		// 可変長部のチェック.
+		//
+		private bool MoveAN(System.Text.StringBuilder strIN, System.Text.StringBuilder strOut, int max, int min, int type)
+		{
+			int	j;
+
+			for (j = 0; j < max; j++) {
+				if (j >= strIN.Length) {				        // クローズなし入力最後の処理
+					if (j > min - 1) {                          // FNC1省略時.
+						break;
+					} else {									// 入力文字数小于最小长度.
+						return false;
+					}
+				} else if (strIN[j] == '\xFF11') {              // クローズ有り.
+					// This test is one looser than the end-of-input test: a mark at position min-1
+					// is accepted, so the field keeps only min-1 characters.
+					if (j >= min - 1) {
+						strIN.Remove(j, 1);						// 去掉末位的FNC1记号.
+						break;
+					} else {									// 入力文字数小于最小长度.
+						return false;
+					}
+				} else if (type == 0) {                         // a/n check
+					if (char.IsLetterOrDigit(strIN[j]) == false) {	// 非英数字场合.
+						return false;
+					}															
+				} else if (IsASCNumber(strIN[j]) == false) {
+					return false;
+				}
+			}
+
+			strOut.Append(strIN.ToString(), 0, j);
+			strIN.Remove(0, j);
+			return true;
+		}
+	
+		//
+		// AI部数字チェック
+		//
+		private bool CheckEx(System.Text.StringBuilder strIN, System.Text.StringBuilder strOut, int i)
+		{
+			int j;
+			for (j = 0; j < arrEAN128AI[i].AILength; j++) {
+				if (IsASCNumber(strIN[j]) == false) {        // 数字以外
+					return false;							// return!
+				}
+			}
+
+			strOut.Append('(');
+			strOut.Append(strIN.ToString(), 0, arrEAN128AI[i].AILength);
+			strOut.Append(')');
+			strIN.Remove(0, arrEAN128AI[i].AILength);
+			int x;
+
+			switch (i) {
+				case 2:
+					if (MoveAN(strIN, strOut, arrEAN128AI[2].MAX, arrEAN128AI[2].MIN, 1) == false) {
+						return false;
+					}
+
+					if (strIN.Length < arrEAN128AI[27].AILength) {
+						return false;
+					}
+					if (strIN.ToString().IndexOf(arrEAN128AI[27].AI, 0, arrEAN128AI[27].AILength) == -1) {
+						return false;
+					}
+					// Entry 27 is switched to Type 1 for a moment so that CheckAN accepts it as
+					// the follower of entry 2. It is restored on both paths so that a later
+					// stand-alone use is still rejected.
+					arrEAN128AI[27].Type = 1;
+					if (CheckAN(strIN, strOut, 27) == false) {
+						arrEAN128AI[27].Type = 2;
+						return false;
+					}
+					arrEAN128AI[27].Type = 2;
+					break;
+				case 12:
+					// The last digit inside the parentheses sets the data length. For example, a
+					// digit of 3 gives 3*2+1 = 7 digits.
+					x = int.Parse(strOut[strOut.Length - 2].ToString()) * 2 + 1;
+					if (MoveAN(strIN, strOut, x, x, 1) == false) {
+						return false;
+					}
+					break;
+				case 27:									// 不能单独出现.
+					return false;
+				case 38:
+					// These fields are a fixed 3-digit part followed by a variable alphanumeric
+					// part, and each part is checked on its own.
+					if (MoveAN(strIN, strOut, 3, 3, 1) == false) {
+						return false;
+					}
+					if (MoveAN(strIN, strOut, 9, 1, 0) == false) {
+						return false;
+					}
+					break;
+				case 46:
+					if (MoveAN(strIN, strOut, 3, 3, 1) == false) {
+						return false;
+					}
+					if (MoveAN(strIN, strOut, 27, 1, 0) == false) {
+						return false;
+					}
+					break;
+				case 50:
+					if (MoveAN(strIN, strOut, 14, 14, 1) == false) {
+						return false;
+					}
+					if (MoveAN(strIN, strOut, 16, 1, 0) == false) {
+						return false;
+					}
+					break;
+			}
+			return true;
+		}
+	}
+}
