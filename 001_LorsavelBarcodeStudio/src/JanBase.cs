@@ -1,0 +1,100 @@
+using System;
+using System.Text;
+
+namespace Lorsavel.BarcodeStudio
+{
+	/// <summary>
+	/// JAN（EAN）コードの基底クラスです。
+	/// </summary>
+	public abstract class JanBase : Barcode
+	{
+		protected int intJanLength;
+		protected bool bLongGuardBar = true;
+
+		/// <summary>
+		/// The JAN number sets, one module a byte (1 bar, 0 space): [0] set A (odd parity, left
+		/// half), [1] set B (even parity, left half), [2] set C (right half).
+		/// </summary>
+		protected static readonly byte[,,] JANChar2Symbol = BuildNumberSets(new string[] {
+			"0001101", "0011001", "0010011", "0111101", "0100011", "0110001", "0101111", "0111011", "0110111", "0001011",
+			"0100111", "0110011", "0011011", "0100001", "0011101", "0111001", "0000101", "0010001", "0001001", "0010111",
+			"1110010", "1100110", "1101100", "1000010", "1011100", "1001110", "1010000", "1000100", "1001000", "1110100",
+		});
+
+		private static byte[,,] BuildNumberSets(string[] patterns)
+		{
+			byte[,,] sets = new byte[3, 10, 7];
+			for (int i = 0; i < patterns.Length; i++)
+			{
+				for (int q = 0; q < 7; q++)
+				{
+					sets[i / 10, i % 10, q] = (byte)(patterns[i][q] - '0');
+				}
+			}
+			return sets;
+		}
+
+		/// <summary>
+		/// ガードバーを長くするかを設定／取得します。
+		/// </summary>
+		public bool IsLongGuardBar
+		{
+			get { return bLongGuardBar; }
+			set { bLongGuardBar = value; }
+		}
+
+		/// <summary>
+		/// コードを設定／取得します。数字のみで、チェックデジットを含む桁数か、一桁少ない桁数です。
+		/// </summary>
+		public override string Code
+		{
+			get { return strCode; }
+			set
+			{
+				if (value == null)
+				{
+					throw new ArgumentNullException("Code");
+				}
+				if (value == strCode)
+				{
+					return;
+				}
+				if ((value.Length != intJanLength && value.Length != intJanLength - 1) || !IsDigits(value))
+				{
+					throw new ArgumentException("コードが不正です。", "Code");
+				}
+				strCode = value;
+				// Fresh buffers, because OutSymbol writes into them and a clone shares the old ones.
+				strHRCCode = new StringBuilder(intJanLength);
+				symbolArray = new byte[symbolArray.Length];
+				bEncode = false;
+			}
+		}
+
+		internal static bool IsDigits(string value)
+		{
+			foreach (char c in value)
+			{
+				if (c < '0' || c > '9')
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Modulus 10 with weights 3 and 1, weight 3 on the rightmost of the given data digits.
+		/// </summary>
+		internal static int CheckDigit(string digits, int count)
+		{
+			int sum = 0;
+			for (int i = 0; i < count; i++)
+			{
+				int d = digits[count - 1 - i] - '0';
+				sum += (i % 2 == 0) ? d * 3 : d;
+			}
+			return (10 - sum % 10) % 10;
+		}
+	}
+}
