@@ -16,14 +16,19 @@ namespace Lorsavel.BarcodeStudio.Example
 			panel.Dock = DockStyle.Fill;
 			panel.AutoScroll = true;
 			panel.Controls.Add(new BarcodeStudioJAN());
-			foreach (BarcodeStudioBase control in panel.Controls)
-			{
-				control.SizeMode = BSCSizeMode.AutoSize;
-			}
+			panel.Controls.Add(new BarcodeStudioITF());
 			Form form = new Form();
 			form.Text = "Lorsavel BarcodeStudio";
 			form.ClientSize = new System.Drawing.Size(900, 600);
 			form.Controls.Add(panel);
+			// AutoSize resizes a control inside its paint, so it is set once the form is up.
+			form.Shown += delegate
+			{
+				foreach (BarcodeStudioBase control in panel.Controls)
+				{
+					control.SizeMode = BSCSizeMode.AutoSize;
+				}
+			};
 			Application.Run(form);
 		}
 	}

@@ -251,6 +251,32 @@ namespace Lorsavel.BarcodeStudio
 			g.RotateTransform((int)rotation);
 		}
 
+		protected static bool IsDigits(string value)
+		{
+			foreach (char c in value)
+			{
+				if (c < '0' || c > '9')
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Modulus 10 with weights 3 and 1, weight 3 on the rightmost of the given data digits.
+		/// </summary>
+		protected static int Modulus10(string digits, int count)
+		{
+			int sum = 0;
+			for (int i = 0; i < count; i++)
+			{
+				int d = digits[count - 1 - i] - '0';
+				sum += (i % 2 == 0) ? d * 3 : d;
+			}
+			return (10 - sum % 10) % 10;
+		}
+
 		/// <summary>
 		/// お試し版の判定です。ライセンスを持たないため、常にお試し版として false を返します。
 		/// </summary>

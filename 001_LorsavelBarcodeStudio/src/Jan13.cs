@@ -60,7 +60,7 @@ namespace Lorsavel.BarcodeStudio
 			symbolArray[symCount++] = 0;
 			symbolArray[symCount++] = 2;
 			symbolArray[symCount++] = 0;
-			int j = CheckDigit(strCode, 12);
+			int j = Modulus10(strCode, 12);
 			for (i = 7; i < 13; i++)
 			{
 				int digit = (i == 12) ? j : strCode[i] - '0';

@@ -70,31 +70,5 @@ namespace Lorsavel.BarcodeStudio
 				bEncode = false;
 			}
 		}
-
-		internal static bool IsDigits(string value)
-		{
-			foreach (char c in value)
-			{
-				if (c < '0' || c > '9')
-				{
-					return false;
-				}
-			}
-			return true;
-		}
-
-		/// <summary>
-		/// Modulus 10 with weights 3 and 1, weight 3 on the rightmost of the given data digits.
-		/// </summary>
-		internal static int CheckDigit(string digits, int count)
-		{
-			int sum = 0;
-			for (int i = 0; i < count; i++)
-			{
-				int d = digits[count - 1 - i] - '0';
-				sum += (i % 2 == 0) ? d * 3 : d;
-			}
-			return (10 - sum % 10) % 10;
-		}
 	}
 }
