@@ -17,6 +17,9 @@ namespace Lorsavel.BarcodeStudio.Example
 			panel.AutoScroll = true;
 			panel.Controls.Add(new BarcodeStudioJAN());
 			panel.Controls.Add(new BarcodeStudioITF());
+			panel.Controls.Add(new BarcodeStudioCode39());
+			panel.Controls.Add(new BarcodeStudioNW7());
+			panel.Controls.Add(new BarcodeStudioIndustrial());
 			Form form = new Form();
 			form.Text = "Lorsavel BarcodeStudio";
 			form.ClientSize = new System.Drawing.Size(900, 600);

@@ -14,7 +14,33 @@ namespace Lorsavel.BarcodeStudio.Tests
 			reader.AutoRotate = true;
 			reader.Options.TryHarder = true;
 			reader.Options.PossibleFormats = new[] { format };
+			reader.Options.ReturnCodabarStartEnd = true;
 			return reader.Decode((Bitmap)image);
+		}
+
+		/// <summary>
+		/// The widths of the dark and light runs along row y, from the first dark pixel to the last.
+		/// </summary>
+		public static string Runs(Image image, int y)
+		{
+			Bitmap bitmap = (Bitmap)image;
+			System.Text.StringBuilder runs = new System.Text.StringBuilder();
+			int start = -1;
+			bool dark = false;
+			for (int x = 0; x < bitmap.Width; x++)
+			{
+				bool d = bitmap.GetPixel(x, y).GetBrightness() < 0.5f;
+				if (d != dark)
+				{
+					if (start >= 0)
+					{
+						runs.Append(x - start).Append(',');
+					}
+					start = x;
+					dark = d;
+				}
+			}
+			return runs.ToString().TrimEnd(',');
 		}
 
 		public static string Text(Image image, BarcodeFormat format)

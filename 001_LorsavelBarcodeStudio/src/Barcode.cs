@@ -202,6 +202,82 @@ namespace Lorsavel.BarcodeStudio
 		}
 
 		/// <summary>
+		/// Draws symbolArray as elements, bars and spaces in turn from a bar, each narrow (0) or
+		/// wide (1) at the given ratio, from x at y with the converted bar height; returns the x
+		/// after the last element.
+		/// </summary>
+		protected float DrawElements(Graphics g, Brush brush, float x, float y, float ratio)
+		{
+			for (int i = 0; i < symbolArray.Length; i++)
+			{
+				float width = symbolArray[i] == 1 ? fltBarWidthConverted * ratio : fltBarWidthConverted;
+				if (i % 2 == 0)
+				{
+					RotationFillRectangle(g, brush, x, y, width, fltBarHeightConverted);
+				}
+				x += width;
+			}
+			return x;
+		}
+
+		/// <summary>
+		/// Draws a symbol of elements from the quiet zone, then its text centred under the bars.
+		/// </summary>
+		protected bool DrawElementSymbol(Graphics g, float ratio)
+		{
+			using (SolidBrush brush = new SolidBrush(barColor))
+			{
+				DrawElements(g, brush, fltQuietZoneConverted, 0, ratio);
+			}
+			RotationForHRC(g);
+			DrawCentredHRC(g);
+			return true;
+		}
+
+		/// <summary>
+		/// The size of a symbol of elements between two quiet zones. Defaults: a 0.33 mm narrow
+		/// width, a 10 mm bar height and a 10-module quiet zone.
+		/// </summary>
+		protected SizeF ElementSymbolSize(float ratio)
+		{
+			ConvertSettings(0.33f, 10f, 10);
+			return SetBarcodeSize(ElementModules(ratio) * fltBarWidthConverted + fltQuietZoneConverted * 2,
+				fltBarHeightConverted);
+		}
+
+		/// <summary>
+		/// The width of symbolArray's elements in narrow widths.
+		/// </summary>
+		protected float ElementModules(float ratio)
+		{
+			float modules = 0;
+			foreach (byte b in symbolArray)
+			{
+				modules += b == 1 ? ratio : 1;
+			}
+			return modules;
+		}
+
+		/// <summary>
+		/// Draws strHRCCode as one line centred under the bars.
+		/// </summary>
+		protected void DrawCentredHRC(Graphics g)
+		{
+			if (!bShowHRC)
+			{
+				return;
+			}
+			using (SolidBrush brush = new SolidBrush(fontColor))
+			using (Font font = new Font(fontFamilyHRC, fltHRCFontSize, fontStyleHRC, GraphicsUnit.Point))
+			using (StringFormat format = new StringFormat())
+			{
+				format.Alignment = StringAlignment.Center;
+				g.DrawString(strHRCCode.ToString(), font, brush, sizeBarcode.Width / 2,
+					fltBarHeightConverted + fltHRCMarginConverted, format);
+			}
+		}
+
+		/// <summary>
 		/// Fills a rectangle given in the unrotated barcode frame, mapped by hand for the current
 		/// Rotation so that the edges stay axis-aligned.
 		/// </summary>

@@ -20,7 +20,7 @@ namespace Lorsavel.BarcodeStudio
 		/// <summary>
 		/// Wide (1) and narrow (0) elements of the digits 0 to 9.
 		/// </summary>
-		protected static readonly string[] Digit2Elements = {
+		protected internal static readonly string[] Digit2Elements = {
 			"00110", "10001", "01001", "11000", "00101", "10100", "01100", "00011", "10010", "01010",
 		};
 
@@ -117,16 +117,7 @@ namespace Lorsavel.BarcodeStudio
 					RotationFillRectangle(g, brush, 0, 0, fltBarerBar, height);
 					RotationFillRectangle(g, brush, sizeBarcode.Width - fltBarerBar, 0, fltBarerBar, height);
 				}
-				float x = fltQuietZoneConverted + fltBarerBar;
-				for (int i = 0; i < symbolArray.Length; i++)
-				{
-					float width = symbolArray[i] == 1 ? fltBarWidthConverted * fltRatio : fltBarWidthConverted;
-					if (i % 2 == 0)
-					{
-						RotationFillRectangle(g, brush, x, fltBarerBar, width, fltBarHeightConverted);
-					}
-					x += width;
-				}
+				DrawElements(g, brush, fltQuietZoneConverted + fltBarerBar, fltBarerBar, fltRatio);
 			}
 			RotationForHRC(g);
 			return DrawHRC(g);
@@ -160,8 +151,7 @@ namespace Lorsavel.BarcodeStudio
 			// quiet zone and a bearer bar twice the narrow width.
 			ConvertSettings(1.016f, 31.75f, 10);
 			fltBarerBar = bBarerBar ? fltBarWidthConverted * 2 : 0;
-			float modules = 4 + intITFLength * (3 + 2 * fltRatio) + 2 + fltRatio;
-			return SetBarcodeSize(modules * fltBarWidthConverted + (fltQuietZoneConverted + fltBarerBar) * 2,
+			return SetBarcodeSize(ElementModules(fltRatio) * fltBarWidthConverted + (fltQuietZoneConverted + fltBarerBar) * 2,
 				fltBarHeightConverted + fltBarerBar * 2);
 		}
 	}
