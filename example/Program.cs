@@ -20,6 +20,8 @@ namespace Lorsavel.BarcodeStudio.Example
 			panel.Controls.Add(new BarcodeStudioCode39());
 			panel.Controls.Add(new BarcodeStudioNW7());
 			panel.Controls.Add(new BarcodeStudioIndustrial());
+			panel.Controls.Add(new BarcodeStudioCode128());
+			panel.Controls.Add(new BarcodeStudioEAN128());
 			Form form = new Form();
 			form.Text = "Lorsavel BarcodeStudio";
 			form.ClientSize = new System.Drawing.Size(900, 600);

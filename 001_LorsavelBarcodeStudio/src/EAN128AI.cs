@@ -199,9 +199,7 @@ namespace Lorsavel.BarcodeStudio {
 						return false;
 					}
 				} else if (strIN[j] == '\xFF11') {              // クローズ有り.
-					// This test is one looser than the end-of-input test: a mark at position min-1
-					// is accepted, so the field keeps only min-1 characters.
-					if (j >= min - 1) {
+					if (j >= min) {
 						strIN.Remove(j, 1);						// 去掉末位的FNC1记号.
 						break;
 					} else {									// 入力文字数小于最小长度.
@@ -216,6 +214,10 @@ namespace Lorsavel.BarcodeStudio {
 				}
 			}
 
+			// A field that reached its maximum length may still be closed by an FNC1 mark.
+			if (j == max && j < strIN.Length && strIN[j] == '\xFF11') {
+				strIN.Remove(j, 1);
+			}
 			strOut.Append(strIN.ToString(), 0, j);
 			strIN.Remove(0, j);
 			return true;
