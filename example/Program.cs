@@ -1,3 +1,4 @@
+extern alias cvs;
 using System;
 using System.Windows.Forms;
 using Lorsavel.BarcodeStudio.Control;
@@ -22,6 +23,9 @@ namespace Lorsavel.BarcodeStudio.Example
 			panel.Controls.Add(new BarcodeStudioIndustrial());
 			panel.Controls.Add(new BarcodeStudioCode128());
 			panel.Controls.Add(new BarcodeStudioEAN128());
+			panel.Controls.Add(new BarcodeStudioEAN128CVS());
+			cvs::Lorsavel.BarcodeStudio.EAN128CVS.Control.BarcodeStudioEAN128CVS cvsControl = new cvs::Lorsavel.BarcodeStudio.EAN128CVS.Control.BarcodeStudioEAN128CVS();
+			panel.Controls.Add(cvsControl);
 			Form form = new Form();
 			form.Text = "Lorsavel BarcodeStudio";
 			form.ClientSize = new System.Drawing.Size(900, 600);
@@ -29,10 +33,14 @@ namespace Lorsavel.BarcodeStudio.Example
 			// AutoSize resizes a control inside its paint, so it is set once the form is up.
 			form.Shown += delegate
 			{
-				foreach (BarcodeStudioBase control in panel.Controls)
+				foreach (System.Windows.Forms.Control control in panel.Controls)
 				{
-					control.SizeMode = BSCSizeMode.AutoSize;
+					if (control is BarcodeStudioBase)
+					{
+						((BarcodeStudioBase)control).SizeMode = BSCSizeMode.AutoSize;
+					}
 				}
+				cvsControl.SizeMode = cvs::Lorsavel.BarcodeStudio.EAN128CVS.Control.BSCSizeMode.AutoSize;
 			};
 			Application.Run(form);
 		}

@@ -388,7 +388,15 @@ namespace Lorsavel.BarcodeStudio
 		{
 			// Defaults: a 0.33 mm module, a 10 mm bar height and a 10-module quiet zone.
 			ConvertSettings(0.33f, 10f, 10);
-			return SetBarcodeSize(Runs(null, null) + fltQuietZoneConverted * 2, fltBarHeightConverted);
+			return SetBarcodeSize(SymbolWidth(), fltBarHeightConverted);
+		}
+
+		/// <summary>
+		/// The width of the bars and the two quiet zones.
+		/// </summary>
+		protected float SymbolWidth()
+		{
+			return Runs(null, null) + fltQuietZoneConverted * 2;
 		}
 		#endregion
 	}

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 namespace Lorsavel.BarcodeStudio.EAN128CVS.Control
 {
+	extern alias core; using EAN128CVS = core::Lorsavel.BarcodeStudio.EAN128CVS;
 	public class BarcodeStudioEAN128CVS : Lorsavel.BarcodeStudio.EAN128CVS.Control.BarcodeStudioBase
 	{
 		/// <summary> 
