@@ -24,6 +24,8 @@ namespace Lorsavel.BarcodeStudio.Example
 			panel.Controls.Add(new BarcodeStudioCode128());
 			panel.Controls.Add(new BarcodeStudioEAN128());
 			panel.Controls.Add(new BarcodeStudioCustomer());
+			panel.Controls.Add(new Lorsavel.BarcodeStudio.TD.Control.BarcodeStudioQR());
+			panel.Controls.Add(new Lorsavel.BarcodeStudio.TD.Control.BarcodeStudioPDF417());
 			panel.Controls.Add(new BarcodeStudioEAN128CVS());
 			cvs::Lorsavel.BarcodeStudio.EAN128CVS.Control.BarcodeStudioEAN128CVS cvsControl = new cvs::Lorsavel.BarcodeStudio.EAN128CVS.Control.BarcodeStudioEAN128CVS();
 			panel.Controls.Add(cvsControl);

@@ -1290,13 +1290,13 @@ namespace Lorsavel.BarcodeStudio.TD
 					case (int)INPUT_MODE.AUTO:
 						nErrorStatus = PDF417_Encode_Auto(ref pInputData, ref nOffset, (int)nInputSize, ref pnDataTemp, nMaxSize, ref nDMESize);
 						break;
-					case (int)INPUT_MODE.NUMERIC:
+					case (int)INPUT_MODE.NUMBER:
 						nErrorStatus = PDF417_Encode_Numeric(ref pInputData, ref nOffset, (int)nInputSize, ref pnDataTemp, nMaxSize, ref nDMESize);
 						break;
-					case (int)INPUT_MODE.TEXT:
+					case (int)INPUT_MODE.CHAR:
 						nErrorStatus = PDF417_Encode_Text(ref pInputData, ref nOffset, (int)nInputSize, ref pnDataTemp, nMaxSize, ref nDMESize);
 						break;
-					case (int)INPUT_MODE.BYTE:
+					case (int)INPUT_MODE.BINARY:
 						nErrorStatus = PDF417_Encode_Byte(ref pInputData, ref nOffset, (int)nInputSize, ref pnDataTemp, nMaxSize, ref nDMESize);
 						break;
 					default:
@@ -1383,7 +1383,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				nTotalSizeDME = _common.CODE_WORD_SIZE + _common.FUNC_MODE_SIZE + nDMESize;
 			}
 
-			if((nInputMode == (int)INPUT_MODE.AUTO) || (nInputMode == (int)INPUT_MODE.TEXT))
+			if((nInputMode == (int)INPUT_MODE.AUTO) || (nInputMode == (int)INPUT_MODE.CHAR))
 			{
 				// Auto and text output begin in text mode without an explicit latch, so the mode
 				// codeword is taken back out.
@@ -1498,7 +1498,7 @@ namespace Lorsavel.BarcodeStudio.TD
 						}
 						if(nCount == 0)
 						{
-							if(nInputMode == (int)INPUT_MODE.NUMERIC || nInputMode == (int)INPUT_MODE.BYTE)
+							if(nInputMode == (int)INPUT_MODE.NUMBER || nInputMode == (int)INPUT_MODE.BINARY)
 							{
 								nDataCount--;
 							}
@@ -1515,12 +1515,12 @@ namespace Lorsavel.BarcodeStudio.TD
 						if(nCount == 0)
 						{
 							nDataCount = 1;
-							if(nInputMode == (int)INPUT_MODE.AUTO || nInputMode == (int)INPUT_MODE.TEXT)
+							if(nInputMode == (int)INPUT_MODE.AUTO || nInputMode == (int)INPUT_MODE.CHAR)
 							{
 								nDataCount++;
 							}
 						}							
-						else if(nInputMode == (int)INPUT_MODE.AUTO || nInputMode == (int)INPUT_MODE.TEXT)
+						else if(nInputMode == (int)INPUT_MODE.AUTO || nInputMode == (int)INPUT_MODE.CHAR)
 						{
 							if((nDMESize - 2)%nSegmentCount == 0)
 							{
@@ -1566,16 +1566,16 @@ namespace Lorsavel.BarcodeStudio.TD
 					case (int)INPUT_MODE.AUTO:
 						nRemoveAddress = Convert.ToInt32(_common.TRUE);
 						break;
-					case (int)INPUT_MODE.NUMERIC:
+					case (int)INPUT_MODE.NUMBER:
 						// nMaxSize is reused here to hold the latch codeword written after the
 						// length; auto and text output need no latch, so nRemoveAddress skips it.
 						nMaxSize = _common.FUNC_NUMERIC_MODE;
 						nRemoveAddress = Convert.ToInt32(_common.FALSE);
 						break;
-					case (int)INPUT_MODE.TEXT:
+					case (int)INPUT_MODE.CHAR:
 						nRemoveAddress = Convert.ToInt32(_common.TRUE);
 						break;
-					case (int)INPUT_MODE.BYTE:
+					case (int)INPUT_MODE.BINARY:
 						if(nInputSize % _common.BYTE_MOD_NUM == 0)
 						{
 							nMaxSize = 924;
@@ -1636,7 +1636,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				}
 
 				// 패드 워드를 추가한다.
-				if((nCount == 0) && ((nInputMode == (int)INPUT_MODE.NUMERIC) || (nInputMode == (int)INPUT_MODE.BYTE)))
+				if((nCount == 0) && ((nInputMode == (int)INPUT_MODE.NUMBER) || (nInputMode == (int)INPUT_MODE.BINARY)))
 				{
 					nSegmentTotalSize++ ;
 				}

@@ -88,20 +88,20 @@ namespace Lorsavel.BarcodeStudio.TD
 			}
 
 			// モデルのチェック
-			if (pqrIn.Model < (uint)QR_MODEL.MODEL1 || pqrIn.Model > (uint)QR_MODEL.MODEL2)
+			if (pqrIn.Model < (uint)QR_MODEL.QR_MODEL_1 || pqrIn.Model > (uint)QR_MODEL.QR_MODEL_2)
 			{
 				return (uint)QRERROR.INVALID_PARAMETER;
 			}
 
 			//モデル１
-			if (pqrIn.Model == (uint)QR_MODEL.MODEL1 && pqrIn.Type > 14)
+			if (pqrIn.Model == (uint)QR_MODEL.QR_MODEL_1 && pqrIn.Type > 14)
 			{
 				// Type above 14 fails for model 1, and above 40 for model 2. Type 0 passes these
 				// checks.
 				return (uint)QRERROR.INVALID_PARAMETER;
 			}
 			//モデル2
-			else if (pqrIn.Model == (uint)QR_MODEL.MODEL2 && pqrIn.Type > 40)
+			else if (pqrIn.Model == (uint)QR_MODEL.QR_MODEL_2 && pqrIn.Type > 40)
 			{
 				return (uint)QRERROR.INVALID_PARAMETER;
 			}
@@ -131,7 +131,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			}
 
 			// レベルのチェック
-			if (pqrIn.Level < (uint)QRLEVEL.LEVEL_L || pqrIn.Level > (uint)QRLEVEL.LEVEL_H)
+			if (pqrIn.Level < (uint)QR_LEVEL.QR_LEVEL_L || pqrIn.Level > (uint)QR_LEVEL.QR_LEVEL_H)
 			{
 				return (uint)QRERROR.INVALID_PARAMETER;
 			}
@@ -143,7 +143,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				return (uint)QRERROR.INVALID_PARAMETER;
 			}
 			// モデル1は未対応
-			if (pqrIn.Model == (uint)QR_MODEL.MODEL1)
+			if (pqrIn.Model == (uint)QR_MODEL.QR_MODEL_1)
 			{
 				// Model 1 passes the earlier checks but is rejected here, so only model 2
 				// continues.

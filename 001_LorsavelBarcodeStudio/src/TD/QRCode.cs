@@ -28,10 +28,10 @@ namespace Lorsavel.BarcodeStudio.TD
 			qrinfoin = new QR_INFO_IN();
 			strCode = "http://www.vendor.example/products/";
 			qrinfoin.Code = UnicodeStringToJISByteArray(strCode);
-			qrinfoin.Level = (uint)QR_LEVEL.LEVEL_Q;
-			qrinfoin.Mode = (uint)QR_MODE.MODE_BYTE;
-			qrinfoin.Model = (uint)QR_MODEL.MODEL_2;
-			qrinfoin.Mask = (uint)QR_MASK.AUTO;
+			qrinfoin.Level = (uint)QR_LEVEL.QR_LEVEL_Q;
+			qrinfoin.Mode = (uint)QR_MODE.QR_LEVEL_8BIT;
+			qrinfoin.Model = (uint)QR_MODEL.QR_MODEL_2;
+			qrinfoin.Mask = (uint)QR_MASK.QR_MASK_AUTO;
 			qrinfoin.Flags = 0;
 			qrinfoin.Type = 0;
 			qrinfoin.SegmentTotal = MIN_SEGMENT;
@@ -117,15 +117,20 @@ namespace Lorsavel.BarcodeStudio.TD
 
 			QRerrorflag = (int)qrcodeengin.GetQRBitStream(ref qrinfoin, out symbolArray, ref QRSize);
 			bQREncode = true;
-			// Engine result 1 means success; 101, 102 and 103 map to CODECHAR, CODELENGTH and
+			// Engine result 0 (QRERROR.SUCCESS) clears errorFlag. Result 1 is the engine's refusal,
+			// which the two checks below classify; 101, 102 and 103 map to CODECHAR, CODELENGTH and
 			// SEGMENT. Any other value leaves errorFlag unchanged.
-			if (QRerrorflag == 1) // エンコード成功
+			if (QRerrorflag == (int)QRERROR.SUCCESS)
+			{
+				errorFlag = BS_Error.NOTHING;
+			}
+			else if (QRerrorflag == 1)
 			{
 				Encoding sjisEnc = Encoding.GetEncoding("Shift_JIS");
 				string str0 = sjisEnc.GetString(qrinfoin.Code);
 				// In Japan mode a single character whose Shift_JIS byte count equals its character
 				// count is single-byte, so it cannot be a kanji and is reported as CODECHAR.
-				if (qrinfoin.Mode == (uint)QR_MODE.MODE_JAPAN && str0.Length == 1 && qrinfoin.Code.Length == str0.Length) 
+				if (qrinfoin.Mode == (uint)QR_MODE.QR_LEVEL_KANJI && str0.Length == 1 && qrinfoin.Code.Length == str0.Length) 
 				{
 					errorFlag = BS_Error.CODECHAR;
 				}

@@ -57,7 +57,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			int FormNum = (int)pqrOut.dwType - 1;
 
 			//モデルで分割して記録
-			if (pqrIn.Model == (int)QR_MODEL.MODEL1)
+			if (pqrIn.Model == (int)QR_MODEL.QR_MODEL_1)
 			{
 				// Level and dwType are 1-based while the tables are 0-based, so level 1 with type
 				// 1 reads [0, 0]. The method always returns 0, so an index outside the table
@@ -491,7 +491,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			}
 
 			//モデル1の場合
-			if (pqrIn.Model == (uint)QR_MODEL.MODEL1)
+			if (pqrIn.Model == (uint)QR_MODEL.QR_MODEL_1)
 			{
 				//NUMをもとにコードワードメモリの取得
 				pCodeWord = new byte[pqrOut.dwCodeWord];
@@ -611,7 +611,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			}
 
 			//モデルによって処理を分ける
-			if (pqrIn.Model == (uint)QR_MODEL.MODEL1)
+			if (pqrIn.Model == (uint)QR_MODEL.QR_MODEL_1)
 			{
 				nRet = MakeCompleteCodeForModel1(ref pqrIn, ref pqrOut, pRSBlock, ref rsBlockDevide);
 			}
@@ -623,7 +623,7 @@ namespace Lorsavel.BarcodeStudio.TD
 // Reached on success and failure alike, with nRet carrying the result.
 l0:
 
-			if (pqrIn.Model == (uint)QR_MODEL.MODEL1 && pCodeWord != null)
+			if (pqrIn.Model == (uint)QR_MODEL.QR_MODEL_1 && pCodeWord != null)
 			{
 				pCodeWord = null;
 			}

@@ -80,7 +80,7 @@ namespace Lorsavel.BarcodeStudio.TD.Control
 		#region マスク
 		[Category("QRコード設定"),
 		Description("QRコードのマスク処理パターンを設定します。"),
-		DefaultValue(QR_MASK.AUTO),
+		DefaultValue(QR_MASK.QR_MASK_AUTO),
 		Browsable(true)]
 		public QR_MASK Mask
 		{
@@ -104,7 +104,7 @@ namespace Lorsavel.BarcodeStudio.TD.Control
 		#region 誤り訂正レベル
 		[Category("QRコード設定"),
 		Description("QRコードの誤り訂正レベルを設定します。"),
-		DefaultValue(QR_LEVEL.M),
+		DefaultValue(QR_LEVEL.QR_LEVEL_M),
 		Browsable(true)]
 		public QR_LEVEL Level
 		{
@@ -128,7 +128,7 @@ namespace Lorsavel.BarcodeStudio.TD.Control
 		#region モード
 		[Category("QRコード設定"),
 		Description("QRコードのモードを設定します。"),
-		DefaultValue(QR_MODE.AUTO),
+		DefaultValue(QR_MODE.QR_MODE_AUTO),
 		Browsable(true)]
 		public QR_MODE Mode
 		{
@@ -152,7 +152,7 @@ namespace Lorsavel.BarcodeStudio.TD.Control
 		#region モデル
 		[Category("QRコード設定"),
 		Description("QRコードのモデルを設定します。\r\nBarcodeStudioではModel2にのみ対応しています。"),
-		DefaultValue(QR_MODEL.MODEL2),
+		DefaultValue(QR_MODEL.QR_MODEL_2),
 		Browsable(true)]
 		public QR_MODEL Model
 		{

@@ -63,7 +63,7 @@ namespace Lorsavel.BarcodeStudio.TD.Control
 		[Description("PDF417のプロセスモードを設定します。"),
 		CategoryAttribute("PDF417設定"),
 		Browsable(true),
-		DefaultValue(PDF417_PROCESS_MODE.BYTE_MODE)]
+		DefaultValue(PDF417_PROCESS_MODE.STANDARD)]
 		public PDF417_PROCESS_MODE ProcessMode
 		{
 			get{return ((PDF417)barcode).ProcessMode;}
@@ -90,7 +90,7 @@ namespace Lorsavel.BarcodeStudio.TD.Control
 		[CategoryAttribute("PDF417設定"),
 		Description("PDF417のInputModeを設定します。"),
 		Browsable(true),
-		DefaultValue(PDF417_INPUT_MODE.PDF417_Unicode)]
+		DefaultValue(PDF417_INPUT_MODE.AUTO)]
 		public PDF417_INPUT_MODE InputMode
 		{
 			get{return ((PDF417)barcode).InputMode;}
