@@ -461,12 +461,25 @@ namespace Lorsavel.BarcodeStudio
 		#endregion
 
 		#region プロパティ
-		private static void CheckRange(float value, float max, string name)
+		/// <summary>
+		/// Returns value when it lies in min..max; otherwise throws an ArgumentOutOfRangeException
+		/// naming the property.
+		/// </summary>
+		protected static float CheckRange(float value, float min, float max, string name)
 		{
-			if (value < 0 || value > max)
+			if (value < min || value > max)
 			{
-				throw new ArgumentOutOfRangeException(name, value, "範囲 : 0～" + max);
+				throw new ArgumentOutOfRangeException(name, value, "範囲 : " + min + "～" + max);
 			}
+			return value;
+		}
+
+		/// <summary>
+		/// Whether the symbology can carry the code; Code refuses any other with an ArgumentException.
+		/// </summary>
+		protected virtual bool IsValidCode(string value)
+		{
+			return true;
 		}
 
 		public virtual string Code
@@ -477,6 +490,10 @@ namespace Lorsavel.BarcodeStudio
 				if (value == null)
 				{
 					throw new ArgumentNullException("Code");
+				}
+				if (!IsValidCode(value))
+				{
+					throw new ArgumentException("コードが不正です。", "Code");
 				}
 				if (value != strCode)
 				{
@@ -489,25 +506,25 @@ namespace Lorsavel.BarcodeStudio
 		public float BarWidth
 		{
 			get { return fltBarWidth; }
-			set { CheckRange(value, 100, "BarWidth"); fltBarWidth = value; }
+			set { fltBarWidth = CheckRange(value, 0, 100, "BarWidth"); }
 		}
 
 		public float BarHeight
 		{
 			get { return fltBarHeight; }
-			set { CheckRange(value, 1000, "BarHeight"); fltBarHeight = value; }
+			set { fltBarHeight = CheckRange(value, 0, 1000, "BarHeight"); }
 		}
 
 		public float QuietZone
 		{
 			get { return fltQuietZone; }
-			set { CheckRange(value, 1000, "QuietZone"); fltQuietZone = value; }
+			set { fltQuietZone = CheckRange(value, 0, 1000, "QuietZone"); }
 		}
 
 		public float HRCMargin
 		{
 			get { return fltHRCMargin; }
-			set { CheckRange(value, 100, "HRCMargin"); fltHRCMargin = value; }
+			set { fltHRCMargin = CheckRange(value, 0, 100, "HRCMargin"); }
 		}
 
 		public bool IsShowHRC
@@ -527,11 +544,7 @@ namespace Lorsavel.BarcodeStudio
 			get { return intPrinterDPI; }
 			set
 			{
-				if (value < 1 || value > 2000)
-				{
-					throw new ArgumentOutOfRangeException("PrinterDPI", value, "範囲 : 1～2000");
-				}
-				intPrinterDPI = value;
+				intPrinterDPI = (int)CheckRange(value, 1, 2000, "PrinterDPI");
 			}
 		}
 
@@ -599,11 +612,7 @@ namespace Lorsavel.BarcodeStudio
 			get { return fltHRCFontSize; }
 			set
 			{
-				if (value < 1 || value > 20)
-				{
-					throw new ArgumentOutOfRangeException("HRCFontSize", value, "範囲 : 1～20");
-				}
-				fltHRCFontSize = value;
+				fltHRCFontSize = CheckRange(value, 1, 20, "HRCFontSize");
 			}
 		}
 

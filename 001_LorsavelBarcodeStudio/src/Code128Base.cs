@@ -108,7 +108,7 @@ namespace Lorsavel.BarcodeStudio
 		public int BarCorrectionW
 		{
 			get { return intBarCorrectionW; }
-			set { intBarCorrectionW = CheckedCorrection(value, "BarCorrectionW"); }
+			set { intBarCorrectionW = (int)CheckRange(value, -2, 2, "BarCorrectionW"); }
 		}
 
 		/// <summary>
@@ -117,38 +117,23 @@ namespace Lorsavel.BarcodeStudio
 		public int BarCorrectionB
 		{
 			get { return intBarCorrectionB; }
-			set { intBarCorrectionB = CheckedCorrection(value, "BarCorrectionB"); }
+			set { intBarCorrectionB = (int)CheckRange(value, -2, 2, "BarCorrectionB"); }
 		}
 
-		private static int CheckedCorrection(int value, string name)
-		{
-			if (value < -2 || value > 2)
-			{
-				throw new ArgumentOutOfRangeException(name, value, "範囲 : -2～2");
-			}
-			return value;
-		}
 
 		/// <summary>
-		/// コードを設定／取得します。ASCII の文字のみです。
+		/// Code128 で表せるのは ASCII の文字のみです。
 		/// </summary>
-		public override string Code
+		protected override bool IsValidCode(string value)
 		{
-			get { return strCode; }
-			set
+			foreach (char c in value)
 			{
-				if (value != null)
+				if (c > 127)
 				{
-					foreach (char c in value)
-					{
-						if (c > 127)
-						{
-							throw new ArgumentException("コードが不正です。", "Code");
-						}
-					}
+					return false;
 				}
-				base.Code = value;
 			}
+			return true;
 		}
 		#endregion
 

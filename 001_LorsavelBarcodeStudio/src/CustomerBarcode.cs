@@ -44,36 +44,21 @@ namespace Lorsavel.BarcodeStudio
 			get { return fltSizeRatio; }
 			set
 			{
-				if (value < 8.0f || value > 11.5f)
-				{
-					throw new ArgumentOutOfRangeException("SizeRatio", value, "範囲 : 8.0～11.5");
-				}
-				fltSizeRatio = value;
+				fltSizeRatio = CheckRange(value, 8.0f, 11.5f, "SizeRatio");
 			}
 		}
 
 		/// <summary>
-		/// コードを設定／取得します。郵便番号7桁と、数字、ハイフン、英大文字の住所表示番号です。
+		/// 郵便番号7桁と、数字、ハイフン、英大文字の住所表示番号です。
 		/// </summary>
-		public override string Code
+		protected override bool IsValidCode(string value)
 		{
-			get { return strCode; }
-			set
+			bool valid = value.Length >= 7 && IsDigits(value.Substring(0, 7));
+			foreach (char c in value)
 			{
-				if (value != null)
-				{
-					bool valid = value.Length >= 7 && IsDigits(value.Substring(0, 7));
-					foreach (char c in value)
-					{
-						valid &= Characters.IndexOf(c) >= 0 || (c >= 'A' && c <= 'Z');
-					}
-					if (!valid)
-					{
-						throw new ArgumentException("コードが不正です。", "Code");
-					}
-				}
-				base.Code = value;
+				valid &= Characters.IndexOf(c) >= 0 || (c >= 'A' && c <= 'Z');
 			}
+			return valid;
 		}
 
 		protected override bool OutSymbol()

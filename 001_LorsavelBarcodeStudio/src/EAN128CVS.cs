@@ -70,19 +70,11 @@ namespace Lorsavel.BarcodeStudio
 		}
 
 		/// <summary>
-		/// コードを設定／取得します。91 で始まる数字44桁か、チェックデジットを除く43桁です。
+		/// 91 で始まる数字44桁か、チェックデジットを除く43桁です。
 		/// </summary>
-		public override string Code
+		protected override bool IsValidCode(string value)
 		{
-			get { return strCode; }
-			set
-			{
-				if (value != null && ((value.Length != Length && value.Length != Length - 1) || !IsDigits(value) || !value.StartsWith("91")))
-				{
-					throw new ArgumentException("コードが不正です。", "Code");
-				}
-				base.Code = value;
-			}
+			return (value.Length == Length || value.Length == Length - 1) && IsDigits(value) && value.StartsWith("91");
 		}
 
 		protected override bool OutSymbol()

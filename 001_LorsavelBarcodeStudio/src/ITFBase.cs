@@ -41,32 +41,16 @@ namespace Lorsavel.BarcodeStudio
 			get { return fltRatio; }
 			set
 			{
-				if (value < 2.0f || value > 3.0f)
-				{
-					throw new ArgumentOutOfRangeException("Ratio", value, "範囲 : 2.0～3.0");
-				}
-				fltRatio = value;
+				fltRatio = CheckRange(value, 2.0f, 3.0f, "Ratio");
 			}
 		}
 
 		/// <summary>
-		/// コードを設定／取得します。数字のみで、チェックデジットを含む桁数か、一桁少ない桁数です。
+		/// 数字のみで、チェックデジットを含む桁数か、チェックデジットを付加する時は一桁少ない桁数です。
 		/// </summary>
-		public override string Code
+		protected override bool IsValidCode(string value)
 		{
-			get { return strCode; }
-			set
-			{
-				if (value == null)
-				{
-					throw new ArgumentNullException("Code");
-				}
-				if ((value.Length != intITFLength && !(bCheckSum && value.Length == intITFLength - 1)) || !IsDigits(value))
-				{
-					throw new ArgumentException("コードが不正です。", "Code");
-				}
-				base.Code = value;
-			}
+			return (value.Length == intITFLength || (bCheckSum && value.Length == intITFLength - 1)) && IsDigits(value);
 		}
 
 		protected override bool OutSymbol()

@@ -35,25 +35,16 @@ namespace Lorsavel.BarcodeStudio
 			get { return fltRatio; }
 			set
 			{
-				if (value < 2.0f || value > 3.0f)
-				{
-					throw new ArgumentOutOfRangeException("Ratio", value, "範囲 : 2.0～3.0");
-				}
-				fltRatio = value;
+				fltRatio = CheckRange(value, 2.0f, 3.0f, "Ratio");
 			}
 		}
 
-		public override string Code
+		/// <summary>
+		/// 数字のみです。
+		/// </summary>
+		protected override bool IsValidCode(string value)
 		{
-			get { return strCode; }
-			set
-			{
-				if (value != null && !IsDigits(value))
-				{
-					throw new ArgumentException("コードが不正です。", "Code");
-				}
-				base.Code = value;
-			}
+			return IsDigits(value);
 		}
 
 		protected override bool OutSymbol()

@@ -51,24 +51,20 @@ namespace Lorsavel.BarcodeStudio
 			get { return strCode; }
 			set
 			{
-				if (value == null)
+				string old = strCode;
+				base.Code = value;
+				if (strCode != old)
 				{
-					throw new ArgumentNullException("Code");
+					// Fresh buffers, because OutSymbol writes into them and a clone shares the old ones.
+					strHRCCode = new StringBuilder(intJanLength);
+					symbolArray = new byte[symbolArray.Length];
 				}
-				if (value == strCode)
-				{
-					return;
-				}
-				if ((value.Length != intJanLength && value.Length != intJanLength - 1) || !IsDigits(value))
-				{
-					throw new ArgumentException("コードが不正です。", "Code");
-				}
-				strCode = value;
-				// Fresh buffers, because OutSymbol writes into them and a clone shares the old ones.
-				strHRCCode = new StringBuilder(intJanLength);
-				symbolArray = new byte[symbolArray.Length];
-				bEncode = false;
 			}
+		}
+
+		protected override bool IsValidCode(string value)
+		{
+			return (value.Length == intJanLength || value.Length == intJanLength - 1) && IsDigits(value);
 		}
 	}
 }

@@ -39,11 +39,7 @@ namespace Lorsavel.BarcodeStudio
 			get { return fltRatio; }
 			set
 			{
-				if (value < 2.0f || value > 3.0f)
-				{
-					throw new ArgumentOutOfRangeException("Ratio", value, "範囲 : 2.0～3.0");
-				}
-				fltRatio = value;
+				fltRatio = CheckRange(value, 2.0f, 3.0f, "Ratio");
 			}
 		}
 
@@ -57,24 +53,19 @@ namespace Lorsavel.BarcodeStudio
 		/// </summary>
 		protected abstract string AddStartStop(string code);
 
-		public override string Code
+		/// <summary>
+		/// スタート、ストップキャラクタを含め、表せる文字のみです。
+		/// </summary>
+		protected override bool IsValidCode(string value)
 		{
-			get { return strCode; }
-			set
+			foreach (char c in value)
 			{
-				if (value == null)
+				if (CharElements(c) == null)
 				{
-					throw new ArgumentNullException("Code");
+					return false;
 				}
-				foreach (char c in value)
-				{
-					if (CharElements(c) == null)
-					{
-						throw new ArgumentException("コードが不正です。", "Code");
-					}
-				}
-				base.Code = value;
 			}
+			return true;
 		}
 
 		protected override bool OutSymbol()
