@@ -259,7 +259,7 @@ namespace Lorsavel.BarcodeStudio
 		}
 
 		/// <summary>
-		/// Draws strHRCCode as one line centred under the bars.
+		/// Draws strHRCCode centred under the bars, each line on its own.
 		/// </summary>
 		protected void DrawCentredHRC(Graphics g)
 		{
@@ -272,8 +272,9 @@ namespace Lorsavel.BarcodeStudio
 			using (StringFormat format = new StringFormat())
 			{
 				format.Alignment = StringAlignment.Center;
-				g.DrawString(strHRCCode.ToString(), font, brush, sizeBarcode.Width / 2,
-					fltBarHeightConverted + fltHRCMarginConverted, format);
+				float y = fltBarHeightConverted + fltHRCMarginConverted;
+				g.DrawString(strHRCCode.ToString(), font, brush,
+					new RectangleF(0, y, sizeBarcode.Width, sizeBarcode.Height - y), format);
 			}
 		}
 
