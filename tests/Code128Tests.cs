@@ -9,15 +9,6 @@ namespace Lorsavel.BarcodeStudio.Tests
 {
 	public class Code128Tests
 	{
-		private static string Gs1(Image image)
-		{
-			BarcodeReader reader = new BarcodeReader();
-			reader.Options.PossibleFormats = new[] { BarcodeFormat.CODE_128 };
-			reader.Options.AssumeGS1 = true;
-			Result result = reader.Decode((Bitmap)image);
-			return result == null ? null : result.Text;
-		}
-
 		/// <summary>
 		/// The text the barcode prints under the bars.
 		/// </summary>
@@ -47,7 +38,7 @@ namespace Lorsavel.BarcodeStudio.Tests
 			BarcodeStudioCode128 code128 = new BarcodeStudioCode128();
 			code128.ESCChar = '~';
 			code128.Code = "AB~1CD~~E";
-			Assert.Equal("AB\u001dCD~E", Gs1(code128.Image));
+			Assert.Equal("AB\u001dCD~E", Scan.Gs1(code128.Image));
 		}
 
 		[Fact]
@@ -56,7 +47,7 @@ namespace Lorsavel.BarcodeStudio.Tests
 			BarcodeStudioEAN128 ean = new BarcodeStudioEAN128();
 			ean.ESCChar = '#';
 			ean.Code = "0104912345678904#110ABC123";
-			Assert.Equal("]C10104912345678904\u001d10ABC123", Gs1(ean.Image));
+			Assert.Equal("]C10104912345678904\u001d10ABC123", Scan.Gs1(ean.Image));
 			Assert.Equal("(01)04912345678904(10)ABC123", Printed(ean));
 			Assert.Equal(BS_Error.NOTHING, ean.GetError());
 		}
@@ -68,7 +59,7 @@ namespace Lorsavel.BarcodeStudio.Tests
 			ean.ESCChar = '#';
 			ean.Code = "01049123456789#110ABC";
 			Assert.Equal(BS_Error.EAN128AI, ean.GetError());
-			Assert.Equal("]C101049123456789\u001d10ABC", Gs1(ean.Image));
+			Assert.Equal("]C101049123456789\u001d10ABC", Scan.Gs1(ean.Image));
 		}
 
 		[Fact]

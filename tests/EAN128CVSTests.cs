@@ -13,21 +13,12 @@ namespace Lorsavel.BarcodeStudio.Tests
 	{
 		private const string Code = "91912345000000000000000000001126123100010006";
 
-		private static string Gs1(Image image)
-		{
-			BarcodeReader reader = new BarcodeReader();
-			reader.Options.PossibleFormats = new[] { BarcodeFormat.CODE_128 };
-			reader.Options.AssumeGS1 = true;
-			Result result = reader.Decode((Bitmap)image);
-			return result == null ? null : result.Text;
-		}
-
 		[Fact]
 		public void ControlScansAsGs1Data()
 		{
 			BarcodeStudioEAN128CVS control = new BarcodeStudioEAN128CVS();
 			control.Code = Code;
-			Assert.Equal("]C1" + Code, Gs1(control.Image));
+			Assert.Equal("]C1" + Code, Scan.Gs1(control.Image));
 			Assert.Equal(BS_Error.NOTHING, control.GetError());
 		}
 
@@ -36,7 +27,7 @@ namespace Lorsavel.BarcodeStudio.Tests
 		{
 			Product control = new Product();
 			control.Code = Code;
-			Assert.Equal("]C1" + Code, Gs1(control.Image));
+			Assert.Equal("]C1" + Code, Scan.Gs1(control.Image));
 		}
 
 		[Fact]
@@ -44,7 +35,7 @@ namespace Lorsavel.BarcodeStudio.Tests
 		{
 			BarcodeStudioEAN128CVS control = new BarcodeStudioEAN128CVS();
 			control.Code = Code.Substring(0, 43);
-			Assert.Equal("]C1" + Code, Gs1(control.Image));
+			Assert.Equal("]C1" + Code, Scan.Gs1(control.Image));
 			control.Code = Code.Substring(0, 43) + "7";
 			Assert.Equal(BS_Error.CHECKSUM, control.GetError());
 		}

@@ -46,6 +46,19 @@ namespace Lorsavel.BarcodeStudio.Tests
 			return runs.ToString().TrimEnd(',');
 		}
 
+		/// <summary>
+		/// Reads a Code 128 symbol as GS1 data: "]C1" in front when it starts with FNC1, and GS for
+		/// each later FNC1.
+		/// </summary>
+		public static string Gs1(Image image)
+		{
+			BarcodeReader reader = new BarcodeReader();
+			reader.Options.PossibleFormats = new[] { BarcodeFormat.CODE_128 };
+			reader.Options.AssumeGS1 = true;
+			Result result = reader.Decode((Bitmap)image);
+			return result == null ? null : result.Text;
+		}
+
 		public static string Text(Image image, BarcodeFormat format)
 		{
 			Result result = Read(image, format);
