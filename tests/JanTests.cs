@@ -23,6 +23,11 @@ namespace Lorsavel.BarcodeStudio.Tests
 			BarcodeStudioJAN jan = new BarcodeStudioJAN();
 			jan.Code = "4512345";
 			Assert.Equal("45123450", Scan.Text(jan.Image, BarcodeFormat.EAN_8));
+			// A copy given a new code draws its own bars and leaves the control's as they were.
+			Jan8 copy = (Jan8)jan.GetBarcode();
+			copy.Code = "4901234";
+			Assert.Equal("49012347", Scan.Text(copy.Image, BarcodeFormat.EAN_8));
+			Assert.Equal("45123450", Scan.Text(jan.Image, BarcodeFormat.EAN_8));
 		}
 
 		[Fact]

@@ -28,6 +28,7 @@ namespace Lorsavel.BarcodeStudio
 		{
 			Jan13 cloneObj = (Jan13)this.MemberwiseClone();
 			cloneObj.fontFamilyHRC = new FontFamily(this.fontFamilyHRC.Name);
+			cloneObj.symbolArray = (byte[])this.symbolArray.Clone();
 
 			return cloneObj;
 		}

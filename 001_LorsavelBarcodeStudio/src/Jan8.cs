@@ -17,10 +17,12 @@ namespace Lorsavel.BarcodeStudio
 
         public override object Clone()
         {
-            // MemberwiseClone leaves reference fields shared with the source. Only the font family
-            // is replaced, so the clone gets its own FontFamily instance.
+            // MemberwiseClone leaves reference fields shared with the source. The font family and
+            // the buffers that OutSymbol writes into are replaced, so the clone gets its own.
             Jan8 cloneObj = (Jan8)this.MemberwiseClone();
             cloneObj.fontFamilyHRC = new FontFamily(this.fontFamilyHRC.Name);
+            cloneObj.symbolArray = (byte[])this.symbolArray.Clone();
+            cloneObj.strHRCCode = new StringBuilder(this.strHRCCode.ToString());
 
             return cloneObj;
         }

@@ -55,9 +55,8 @@ namespace Lorsavel.BarcodeStudio
 				base.Code = value;
 				if (strCode != old)
 				{
-					// Fresh buffers, because OutSymbol writes into them and a clone shares the old ones.
+					// Jan8's OutSymbol inserts the digits into the text, so a new code starts it empty.
 					strHRCCode = new StringBuilder(intJanLength);
-					symbolArray = new byte[symbolArray.Length];
 				}
 			}
 		}
