@@ -60,6 +60,12 @@ namespace Lorsavel.BarcodeStudio.Tests
 			ean.Code = "01049123456789#110ABC";
 			Assert.Equal(BS_Error.EAN128AI, ean.GetError());
 			Assert.Equal("]C101049123456789\u001d10ABC", Scan.Gs1(ean.Image));
+			// Data after a valid field that starts no known AI, or an AI cut short, is flagged too.
+			ean.Code = "0104912345678904#1ZZ123";
+			Assert.Equal(BS_Error.EAN128AI, ean.GetError());
+			Assert.EndsWith("ZZ123", Printed(ean));
+			ean.Code = "0104912345678904#1310";
+			Assert.Equal(BS_Error.EAN128AI, ean.GetError());
 		}
 
 		[Fact]

@@ -133,10 +133,11 @@ namespace Lorsavel.BarcodeStudio {
 				if (strRest.Length < 3) {
 					return false;
 				}
-				// When no entry matches, i ends at DEF_ARRLEN and bret keeps the result from the
-				// previous pass, so the loop ends. A first pass with no match returns false.
+				// When no entry matches, i ends at DEF_ARRLEN and bret stays false, so data that
+				// starts no known AI fails the check.
+				bret = false;
 				for (i = 0; i < DEF_ARRLEN; i++ ) {
-					if (strRest.Length < arrEAN128AI[i].AI.Length) {
+					if (strRest.Length < arrEAN128AI[i].AILength) {
 						continue;
 					}
 					// Searches only within the first AI.Length characters, so the match is a
