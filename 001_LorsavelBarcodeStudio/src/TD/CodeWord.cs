@@ -1018,13 +1018,6 @@ namespace Lorsavel.BarcodeStudio.TD
                         dwDummy_lpbCodeWord_Offset++;
                     }
                 }
-
-                // The count field must include the doubled '%' from a trailing FNC1 percent,
-                // because the decoder reads two characters there.
-                if (nLastBitCnt == 11)
-                {
-                    dwCount += 2;
-                }
             }
 
             byte[] lpbCodeWord_1 = pqrOut.lpbCodeWord;
