@@ -132,7 +132,7 @@ namespace Lorsavel.BarcodeStudio.TD
 											break;
 										}
 									}
-									if (i < wSide) {
+									if (i >= 0) {
 										continue;
 									}else {
 										dwRet = 301;
@@ -513,11 +513,11 @@ namespace Lorsavel.BarcodeStudio.TD
 			}
 			switch(pqrIn.Model){
 				case 2:
-					// Errors from the model mappers are not passed on; only an unknown model sets
-					// the return value.
-					MapCodeWord_Model2(ref pqrIn, ref pqrOut); break;
+					// An error from the model mapper, such as 301 when free modules run out, is
+					// passed on.
+					dwRet = MapCodeWord_Model2(ref pqrIn, ref pqrOut); break;
 				case 1:
-					MapCodeWord_Model1(ref pqrIn, ref pqrOut); break;
+					dwRet = MapCodeWord_Model1(ref pqrIn, ref pqrOut); break;
 				default:
 					dwRet = 1;break;
 			}

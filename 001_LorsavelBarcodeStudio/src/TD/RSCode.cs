@@ -297,10 +297,9 @@ namespace Lorsavel.BarcodeStudio.TD
 			{
 				for (index = 0; index < pRSBlock[i].Length; index++)
 				{
-					// Each RS codeword is written dwBlockDataSize1 positions after the previous
-					// one.
+					// The RS codewords follow the data one after another, block by block.
 					pRsCode[cnts] = pRSBlock[i][index];
-					cnts += pRSBD.dwBlockDataSize1;
+					cnts++;
 				}
 			}
 
