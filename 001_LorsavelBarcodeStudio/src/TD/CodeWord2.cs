@@ -483,6 +483,9 @@ namespace Lorsavel.BarcodeStudio.TD
 
 						qrWrkVer = pqrIn;
 						qrWrkVer.Type = qrWork.dwType;
+						qrWrkVer.Dummy_Code_Offset += qrSegPos.Offset;
+						qrWrkVer.CodeSize = qrSegPos.Size;
+						dwWork = 0;
 						// バージョンチェック
 						ret = CalcBitCount(ref qrWrkVer, ref dwWork);
 						if (ret != _Common.QR_RET_SUCCESS)
