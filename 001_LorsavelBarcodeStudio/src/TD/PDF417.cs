@@ -202,6 +202,7 @@ namespace Lorsavel.BarcodeStudio.TD {
 					bPDF417Encode = false;
 					strCode = value;
 					pdf417infoin.InputData = UnicodeStringToJISByteArray(strCode);
+					binaryCode = new byte[0];
 				}
 			}
 		}

@@ -207,13 +207,15 @@ namespace Lorsavel.BarcodeStudio.TD
 				if (value != null)
 				{
 					// An unchanged string keeps the cached symbol. A new string replaces the
-					// engine input with its Shift_JIS bytes, overriding any earlier BinaryCode.
+					// engine input with its Shift_JIS bytes and clears any earlier BinaryCode, so
+					// setting those bytes again counts as a change.
 					if (!strCode.Equals(value))
 					{
 						bEncode = false;
 						bQREncode = false;
 						strCode = value;										// コードが変われば
 						qrinfoin.Code = UnicodeStringToJISByteArray(strCode);	// QR専用のコードスタイルにあわせて更新
+						binaryCode = new byte[0];
 					}
 				}
 				else
