@@ -1402,11 +1402,11 @@ namespace Lorsavel.BarcodeStudio.TD
 			}
 
 			// If a share cannot hold the macro block plus a few codewords, the size is raised to
-			// the smallest that fits, and the original share is kept in nEncodeSizeTemp to choose
+			// the smallest that fits. The original share is kept in nEncodeSizeTemp to choose
 			// the split rule below.
+			nEncodeSizeTemp = nEncodeSize;
 			if((pInfoIn.MacroInfoIn.Use == Convert.ToBoolean(_common.TRUE)) && (nEncodeSize < nMacroSize + 3))
 			{
-				nEncodeSizeTemp = nEncodeSize;
 				nEncodeSize = _common.CODE_WORD_SIZE+_common.FUNC_MODE_SIZE+nMacroSize+1;
 			}
 
@@ -1488,7 +1488,7 @@ namespace Lorsavel.BarcodeStudio.TD
 					// past the remainder get one fewer, the first segment gives one up to the mode
 					// codeword in numeric and byte modes, and the last gives one up to the
 					// terminator.
-					if(nEncodeSizeTemp > nMacroSize + 3)
+					if(nEncodeSizeTemp >= nMacroSize + 3)
 					{
 						nDataCount = nEncodeSize - _common.CODE_WORD_SIZE - nSegmentMacroSize;
 
@@ -1511,7 +1511,8 @@ namespace Lorsavel.BarcodeStudio.TD
 					else
 					{
 						// Small-data split: the first segment holds only one or two codewords and
-						// the rest are spread over the remaining segments.
+						// the rest are spread over the remaining segments, the first of them taking
+						// one more each until the remainder is used up.
 						if(nCount == 0)
 						{
 							nDataCount = 1;
@@ -1522,7 +1523,7 @@ namespace Lorsavel.BarcodeStudio.TD
 						}							
 						else if(nInputMode == (int)INPUT_MODE.AUTO || nInputMode == (int)INPUT_MODE.CHAR)
 						{
-							if((nDMESize - 2)%nSegmentCount == 0)
+							if((nDMESize - 2)%(nSegmentCount-1) == 0)
 							{
 								nDataCount = ((nDMESize-2) / (nSegmentCount-1));
 							}
@@ -1530,7 +1531,7 @@ namespace Lorsavel.BarcodeStudio.TD
 							{
 								nDataCount = ((nDMESize-2) / (nSegmentCount-1))+1;
 
-								if(nCount >= ((nDMESize-2)%nSegmentCount))
+								if(nCount > ((nDMESize-2)%(nSegmentCount-1)))
 								{
 									nDataCount--;
 								}
@@ -1538,7 +1539,7 @@ namespace Lorsavel.BarcodeStudio.TD
 						}							
 						else
 						{
-							if((nDMESize-1) % nSegmentCount == 0)
+							if((nDMESize-1) % (nSegmentCount-1) == 0)
 							{
 								nDataCount = ((nDMESize-1) / (nSegmentCount-1));
 							}
@@ -1546,7 +1547,7 @@ namespace Lorsavel.BarcodeStudio.TD
 							{
 								nDataCount = ((nDMESize-1) / (nSegmentCount-1))+1;
 
-								if(nCount >= ((nDMESize-1)%nSegmentCount))
+								if(nCount > ((nDMESize-1)%(nSegmentCount-1)))
 								{
 									nDataCount--;
 								}
@@ -1568,7 +1569,8 @@ namespace Lorsavel.BarcodeStudio.TD
 						break;
 					case (int)INPUT_MODE.NUMBER:
 						// nMaxSize is reused here to hold the latch codeword written after the
-						// length; auto and text output need no latch, so nRemoveAddress skips it.
+						// first segment's length; auto and text output need no latch, so
+						// nRemoveAddress skips it.
 						nMaxSize = _common.FUNC_NUMERIC_MODE;
 						nRemoveAddress = Convert.ToInt32(_common.FALSE);
 						break;
@@ -1608,7 +1610,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				pnCodeWordData[nOutputPos] = nDataNumMax - nErrorCorrectCodewordNum;    //length
 				nOutputPos++ ;
 
-				if(nRemoveAddress == Convert.ToInt32(_common.FALSE))
+				if(nRemoveAddress == Convert.ToInt32(_common.FALSE) && nCount == 0)
 				{
 					pnCodeWordData[nOutputPos] = nMaxSize;
 					nOutputPos++ ;
