@@ -197,7 +197,8 @@ namespace Lorsavel.BarcodeStudio.TD
 			
 			// 設定されたの行数、列数のうち、最大数より小さいもの
 			// に対して最大数より小さく且つ列数で割り切れる数で行数を設定
-			if (totalNum > _common.MAX_CODEWORD_NUM)
+			// With both given, k stays 0 and the size is left for the later checks to refuse.
+			if (totalNum > _common.MAX_CODEWORD_NUM && k != 0)
 			{
 				int i = 0;
 				i = _common.MAX_CODEWORD_NUM;
