@@ -620,7 +620,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     }
                     else
                     {
-                        return -424;
+                        return -430;
                     }
                 }
                 // オプションブロックサイズ設定
@@ -765,8 +765,8 @@ namespace Lorsavel.BarcodeStudio.TD
                 if (Convert.ToBoolean(pusCRCcode & 0x8000)) Flag = 1u;
                 else Flag = 0u;
 
-                // The register is uint, so bits above 15 build up after the shift; only bit 15 is
-                // tested. Callers see the full value unless they mask it.
+                // The shift carries bit 15 into bit 16, and POLY (0x11021) has that bit too, so the
+                // XOR clears it again and the register keeps to 16 bits.
                 pusCRCcode = pusCRCcode << 1;
                 if (Convert.ToBoolean(ucInputData & earsch_bit)) pusCRCcode = pusCRCcode + 1;
 
