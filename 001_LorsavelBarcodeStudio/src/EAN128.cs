@@ -184,6 +184,7 @@ namespace Lorsavel.BarcodeStudio
 							// A doubled escape character encodes one literal escape character.
 							if(strCode[i+1] == cESCChar){
 								strEncodedCode.Append(strCode[i]);
+								strHRCCode2.Append(strCode[i]);
 							}else {
 								strEncodedCode.Append(strCode[i]);
 								strEncodedCode.Append(strCode[i+1]);
