@@ -475,9 +475,9 @@ namespace Lorsavel.BarcodeStudio.Control
 		Browsable(true)]
 		public Font HRCFont
 		{
-			// The getter returns the cached font, not barcode.HRCFont, so setting HRCFontSize,
-			// HRCFontFamily or HRCFontStyle does not change what this returns.
-			get { return font; }
+			// The getter returns barcode.HRCFont, so HRCFontSize, HRCFontFamily and HRCFontStyle
+			// show in what this returns.
+			get { return barcode.HRCFont; }
 			set
 			{
 				try
