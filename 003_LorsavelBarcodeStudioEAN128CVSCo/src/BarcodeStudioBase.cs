@@ -679,9 +679,9 @@ namespace Lorsavel.BarcodeStudio.EAN128CVS.Control
 		{
 			get
 			{
-				// Returns the font stored locally, not the barcode's font. It is updated only
-				// after the barcode accepts the value, so a rejected font leaves it unchanged.
-				return this.font ;
+				// Returns the barcode's font, so HRCFontSize, HRCFontFamily and HRCFontStyle
+				// show in it.
+				return this.barcode.HRCFont ;
 			}
 			set
 			{
