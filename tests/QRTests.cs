@@ -101,7 +101,7 @@ namespace Lorsavel.BarcodeStudio.Tests
 		}
 
 		[Fact]
-		public void CodeKeepsTheSampleTextAndTypeOutOfRangeIsRefused()
+		public void CodeKeepsTheSampleTextAndTypeOutOfRangeOrModel1IsRefused()
 		{
 			BarcodeStudioQR qr = new BarcodeStudioQR();
 			string sample = qr.Code;
@@ -110,6 +110,9 @@ namespace Lorsavel.BarcodeStudio.Tests
 			Assert.Equal(sample, Read(qr));
 			Assert.Throws<ArgumentOutOfRangeException>(() => qr.Type = 41);
 			Assert.Equal(0, qr.Type);
+			// The engine draws only Model 2; its refusal of Model 1 is flagged.
+			qr.Model = QR_MODEL.QR_MODEL_1;
+			Assert.Equal(BS_Error.OTHER, qr.GetError());
 		}
 	}
 }

@@ -119,7 +119,9 @@ namespace Lorsavel.BarcodeStudio.TD
 			bQREncode = true;
 			// Engine result 0 (QRERROR.SUCCESS) clears errorFlag. Result 1 is the engine's refusal,
 			// which the two checks below classify; 101, 102 and 103 map to CODECHAR, CODELENGTH and
-			// SEGMENT. Any other value leaves errorFlag unchanged.
+			// SEGMENT. Any other result, or a refusal they do not classify, such as Model 1, is
+			// OTHER.
+			errorFlag = BS_Error.OTHER;
 			if (QRerrorflag == (int)QRERROR.SUCCESS)
 			{
 				errorFlag = BS_Error.NOTHING;
