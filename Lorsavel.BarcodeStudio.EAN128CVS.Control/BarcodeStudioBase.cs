@@ -15,7 +15,6 @@ namespace Lorsavel.BarcodeStudio.EAN128CVS.Control
 		protected Barcode barcode;
 		private BSCSizeMode sizemode;
 		private Color BGColor;
-		private Font font = new Font("ＭＳ ゴシック" , 8);
 
 		#region<初期化>
 
@@ -610,7 +609,7 @@ namespace Lorsavel.BarcodeStudio.EAN128CVS.Control
 				catch(InvalidEnumArgumentException)
 				{
 					InvalidEnumArgumentException e = new InvalidEnumArgumentException("PageUnit",(int)value,value.GetType());
-					e.Source = this.GetType().ToString()+".PageUnit"; ;
+					e.Source = this.GetType().ToString()+".PageUnit";
 					throw e;
 				}
 				//再描画
@@ -690,12 +689,11 @@ namespace Lorsavel.BarcodeStudio.EAN128CVS.Control
 				{
 					//フォントを設定
 					barcode.HRCFont = value;
-					font = value ;
 				}
 				catch(ArgumentNullException)
 				{
 					ArgumentNullException e = new ArgumentNullException("HRCFont");
-					e.Source = this.GetType().ToString()+".HRCFont" ; ;
+					e.Source = this.GetType().ToString()+".HRCFont" ;
 					throw e;
 				}
 				catch(ArgumentException)

@@ -144,13 +144,11 @@ namespace Lorsavel.BarcodeStudio.EAN128CVS.Control
 		{
 			get
 			{
-				// Casting to Barcode reaches the base PrinterDPI of the barcode object; the
-				// control only adds a repaint.
-				return ((Barcode)(EAN128CVS)barcode).PrinterDPI;
+				return barcode.PrinterDPI;
 			}
 			set
 			{
-				((Barcode)(EAN128CVS)barcode).PrinterDPI = value;
+				barcode.PrinterDPI = value;
 				this.Refresh();
 			}
 		}
@@ -171,11 +169,11 @@ namespace Lorsavel.BarcodeStudio.EAN128CVS.Control
 		{
 			get
 			{
-				return ((Code128Base)(EAN128CVS)barcode).IsAdjustBar ;
+				return ((Code128Base)barcode).IsAdjustBar ;
 			}
 			set
 			{
-				((Code128Base)(EAN128CVS)barcode).IsAdjustBar = value ;
+				((Code128Base)barcode).IsAdjustBar = value ;
 				this.Refresh();
 			}
 		}
