@@ -15,7 +15,6 @@ namespace Lorsavel.BarcodeStudio.Control
 		protected Barcode barcode;
 
 		private BSCSizeMode sizemode;
-		private Font font = new Font("ＭＳ ゴシック", 8f);
 		private Color BGColor;
 
 		#region 標準
@@ -482,10 +481,7 @@ namespace Lorsavel.BarcodeStudio.Control
 			{
 				try
 				{
-					// The barcode is set first so that font is cached only if the barcode accepts
-					// the value. A rejected font leaves the cached one in place.
 					barcode.HRCFont = value;
-					font = value;
 				}
 				catch (ArgumentNullException)
 				{

@@ -80,9 +80,9 @@ namespace Lorsavel.BarcodeStudio.Control
 					// Any failure from the encoder's setter is reported as
 					// ArgumentOutOfRangeException listing the allowed symbols, so the inner
 					// exception type and message are discarded.
-					ArgumentOutOfRangeException ag = new ArgumentOutOfRangeException("設定できないキャラクタです。\r\nプロパティ : "+ this.GetType().ToString() +".ESCChar\r\n設定可能キャラクタ : !\"#$%&'*+,-./:;<=>?@[\\]^_`{|}~");
-					ag.Source = this.GetType().ToString()+ ".ESCChar";
-					throw ag;
+					ArgumentOutOfRangeException ex = new ArgumentOutOfRangeException("設定できないキャラクタです。\r\nプロパティ : "+ this.GetType().ToString() +".ESCChar\r\n設定可能キャラクタ : !\"#$%&'*+,-./:;<=>?@[\\]^_`{|}~");
+					ex.Source = this.GetType().ToString()+ ".ESCChar";
+					throw ex;
 				}
 				// Refresh runs only after a successful set; a rejected value leaves the old
 				// character and the old drawing.
@@ -100,13 +100,13 @@ namespace Lorsavel.BarcodeStudio.Control
 			// 無効な列挙型値に対する InvalidEnumArgumentException エラーをスローします
 			set
 			{
-				TypeConverter cv = TypeDescriptor.GetConverter( typeof(Code128StartCodes));
+				TypeConverter converter = TypeDescriptor.GetConverter( typeof(Code128StartCodes));
 				// A plain cast can put any integer into the enum, so values with no named member
 				// are rejected here before they reach the encoder.
-				if( !cv.IsValid(value)){
-					InvalidEnumArgumentException ag = new InvalidEnumArgumentException("StartCode", (int)value, value.GetType());
-					ag.Source = this.GetType().ToString()+ ".StartCode";
-					throw ag;
+				if( !converter.IsValid(value)){
+					InvalidEnumArgumentException ex = new InvalidEnumArgumentException("StartCode", (int)value, value.GetType());
+					ex.Source = this.GetType().ToString()+ ".StartCode";
+					throw ex;
 				}
 				((Code128)barcode).StartCode = value;
 				this.Refresh ();
@@ -121,11 +121,11 @@ namespace Lorsavel.BarcodeStudio.Control
 		{
 			get
 			{
-				return ((Code128Base)((Code128)barcode)).IsAdjustBar;
+				return ((Code128)barcode).IsAdjustBar;
 			}
 			set
 			{
-				((Code128Base)((Code128)barcode)).IsAdjustBar = value;
+				((Code128)barcode).IsAdjustBar = value;
 				this.Refresh ();
 			}
 		}
@@ -134,21 +134,21 @@ namespace Lorsavel.BarcodeStudio.Control
 		{
 			get
 			{
-				return ((Code128Base)((Code128)barcode)).BarCorrectionW;
+				return ((Code128)barcode).BarCorrectionW;
 			}
 			set
 			{
 				try
 				{
-					((Code128Base)((Code128)barcode)).BarCorrectionW = value;
+					((Code128)barcode).BarCorrectionW = value;
 				}
 				catch
 				{
 					// The encoder's own range check decides validity; this message repeats the -2
 					// to 2 range for the property grid.
-					ArgumentOutOfRangeException ag = new ArgumentOutOfRangeException("範囲が不正です。\r\nプロパティ : "+ this.GetType().ToString() +".BarCorrectionW\r\n範囲 : -2～2");
-					ag.Source = this.GetType().ToString()+ ".BarCorrectionW";
-					throw ag;
+					ArgumentOutOfRangeException ex = new ArgumentOutOfRangeException("範囲が不正です。\r\nプロパティ : "+ this.GetType().ToString() +".BarCorrectionW\r\n範囲 : -2～2");
+					ex.Source = this.GetType().ToString()+ ".BarCorrectionW";
+					throw ex;
 				}
 				this.Refresh ();
 			}
@@ -158,20 +158,20 @@ namespace Lorsavel.BarcodeStudio.Control
 		{
 			get
 			{
-				return ((Code128Base)((Code128)barcode)).BarCorrectionB;
+				return ((Code128)barcode).BarCorrectionB;
 			}
 			set
 			{
 				try
 				{
-					((Code128Base)((Code128)barcode)).BarCorrectionB = value;
+					((Code128)barcode).BarCorrectionB = value;
 				}
 				catch
 				{
 					// Same handling as BarCorrectionW, applied to the black bars.
-					ArgumentOutOfRangeException ag = new ArgumentOutOfRangeException("範囲が不正です。\r\nプロパティ : "+ this.GetType().ToString() +".BarCorrectionB\r\n範囲 : -2～2");
-					ag.Source = this.GetType().ToString()+ ".BarCorrectionB";
-					throw ag;
+					ArgumentOutOfRangeException ex = new ArgumentOutOfRangeException("範囲が不正です。\r\nプロパティ : "+ this.GetType().ToString() +".BarCorrectionB\r\n範囲 : -2～2");
+					ex.Source = this.GetType().ToString()+ ".BarCorrectionB";
+					throw ex;
 				}
 				this.Refresh ();
 			}

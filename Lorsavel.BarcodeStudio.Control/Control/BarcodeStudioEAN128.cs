@@ -124,10 +124,10 @@ namespace Lorsavel.BarcodeStudio.Control
 		Description("バーの幅の補正を行うかを示します。")]
 		public bool IsAdjustBar
 		{
-			get{return ((Code128Base)((EAN128)barcode)).IsAdjustBar;}
+			get{return ((EAN128)barcode).IsAdjustBar;}
 			set 
 			{
-				((Code128Base)((EAN128)barcode)).IsAdjustBar = value;
+				((EAN128)barcode).IsAdjustBar = value;
 				this.Refresh();
 			}
 		}

@@ -78,10 +78,10 @@ namespace Lorsavel.BarcodeStudio.Control
 		Description("バーの幅の補正を行うかを示します。")]
 		public bool IsAdjustBar
 		{
-			get{return ((Code128Base)((EAN128CVS)barcode)).IsAdjustBar;}
+			get{return ((EAN128CVS)barcode).IsAdjustBar;}
 			set 
 			{
-				((Code128Base)((EAN128CVS)barcode)).IsAdjustBar = value;
+				((EAN128CVS)barcode).IsAdjustBar = value;
 				this.Refresh();
 			}
 		}
@@ -116,10 +116,10 @@ namespace Lorsavel.BarcodeStudio.Control
 		{
             // This is overridden only to change its description, because AutoSettingDPI takes
             // priority while IsAutoSetting is true.
-            get { return ((Barcode)barcode).PrinterDPI; }
+            get { return barcode.PrinterDPI; }
             set
             {
-                ((Barcode)(EAN128CVS)barcode).PrinterDPI = value;
+                barcode.PrinterDPI = value;
                 this.Refresh();
             }
 		}

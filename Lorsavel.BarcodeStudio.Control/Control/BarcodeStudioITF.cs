@@ -70,13 +70,13 @@ namespace Lorsavel.BarcodeStudio.Control
 			set
 			{
 				// 無効な列挙型値に対する InvalidEnumArgumentException エラーをスローします
-				TypeConverter cv = TypeDescriptor.GetConverter( typeof(ITF) );
+				TypeConverter converter = TypeDescriptor.GetConverter( typeof(ITF) );
 				// Undefined enum values are rejected before anything changes, so a bad set leaves
 				// the current encoder untouched.
-				if( !cv.IsValid(value)){
-					InvalidEnumArgumentException ag = new InvalidEnumArgumentException("ITF", (int)value, value.GetType());
-					ag.Source = this.GetType().ToString()+ ".ITF";
-					throw ag;
+				if( !converter.IsValid(value)){
+					InvalidEnumArgumentException ex = new InvalidEnumArgumentException("ITF", (int)value, value.GetType());
+					ex.Source = this.GetType().ToString()+ ".ITF";
+					throw ex;
 				}
 				// Setting the same variant is a no-op, keeping the current encoder and its
 				// settings without a redraw.
@@ -227,9 +227,9 @@ namespace Lorsavel.BarcodeStudio.Control
 				{
 					// Any failure from the variant's Ratio setter is reported as out of range 2.0
 					// to 3.0, and the value is left unchanged with no redraw.
-					ArgumentOutOfRangeException ag = new ArgumentOutOfRangeException("範囲が不正です。\r\nプロパティ : "+ this.GetType().ToString() +".Ratio\r\n範囲 : 2.0～3.0");
-					ag.Source = this.GetType().ToString()+ ".Ratio";
-					throw ag;
+					ArgumentOutOfRangeException ex = new ArgumentOutOfRangeException("範囲が不正です。\r\nプロパティ : "+ this.GetType().ToString() +".Ratio\r\n範囲 : 2.0～3.0");
+					ex.Source = this.GetType().ToString()+ ".Ratio";
+					throw ex;
 				}
 				this.Refresh ();
 			}

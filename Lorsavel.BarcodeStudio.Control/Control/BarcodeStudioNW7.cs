@@ -59,11 +59,10 @@ namespace Lorsavel.BarcodeStudio.Control
 		Description("NW-7のスタート、ストップキャラクタを付加するかを示します。")]
 		public bool IsAddChar
 		{
-			// The double cast requires NW7 to derive from NW39Base.
-			get{return ((NW39Base)(NW7)barcode).IsAddChar;}
+			get{return ((NW7)barcode).IsAddChar;}
 			set
 			{
-				((NW39Base)(NW7)barcode).IsAddChar = value ;
+				((NW7)barcode).IsAddChar = value ;
 				this.Refresh();
 			}
 		}
@@ -73,12 +72,12 @@ namespace Lorsavel.BarcodeStudio.Control
 		Description("細いバーと太いバーの比です。\r\n範囲 : 2.0～3.0")]
 		public float Ratio
 		{
-			get{return ((NW39Base)(NW7)barcode).Ratio;}
+			get{return ((NW7)barcode).Ratio;}
 			set 
 			{
 				try
 				{
-					((NW39Base)(NW7)barcode).Ratio = value ;
+					((NW7)barcode).Ratio = value ;
 				}
 				catch
 				{

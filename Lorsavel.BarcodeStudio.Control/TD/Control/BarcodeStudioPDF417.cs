@@ -27,7 +27,7 @@ namespace Lorsavel.BarcodeStudio.TD.Control
 			InitializeComponent();
 
 			//ユーザーコントロールで使用されるバーコード本体のインスタンスを生成
-			barcode = (Barcode)new PDF417();
+			barcode = new PDF417();
 		}
 
 		protected override void Dispose( bool disposing )
