@@ -4,7 +4,7 @@ namespace Lorsavel.BarcodeStudio.TD
 {
 	/// <summary>
 	/// 【ファイル】
-	/// PDF417Engin.cs
+	/// PDF417Engine.cs
 	/// 
 	/// 【内容】
 	/// PDF417ライブラリのエンジン部 デリゲートクラス
@@ -18,8 +18,21 @@ namespace Lorsavel.BarcodeStudio.TD
 	/// ・シンボルキャラクタ生成の呼び出し
 	/// ・エラー
 	/// </summary>
-	partial class PDF417Engine
+	class PDF417Engine
 	{
+		//インスタンスのキャッシュ
+		private static PDF417Engine PDF417EngineInstance = new PDF417Engine();
+		
+		// 保管用に持っておく
+		private PDF417_HANDLE_INFO handle = new PDF417_HANDLE_INFO();
+		
+		/// <summary>
+		/// These helpers are fetched once, when the single engine instance is built, so every call
+		/// uses the same helper instances.
+		/// </summary>
+		private CodeWord_PDF417 codeword = CodeWord_PDF417.GetCodeWordInstance();
+		private Check check = Check.GetCheckInstance();
+		private _Common_PDF417 _common = _Common_PDF417.Get_CommonInstance();
 
 		/// <summary>
 		/// コンストラクタ

@@ -3,40 +3,6 @@ using System;
 namespace Lorsavel.BarcodeStudio.TD
 {
 	/// <summary>
-	/// 【ファイル】
-	/// PDF417Engin.cs
-	/// 
-	/// 【内容】
-	/// PDF417ライブラリのエンジン部 デリゲートクラス
-	/// 初期化
-	/// エラー
-	/// </summary>
-
-	/// <summary>
-	/// エンジン処理用クラス
-	/// ・初期化
-	/// ・シンボルキャラクタ生成の呼び出し
-	/// ・エラー
-	/// </summary>
-	partial class PDF417Engine
-	{
-		//インスタンスのキャッシュ
-		private static PDF417Engine PDF417EngineInstance = new PDF417Engine();
-		
-		// 保管用に持っておく
-		private PDF417_HANDLE_INFO handle = new PDF417_HANDLE_INFO();
-		
-		/// <summary>
-		/// These helpers are fetched once, when the single engine instance is built, so every call
-		/// uses the same helper instances.
-		/// </summary>
-		private CodeWord_PDF417 codeword = CodeWord_PDF417.GetCodeWordInstance();
-		private Check check = Check.GetCheckInstance();
-		private _Common_PDF417 _common = _Common_PDF417.Get_CommonInstance();
-		
-	}
-
-	/// <summary>
 	/// QRライブラリのエンジン部 
 	/// QRSymbol作成エンジン呼び出し
 	/// エラー処理
@@ -44,7 +10,7 @@ namespace Lorsavel.BarcodeStudio.TD
 	internal class QRCodeEngine
 	{
 		// キャッシュしたインスタンス
-		private static QRCodeEngine QrQRCodeEngineInstance = new QRCodeEngine();
+		private static QRCodeEngine QRCodeEngineInstance = new QRCodeEngine();
 
 		/// <summary>
 		/// The constructor is private, so only the cached instance exists.
@@ -61,7 +27,7 @@ namespace Lorsavel.BarcodeStudio.TD
 		///</returns>
 		internal static QRCodeEngine Get_QRCodeEngineInstance()
 		{
-			return QrQRCodeEngineInstance;
+			return QRCodeEngineInstance;
 		}
 
 		/// <summary>
