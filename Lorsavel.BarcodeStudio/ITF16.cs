@@ -67,8 +67,8 @@ namespace Lorsavel.BarcodeStudio
 
 				if (bBarerBar)
 				{
-					fltL += (float)fltBarerBar;
-					fltT += (float)fltBarerBar * 2;
+					fltL += fltBarerBar;
+					fltT += fltBarerBar * 2;
 				}
 
 				// Skips the start pattern and the width of the first digit pair before placing the
