@@ -195,17 +195,17 @@ namespace Lorsavel.BarcodeStudio.TD
 							nRemainder = nRemainder%900u;
 						}
 
-						for(int nArearyCount = 0; nArearyCount < nCodeWordDataSize; nArearyCount++)
+						for(int nArrayCount = 0; nArrayCount < nCodeWordDataSize; nArrayCount++)
 						{
-							pnDivisionData[nArearyCount] = 0;
+							pnDivisionData[nArrayCount] = 0;
 						}
 
 						System.Array.Copy(pnQuotientData, pnDivisionData, nTempCount);
 						nCodeWordDataSize = nTempCount;
 
-						for(int nArearyCount = 0; nArearyCount < nTempCount; nArearyCount++)
+						for(int nArrayCount = 0; nArrayCount < nTempCount; nArrayCount++)
 						{
-							pnQuotientData[nArearyCount] = 0;
+							pnQuotientData[nArrayCount] = 0;
 						}
 						nTempCount = 0;
 
@@ -284,7 +284,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			int		nByteFlag = 0;
 
 			int		nDataOffset = 0;
-			int		Modefflag = 0;
+			int		nCurrentMode = 0;
 			int		nTempCount = 0;
 			int		nTempDataSize = 0;
 			int		nTempDataPos = 0;
@@ -305,12 +305,12 @@ namespace Lorsavel.BarcodeStudio.TD
 			const int ESCAPE_MODE_C = 28;
 			// Value 28 serves as the numeric/mixed switch and also as ESCAPE_MODE_C; the two names
 			// are the same codeword.
-			const int MODE_NUNERIC_MODE_ESCAPE = 28;
+			const int MODE_NUMERIC_MODE_ESCAPE = 28;
 			const int TEXT_ESCAPE = 29;
 
 			// Encoding always starts in sub-mode A, so the first character needs no latch when it
 			// belongs to A.
-			Modefflag = MODE_A;
+			nCurrentMode = MODE_A;
 			nDataOffset = Offset;
 
 			//에러체크.
@@ -345,9 +345,9 @@ namespace Lorsavel.BarcodeStudio.TD
 			}
 
 			// 텍스처 모드테이블 또는 텍스처 모드테이블이 매핑되지 않는 문자를 찾기 위한 초기화.
-			for(int nArearyCount = 0; nArearyCount < (nInputSize*2); nArearyCount++)
+			for(int nArrayCount = 0; nArrayCount < (nInputSize*2); nArrayCount++)
 			{
-				pnTextTemp[nArearyCount] = 0;
+				pnTextTemp[nArrayCount] = 0;
 			}
 
 			// 모드 셀렉터.
@@ -369,20 +369,20 @@ namespace Lorsavel.BarcodeStudio.TD
 					return -110;
 				}
 
-				if(pcMode == Modefflag)
+				if(pcMode == nCurrentMode)
 				{
 					pnTextTemp[TextTempCount] = nValue;
 					TextTempCount++ ;
 				}
 				else
 				{
-					if(pcMode == MODE_D && Modefflag != MODE_D)
+					if(pcMode == MODE_D && nCurrentMode != MODE_D)
 					{
 						// These values of a D-mode character also exist in sub-mode C, so when
 						// already in C they are written with no switch at all.
 						if(((nValue >= 11) && (nValue <= 14)) || ((nValue >= 16)  && (nValue <= 19)) || (nValue ==22))
 						{
-							if(Modefflag == MODE_C)
+							if(nCurrentMode == MODE_C)
 							{
 								pnTextTemp[TextTempCount] = nValue;
 								TextTempCount++ ;
@@ -423,7 +423,7 @@ namespace Lorsavel.BarcodeStudio.TD
 											TextTempCount++ ;
 											pnTextTemp[TextTempCount] = nTempDataPos;
 											TextTempCount++ ;
-											Modefflag = MODE_C;
+											nCurrentMode = MODE_C;
 										}
 										else
 										{
@@ -462,23 +462,23 @@ namespace Lorsavel.BarcodeStudio.TD
 										}
 									}
 
-									if((Modefflag == MODE_C) && (pcMode == MODE_D))
+									if((nCurrentMode == MODE_C) && (pcMode == MODE_D))
 									{
 										pnTextTemp[TextTempCount] = ESCAPE_MODE_D;
 										TextTempCount++ ;
 										pnTextTemp[TextTempCount] = nTempDataPos;
 										TextTempCount++ ;
-										Modefflag = MODE_D;
+										nCurrentMode = MODE_D;
 										continue;
 									}
 
-									if((Modefflag == MODE_C) && ((nTempCount - nInputDataPos) >= 1))
+									if((nCurrentMode == MODE_C) && ((nTempCount - nInputDataPos) >= 1))
 									{
 										pnTextTemp[TextTempCount] = ESCAPE_MODE_D;
 										TextTempCount++ ;
 										pnTextTemp[TextTempCount] = nTempDataPos;
 										TextTempCount++ ;
-										Modefflag = MODE_D;									
+										nCurrentMode = MODE_D;									
 									}
 									else
 									{
@@ -492,11 +492,11 @@ namespace Lorsavel.BarcodeStudio.TD
 						}
 						continue;
 					}					
-					if((pcMode == MODE_C) && (Modefflag != MODE_C))
+					if((pcMode == MODE_C) && (nCurrentMode != MODE_C))
 					{
 						if(nValue == ESCAPE_MODE_A)
 						{
-							if(Modefflag != MODE_D)
+							if(nCurrentMode != MODE_D)
 							{
 								pnTextTemp[TextTempCount] = nValue;
 								TextTempCount++ ;
@@ -536,7 +536,7 @@ namespace Lorsavel.BarcodeStudio.TD
 											TextTempCount++ ;
 											pnTextTemp[TextTempCount] = nTempDataPos;
 											TextTempCount++ ;
-											Modefflag = MODE_B;
+											nCurrentMode = MODE_B;
 											continue;
 										}
 										if(pcMode == MODE_A)
@@ -545,18 +545,18 @@ namespace Lorsavel.BarcodeStudio.TD
 											TextTempCount++ ;
 											pnTextTemp[TextTempCount] = nTempDataPos;
 											TextTempCount++ ;
-											Modefflag = MODE_A;
+											nCurrentMode = MODE_A;
 											continue;
 										}
 										if(pcMode == MODE_C)
 										{
 											pnTextTemp[TextTempCount] = TEXT_ESCAPE;
 											TextTempCount++ ;
-											pnTextTemp[TextTempCount] = MODE_NUNERIC_MODE_ESCAPE;
+											pnTextTemp[TextTempCount] = MODE_NUMERIC_MODE_ESCAPE;
 											TextTempCount++ ;
 											pnTextTemp[TextTempCount] = nTempDataPos;
 											TextTempCount++ ;
-											Modefflag = MODE_C;
+											nCurrentMode = MODE_C;
 											continue;
 										}
 										if(pcMode == MODE_D)
@@ -567,16 +567,16 @@ namespace Lorsavel.BarcodeStudio.TD
 												TextTempCount++ ;
 												pnTextTemp[TextTempCount] = nTempDataPos;
 												TextTempCount++ ;
-												Modefflag = MODE_A;
+												nCurrentMode = MODE_A;
 												continue;
 											}
 											pnTextTemp[TextTempCount] = TEXT_ESCAPE;
 											TextTempCount++ ;
-											pnTextTemp[TextTempCount] = MODE_NUNERIC_MODE_ESCAPE;
+											pnTextTemp[TextTempCount] = MODE_NUMERIC_MODE_ESCAPE;
 											TextTempCount++ ;
 											pnTextTemp[TextTempCount] = nTempDataPos;
 											TextTempCount++ ;
-											Modefflag = MODE_C;
+											nCurrentMode = MODE_C;
 											continue;
 										}
 									}
@@ -584,28 +584,28 @@ namespace Lorsavel.BarcodeStudio.TD
 							}
 						}
 					
-						if(Modefflag == MODE_D)
+						if(nCurrentMode == MODE_D)
 						{
 							pnTextTemp[TextTempCount] = TEXT_ESCAPE;
 							TextTempCount++ ;
-							pnTextTemp[TextTempCount] = MODE_NUNERIC_MODE_ESCAPE;
+							pnTextTemp[TextTempCount] = MODE_NUMERIC_MODE_ESCAPE;
 							TextTempCount++ ;
 							pnTextTemp[TextTempCount] = nValue;
 							TextTempCount++ ;
-							Modefflag = MODE_C;
+							nCurrentMode = MODE_C;
 						}
 						else
 						{
-							pnTextTemp[TextTempCount] = MODE_NUNERIC_MODE_ESCAPE;
+							pnTextTemp[TextTempCount] = MODE_NUMERIC_MODE_ESCAPE;
 							TextTempCount++ ;
 							pnTextTemp[TextTempCount] = nValue;
 							TextTempCount++ ;
-							Modefflag = MODE_C;
+							nCurrentMode = MODE_C;
 						}
 					}
-					else if((pcMode == MODE_B) && (Modefflag != MODE_B))
+					else if((pcMode == MODE_B) && (nCurrentMode != MODE_B))
 					{
-						if(Modefflag == MODE_D)
+						if(nCurrentMode == MODE_D)
 						{
 							pnTextTemp[TextTempCount] = TEXT_ESCAPE;
 							TextTempCount++ ;
@@ -613,7 +613,7 @@ namespace Lorsavel.BarcodeStudio.TD
 							TextTempCount++ ;
 							pnTextTemp[TextTempCount] = nValue;
 							TextTempCount++ ;
-							Modefflag = MODE_B;
+							nCurrentMode = MODE_B;
 						}
 						else
 						{
@@ -621,33 +621,33 @@ namespace Lorsavel.BarcodeStudio.TD
 							TextTempCount++ ;
 							pnTextTemp[TextTempCount] = nValue;
 							TextTempCount++ ;
-							Modefflag = MODE_B;
+							nCurrentMode = MODE_B;
 						}
 					}
-					else if((pcMode == MODE_A) && (Modefflag != MODE_A))
+					else if((pcMode == MODE_A) && (nCurrentMode != MODE_A))
 					{
-						if(Modefflag == MODE_D)
+						if(nCurrentMode == MODE_D)
 						{
 							pnTextTemp[TextTempCount] = TEXT_ESCAPE;
 							TextTempCount++ ;
 							pnTextTemp[TextTempCount] = nValue;
 							TextTempCount++ ;
-							Modefflag = MODE_A;
+							nCurrentMode = MODE_A;
 						}
-						else if(Modefflag == MODE_B)
+						else if(nCurrentMode == MODE_B)
 						{
 							pnTextTemp[TextTempCount] = MODE_ESCAPE_ASCII_ON_MODE_B;
 							TextTempCount++ ;
 							pnTextTemp[TextTempCount] = nValue;
 							TextTempCount++ ;
 						}
-						else if(Modefflag == MODE_C)
+						else if(nCurrentMode == MODE_C)
 						{
-							pnTextTemp[TextTempCount] = MODE_NUNERIC_MODE_ESCAPE;
+							pnTextTemp[TextTempCount] = MODE_NUMERIC_MODE_ESCAPE;
 							TextTempCount++ ;
 							pnTextTemp[TextTempCount] = nValue;
 							TextTempCount++ ;
-							Modefflag = MODE_A;
+							nCurrentMode = MODE_A;
 						}
 					}				
 				}			
@@ -788,12 +788,12 @@ namespace Lorsavel.BarcodeStudio.TD
 		/// </summary>
 		internal int PDF417_Encode_Auto(ref byte[] pucInputData, ref int Offset, int nInputDataSize, ref int[] pnOutputData, int nMaxSize, ref int pnOutputDataSize)
 		{
-			int		nNumaricCount = 0;
-			int[]	pnNumaricData = null;
+			int		nNumericCount = 0;
+			int[]	pnNumericData = null;
 			int		nNumericDataCount = 0;
-			int		nNumaricDataSize = 0;
+			int		nNumericDataSize = 0;
 			int		nDataCount = 0;
-			uint	unNumaric = 0;
+			uint	unNumeric = 0;
 			uint	unByte = 0;
 			int[]	pnDataTemp = null;
 			int		nEncodeSize = 0;
@@ -858,25 +858,25 @@ namespace Lorsavel.BarcodeStudio.TD
 				// 해당 가능한 숫자 갯수를 센다.
 				for(; nDataCount < nInputDataSize; nDataCount++)
 				{
-					// unNumaric counts digits from the current nDataOffset, while nDataCount
+					// unNumeric counts digits from the current nDataOffset, while nDataCount
 					// tracks progress through the whole input; both advance together.
-					if(!char.IsDigit((char)pucInputData[nDataOffset+unNumaric]))
+					if(!char.IsDigit((char)pucInputData[nDataOffset+unNumeric]))
 					{
 						break;
 					}
 
-					unNumaric++ ;
+					unNumeric++ ;
 				}
 			
 				// 13개 이상시 추가 공간 /2배 할당
-				if(unNumaric >= 13)				
+				if(unNumeric >= 13)				
 				{
-					nNumaricDataSize = (int)unNumaric * 2;
+					nNumericDataSize = (int)unNumeric * 2;
 					while(Convert.ToBoolean(_common.TRUE))
 					{
-						pnNumaricData = new int[nNumaricDataSize];
+						pnNumericData = new int[nNumericDataSize];
 						nEncodeTemp = 0;
-						if(pnNumaricData == null)
+						if(pnNumericData == null)
 						{
 							PDF417_Free_Memory(pnDataTemp);
 							nDataCounter = 0;
@@ -885,7 +885,7 @@ namespace Lorsavel.BarcodeStudio.TD
 							return nErrorStatus;
 						}
 
-						nErrorStatus = PDF417_Encode_Numeric(ref pucInputData, ref nDataOffset, (int)unNumaric, ref pnNumaricData, nNumaricDataSize, ref nNumaricCount);
+						nErrorStatus = PDF417_Encode_Numeric(ref pucInputData, ref nDataOffset, (int)unNumeric, ref pnNumericData, nNumericDataSize, ref nNumericCount);
 
 						if(nErrorStatus == 0)
 						{
@@ -893,7 +893,7 @@ namespace Lorsavel.BarcodeStudio.TD
 						}
 						else
 						{
-							PDF417_Free_Memory(pnNumaricData);
+							PDF417_Free_Memory(pnNumericData);
 							nEncodeTemp = 0;
 							PDF417_Free_Memory(pnDataTemp);
 							nDataCounter = 0;
@@ -903,10 +903,10 @@ namespace Lorsavel.BarcodeStudio.TD
 					}
 
 					// 출력 데이터 사이즈 체크.
-					if((nEncodeSize + nNumaricCount + 1) > nMaxSize)
+					if((nEncodeSize + nNumericCount + 1) > nMaxSize)
 					{
-						pnOutputDataSize = nEncodeSize + nNumaricCount + 1;
-						PDF417_Free_Memory(pnNumaricData);
+						pnOutputDataSize = nEncodeSize + nNumericCount + 1;
+						PDF417_Free_Memory(pnNumericData);
 						nEncodeTemp = 0;
 						PDF417_Free_Memory(pnDataTemp);
 						nDataCounter = 0;
@@ -918,19 +918,19 @@ namespace Lorsavel.BarcodeStudio.TD
 					pnDataTemp[nDataCounter+nEncodeSize] = _common.FUNC_NUMERIC_MODE;
 
 					// 임시 변수에 생성된 코드워드값을 할당한다.
-					Array.Copy(pnNumaricData, nEncodeTemp, pnDataTemp, nDataCounter+nEncodeSize+1, nNumaricCount);
-					nEncodeSize = nEncodeSize + nNumaricCount + 1;
+					Array.Copy(pnNumericData, nEncodeTemp, pnDataTemp, nDataCounter+nEncodeSize+1, nNumericCount);
+					nEncodeSize = nEncodeSize + nNumericCount + 1;
 					nSubMode = AUTO_SUB_MODE.NUMERIC;
 
-					PDF417_Free_Memory(pnNumaricData);
+					PDF417_Free_Memory(pnNumericData);
 					nEncodeTemp = 0;
-					nDataOffset += (int)unNumaric;
-					unNumaric = 0;
+					nDataOffset += (int)unNumeric;
+					unNumeric = 0;
 				}
 				else
 				{
-					nNumericDataCount = (int)unNumaric;
-					unNumaric = 0;
+					nNumericDataCount = (int)unNumeric;
+					unNumeric = 0;
 
 					// 해당 한계치만큼 길이 추가
 					for(; nDataCount < nInputDataSize; nNumericDataCount++,nDataCount++)
@@ -968,9 +968,9 @@ namespace Lorsavel.BarcodeStudio.TD
 						nDataAddress = (int)nNumericDataCount * 2;
 						while(Convert.ToBoolean(_common.TRUE))
 						{
-							pnNumaricData = new int[nDataAddress];
+							pnNumericData = new int[nDataAddress];
 							nEncodeTemp = 0;
-							if(pnNumaricData == null)
+							if(pnNumericData == null)
 							{
 								PDF417_Free_Memory(pnDataTemp);
 								nDataCounter = 0;
@@ -979,7 +979,7 @@ namespace Lorsavel.BarcodeStudio.TD
 								return nErrorStatus;
 							}
 
-							nErrorStatus = PDF417_Encode_Text(ref pucInputData, ref nDataOffset, nNumericDataCount, ref pnNumaricData, nDataAddress, ref nNumaricCount);
+							nErrorStatus = PDF417_Encode_Text(ref pucInputData, ref nDataOffset, nNumericDataCount, ref pnNumericData, nDataAddress, ref nNumericCount);
 
 							if(nErrorStatus == 0)
 							{
@@ -987,7 +987,7 @@ namespace Lorsavel.BarcodeStudio.TD
 							}
 							else
 							{
-								PDF417_Free_Memory(pnNumaricData);
+								PDF417_Free_Memory(pnNumericData);
 								nEncodeTemp = 0;
 								PDF417_Free_Memory(pnDataTemp);
 								nDataCounter = 0;
@@ -1002,7 +1002,7 @@ namespace Lorsavel.BarcodeStudio.TD
 							if((nEncodeSize + 1) > nMaxSize)
 							{
 								pnOutputDataSize = nEncodeSize+1;
-								PDF417_Free_Memory(pnNumaricData);
+								PDF417_Free_Memory(pnNumericData);
 								nEncodeTemp = 0;
 								PDF417_Free_Memory(pnDataTemp);
 								nDataCounter = 0;
@@ -1016,10 +1016,10 @@ namespace Lorsavel.BarcodeStudio.TD
 							}
 						}
 
-						if((nEncodeSize + nNumaricCount) > nMaxSize)
+						if((nEncodeSize + nNumericCount) > nMaxSize)
 						{
-							pnOutputDataSize = nEncodeSize + nNumaricCount + 1;
-							PDF417_Free_Memory(pnNumaricData);
+							pnOutputDataSize = nEncodeSize + nNumericCount + 1;
+							PDF417_Free_Memory(pnNumericData);
 							nEncodeTemp = 0;
 							PDF417_Free_Memory(pnDataTemp);
 							nDataCounter = 0;
@@ -1028,12 +1028,12 @@ namespace Lorsavel.BarcodeStudio.TD
 						}
 						else
 						{
-							Array.Copy(pnNumaricData, nEncodeTemp, pnDataTemp, nDataCounter+nEncodeSize, nNumaricCount);
-							nEncodeSize = nEncodeSize + nNumaricCount;
+							Array.Copy(pnNumericData, nEncodeTemp, pnDataTemp, nDataCounter+nEncodeSize, nNumericCount);
+							nEncodeSize = nEncodeSize + nNumericCount;
 							nSubMode = AUTO_SUB_MODE.TEXT;
 						}
 
-						PDF417_Free_Memory(pnNumaricData);
+						PDF417_Free_Memory(pnNumericData);
 						nEncodeTemp = 0;
 						nDataOffset += nNumericDataCount;
 						nNumericDataCount = 0;
@@ -1073,16 +1073,16 @@ namespace Lorsavel.BarcodeStudio.TD
 							nDataAddress = (int)unByte*2;
 							while(Convert.ToBoolean(_common.TRUE))
 							{
-								pnNumaricData = new int[nDataAddress];
+								pnNumericData = new int[nDataAddress];
 								nEncodeTemp = 0;
-								if(pnNumaricData == null)
+								if(pnNumericData == null)
 								{
 									PDF417_Free_Memory(pnDataTemp);
 									nDataCounter = 0;
 									return nErrorStatus = -119;
 								}
 
-								nErrorStatus = PDF417_Encode_Byte(ref pucInputData, ref nDataOffset, (int)unByte, ref pnNumaricData, nDataAddress, ref nNumaricCount);
+								nErrorStatus = PDF417_Encode_Byte(ref pucInputData, ref nDataOffset, (int)unByte, ref pnNumericData, nDataAddress, ref nNumericCount);
 
 								if(nErrorStatus == 0)
 								{
@@ -1090,7 +1090,7 @@ namespace Lorsavel.BarcodeStudio.TD
 								}
 								else
 								{
-									PDF417_Free_Memory(pnNumaricData);
+									PDF417_Free_Memory(pnNumericData);
 									nEncodeTemp = 0;
 									PDF417_Free_Memory(pnDataTemp);
 									nDataCounter = 0;
@@ -1100,10 +1100,10 @@ namespace Lorsavel.BarcodeStudio.TD
 							}
 
 							// 변경되는 타입만큼 출력 데이터 사이즈 체크.
-							if((nEncodeSize + nNumaricCount + 1) > nMaxSize)
+							if((nEncodeSize + nNumericCount + 1) > nMaxSize)
 							{
-								pnOutputDataSize = nEncodeSize + nNumaricCount + 1;
-								PDF417_Free_Memory(pnNumaricData);
+								pnOutputDataSize = nEncodeSize + nNumericCount + 1;
+								PDF417_Free_Memory(pnNumericData);
 								nEncodeTemp = 0;
 								PDF417_Free_Memory(pnDataTemp);
 								nDataCounter = 0;
@@ -1113,10 +1113,10 @@ namespace Lorsavel.BarcodeStudio.TD
 
 							// 맥시멈 값이 아니면 데이터 진행"BYTE"의 셀렉터값 할당 후에 임시 저장소에 할당한다.
 							pnDataTemp[nDataCounter+nEncodeSize] = 913;
-							pnDataTemp[nDataCounter+nEncodeSize+1] = pnNumaricData[nEncodeTemp];
-							nEncodeSize = nEncodeSize + nNumaricCount + 1;
+							pnDataTemp[nDataCounter+nEncodeSize+1] = pnNumericData[nEncodeTemp];
+							nEncodeSize = nEncodeSize + nNumericCount + 1;
 							
-							PDF417_Free_Memory(pnNumaricData);
+							PDF417_Free_Memory(pnNumericData);
 							nEncodeTemp = 0;
 							nDataOffset += (int)unByte;
 							unByte = 0;
@@ -1126,9 +1126,9 @@ namespace Lorsavel.BarcodeStudio.TD
 							nDataAddress = (int)unByte * 2;
 							while(Convert.ToBoolean(_common.TRUE))
 							{
-								pnNumaricData = new int[nDataAddress];
+								pnNumericData = new int[nDataAddress];
 								nEncodeTemp = 0;
-								if(pnNumaricData == null)
+								if(pnNumericData == null)
 								{
 									PDF417_Free_Memory(pnDataTemp);
 									nDataCounter = 0;
@@ -1137,7 +1137,7 @@ namespace Lorsavel.BarcodeStudio.TD
 									return nErrorStatus;
 								}
 
-								nErrorStatus = PDF417_Encode_Byte(ref pucInputData, ref nDataOffset, (int)unByte, ref pnNumaricData, nDataAddress, ref nNumaricCount);
+								nErrorStatus = PDF417_Encode_Byte(ref pucInputData, ref nDataOffset, (int)unByte, ref pnNumericData, nDataAddress, ref nNumericCount);
 
 								if(nErrorStatus == 0)
 								{
@@ -1145,7 +1145,7 @@ namespace Lorsavel.BarcodeStudio.TD
 								}
 								else
 								{
-									PDF417_Free_Memory(pnNumaricData);
+									PDF417_Free_Memory(pnNumericData);
 									nEncodeTemp = 0;
 									PDF417_Free_Memory(pnDataTemp);
 									nDataCounter = 0;
@@ -1167,10 +1167,10 @@ namespace Lorsavel.BarcodeStudio.TD
 								nActingModeValue = 901;
 							}
 							// 여기에도 변경되는 타입을 추가 데이터로 할당해서 출력 사이즈를 체크한다.
-							if((nEncodeSize + nNumaricCount + 1) > nMaxSize)
+							if((nEncodeSize + nNumericCount + 1) > nMaxSize)
 							{
-								pnOutputDataSize = nEncodeSize + nNumaricCount + 1;
-								PDF417_Free_Memory(pnNumaricData);
+								pnOutputDataSize = nEncodeSize + nNumericCount + 1;
+								PDF417_Free_Memory(pnNumericData);
 								nEncodeTemp = 0;
 								PDF417_Free_Memory(pnDataTemp);
 								nDataCounter = 0;
@@ -1181,12 +1181,12 @@ namespace Lorsavel.BarcodeStudio.TD
 							{
 								// 출력 사이즈 이하면 현재 6업데이트할 값이 있는지 5업데이트할 값이 있는지 체크해서 타입을 추가 한다.
 								pnDataTemp[nDataCounter+nEncodeSize] = nActingModeValue;
-								Array.Copy(pnNumaricData, nEncodeTemp, pnDataTemp, nDataCounter+nEncodeSize+1, nNumaricCount);
-								nEncodeSize = nEncodeSize + nNumaricCount + 1;
+								Array.Copy(pnNumericData, nEncodeTemp, pnDataTemp, nDataCounter+nEncodeSize+1, nNumericCount);
+								nEncodeSize = nEncodeSize + nNumericCount + 1;
 								nSubMode = sub_mode;
 							}
 
-							PDF417_Free_Memory(pnNumaricData);
+							PDF417_Free_Memory(pnNumericData);
 							nEncodeTemp = 0;
 							nDataOffset += (int)unByte;
 							unByte = 0;
@@ -1423,7 +1423,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			if((nErrorCorrectLevel >= _common.MIN_ERRORLEVEL) && (nErrorCorrectLevel <= _common.MAX_ERRORLEVEL))
 			{
 				// Error Correct codeword 갯수.
-				nErrorCorrectCodewordNum = _common.ErrorCollectCodewordNO[nErrorCorrectLevel];
+				nErrorCorrectCodewordNum = _common.ErrorCorrectCodewordNO[nErrorCorrectLevel];
 			}
 			else
 			{
@@ -1960,19 +1960,19 @@ namespace Lorsavel.BarcodeStudio.TD
 		/// Setting the parameter to null only clears the local copy; the caller's array is released
 		/// by the garbage collector once nothing references it.
 		/// </summary>
-		internal void PDF417_Free_Memory(int[] pnMemoryPiont)
+		internal void PDF417_Free_Memory(int[] pnMemoryPoint)
 		{
-			if(pnMemoryPiont != null)
+			if(pnMemoryPoint != null)
 			{
-				pnMemoryPiont = null;
+				pnMemoryPoint = null;
 			}
 		}
 
-		internal void PDF417_Free_Memory(byte[] pnMemoryPiont)
+		internal void PDF417_Free_Memory(byte[] pnMemoryPoint)
 		{
-			if(pnMemoryPiont != null)
+			if(pnMemoryPoint != null)
 			{
-				pnMemoryPiont = null;
+				pnMemoryPoint = null;
 			}
 		}
 		#endregion

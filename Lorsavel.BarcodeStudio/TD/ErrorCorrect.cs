@@ -69,7 +69,7 @@ namespace Lorsavel.BarcodeStudio.TD
 
 			// The data plus the correction words for this level must fit in Rows × Columns,
 			// otherwise -6 is returned.
-			if (nK + _common.ErrorCollectCodewordNO[level] > k)
+			if (nK + _common.ErrorCorrectCodewordNO[level] > k)
 			{
 				return (-6);
 			}
@@ -86,13 +86,13 @@ namespace Lorsavel.BarcodeStudio.TD
 				     + ((int)(pnCodeWord[nDataAdd])))
 				    % _common.TOPERRORNUM;
 
-				for (j = 0; j < _common.ErrorCollectCodewordNO[level]; j++)
+				for (j = 0; j < _common.ErrorCorrectCodewordNO[level]; j++)
 				{
 					int d = 0;
 					int e = 0;
 					int f = 0;
 
-					int h = _ErrorCorrect.Get_ErrorCorrectInstance().PDF417_ERR_CORR_COEF[level][_common.ErrorCollectCodewordNO[level] - 1 - j];
+					int h = _ErrorCorrect.Get_ErrorCorrectInstance().PDF417_ERR_CORR_COEF[level][_common.ErrorCorrectCodewordNO[level] - 1 - j];
 
 					e = ((n) * (h)) % _common.TOPERRORNUM;
 
@@ -101,7 +101,7 @@ namespace Lorsavel.BarcodeStudio.TD
 					//残存コード語
 
 					// j = nCount - 1 以外の場合
-					if (j < _common.ErrorCollectCodewordNO[level] - 1)
+					if (j < _common.ErrorCorrectCodewordNO[level] - 1)
 					{
 						nDataAdd += (j + 1);
 						// Shifts the remainder one place down while adding the feedback term, and
@@ -125,7 +125,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			}
 
 			//[->2:コード語を％行ごとに生成する。
-			for (i = 0; i < _common.ErrorCollectCodewordNO[level]; i++)
+			for (i = 0; i < _common.ErrorCorrectCodewordNO[level]; i++)
 			{
 				int nData = 0;
 				// The remainder is stored as negated terms, so each nonzero word becomes
@@ -245,11 +245,11 @@ namespace Lorsavel.BarcodeStudio.TD
 
 			// 現在のレベルで設定出来ない場合
 			if (pInfoIn.ErrorCorrectLevel == _common.MODE_AUTO
-				&& (nDataSize + _common.ErrorCollectCodewordNO[level] + _common.LENGTHDESCRIPTORSIZE)
+				&& (nDataSize + _common.ErrorCorrectCodewordNO[level] + _common.LENGTHDESCRIPTORSIZE)
 				   > totalNum)
 			{
 				// LEVEL == ０でも設定出来ない場合
-				if ((nDataSize + _common.ErrorCollectCodewordNO[0] + _common.LENGTHDESCRIPTORSIZE)
+				if ((nDataSize + _common.ErrorCorrectCodewordNO[0] + _common.LENGTHDESCRIPTORSIZE)
 					> totalNum)
 				{
 					// エラー
@@ -263,7 +263,7 @@ namespace Lorsavel.BarcodeStudio.TD
 					// The search counts up from MODE_AUTO until a level overflows, then steps back
 					// one; this takes MODE_AUTO + 1 to be level 0.
 					level++;
-					if ((nDataSize + _common.ErrorCollectCodewordNO[level]
+					if ((nDataSize + _common.ErrorCorrectCodewordNO[level]
 						+ _common.LENGTHDESCRIPTORSIZE) > totalNum)
 					{
 						break;

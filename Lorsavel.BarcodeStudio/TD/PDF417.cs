@@ -29,7 +29,7 @@ namespace Lorsavel.BarcodeStudio.TD {
 		private PDF417_INFO_OUT pdf417infoout = new PDF417_INFO_OUT();
 		private byte[] binaryCode = new byte[0];
 
-		private PDF417Engine pdf417engin = PDF417Engine.GetPDF417EngineInstance();
+		private PDF417Engine pdf417engine = PDF417Engine.GetPDF417EngineInstance();
 
 		public PDF417() {
 			pdf417infoin = new PDF417_INFO_IN();
@@ -124,9 +124,9 @@ namespace Lorsavel.BarcodeStudio.TD {
 				// InputSize must be refreshed here because Code and BinaryCode replace InputData
 				// without updating it.
 				pdf417infoin.InputSize = (uint)pdf417infoin.InputData.Length;
-				PDF417ERROR ret = pdf417engin.CreatePDF417(pdf417infoin, ref index);
+				PDF417ERROR ret = pdf417engine.CreatePDF417(pdf417infoin, ref index);
 				if(ret == 0) {
-					ret = pdf417engin.OutputPDF417(index, ref pdf417infoout);
+					ret = pdf417engine.OutputPDF417(index, ref pdf417infoout);
 				}
 				if(ret == 0) {
 					symbolArray = pdf417infoout.OutputData;

@@ -20,7 +20,7 @@ namespace Lorsavel.BarcodeStudio.TD
 
 		private byte[] binaryCode = new byte[0];
 		private Size QRSize = new Size(0, 0);
-		private QRCodeEngine qrcodeengin = QRCodeEngine.Get_QRCodeEngineInstance();
+		private QRCodeEngine qrcodeengine = QRCodeEngine.Get_QRCodeEngineInstance();
 
 		public QRCode()
 			: base()
@@ -115,7 +115,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				return false;
 			}
 
-			QRerrorflag = (int)qrcodeengin.GetQRBitStream(ref qrinfoin, out symbolArray, ref QRSize);
+			QRerrorflag = (int)qrcodeengine.GetQRBitStream(ref qrinfoin, out symbolArray, ref QRSize);
 			bQREncode = true;
 			// Engine result 0 (QRERROR.SUCCESS) clears errorFlag. Result 1 is the engine's refusal,
 			// which the two checks below classify; 101, 102 and 103 map to CODECHAR, CODELENGTH and

@@ -45,7 +45,7 @@ namespace Lorsavel.BarcodeStudio.TD
 
 		// 誤り訂正: GF(929) と、レベル 0～8 の誤り訂正コード語数 2^(レベル+1)
 		internal readonly int TOPERRORNUM = 929;
-		internal readonly int[] ErrorCollectCodewordNO = { 2, 4, 8, 16, 32, 64, 128, 256, 512 };
+		internal readonly int[] ErrorCorrectCodewordNO = { 2, 4, 8, 16, 32, 64, 128, 256, 512 };
 
 		// 行の構成 (モジュール数)
 		internal readonly int CODEWORD_BIT_LEN = 17;
