@@ -14,7 +14,7 @@ namespace Lorsavel.BarcodeStudio {
 		/// </summary>
 		public int Type;						// AI番号校验种类。a/n:0, n:1, n&ex:2
 
-		public void setdata(string ai, int len, int min, int max, int type)
+		public void SetData(string ai, int len, int min, int max, int type)
 		{
 			AI = ai;
 			AILength = len;
@@ -40,71 +40,71 @@ namespace Lorsavel.BarcodeStudio {
 		public EAN128AI()			// 构造函数
 		{
 			arrEAN128AI = new _ean128ai[DEF_ARRLEN];
-			arrEAN128AI[0].setdata("00", 2,18,18, 1 );
-			arrEAN128AI[1].setdata("01", 2,14,14, 1 );
-			arrEAN128AI[2].setdata("02", 2,14,14, 2 );
-			arrEAN128AI[3].setdata("10", 2, 1,20, 0 );
-			arrEAN128AI[4].setdata("11", 2, 6, 6, 1 );
-			arrEAN128AI[5].setdata("12", 2, 6, 6, 1 );
-			arrEAN128AI[6].setdata("13", 2, 6, 6, 1 );
-			arrEAN128AI[7].setdata("15", 2, 6, 6, 1 );
-			arrEAN128AI[8].setdata("17", 2, 6, 6, 1 );
-			arrEAN128AI[9].setdata("20", 2, 2, 2, 1 );
-			arrEAN128AI[10].setdata("21", 2, 1,20, 0 );
-			arrEAN128AI[11].setdata("22", 2, 1,29, 0 );
+			arrEAN128AI[0].SetData("00", 2,18,18, 1 );
+			arrEAN128AI[1].SetData("01", 2,14,14, 1 );
+			arrEAN128AI[2].SetData("02", 2,14,14, 2 );
+			arrEAN128AI[3].SetData("10", 2, 1,20, 0 );
+			arrEAN128AI[4].SetData("11", 2, 6, 6, 1 );
+			arrEAN128AI[5].SetData("12", 2, 6, 6, 1 );
+			arrEAN128AI[6].SetData("13", 2, 6, 6, 1 );
+			arrEAN128AI[7].SetData("15", 2, 6, 6, 1 );
+			arrEAN128AI[8].SetData("17", 2, 6, 6, 1 );
+			arrEAN128AI[9].SetData("20", 2, 2, 2, 1 );
+			arrEAN128AI[10].SetData("21", 2, 1,20, 0 );
+			arrEAN128AI[11].SetData("22", 2, 1,29, 0 );
 			// Here AILength can exceed the length of the AI string. The data digits that come
 			// after the string are still checked as digits and are placed inside the parentheses.
-			arrEAN128AI[12].setdata("23", 3, 0,19, 2 );
-			arrEAN128AI[13].setdata("240", 3, 1,30, 0 );
-			arrEAN128AI[14].setdata("241", 3, 1,30, 0 );
-			arrEAN128AI[15].setdata("242", 3, 1, 6, 1 );
-			arrEAN128AI[16].setdata("250", 3, 1,30, 0 );
-			arrEAN128AI[17].setdata("251", 3, 1,30, 0 );
-			arrEAN128AI[18].setdata("253", 3,13,30, 1 );
-			arrEAN128AI[19].setdata("254", 3, 1,20, 0 );
-			arrEAN128AI[20].setdata("30", 2, 1, 8, 1 );
-			arrEAN128AI[21].setdata("31", 4, 6, 6, 1 );
-			arrEAN128AI[22].setdata("32", 4, 6, 6, 1 );
-			arrEAN128AI[23].setdata("33", 4, 6, 6, 1 );
-			arrEAN128AI[24].setdata("34", 4, 6, 6, 1 );
-			arrEAN128AI[25].setdata("35", 4, 6, 6, 1 );
-			arrEAN128AI[26].setdata("36", 4, 6, 6, 1 );
+			arrEAN128AI[12].SetData("23", 3, 0,19, 2 );
+			arrEAN128AI[13].SetData("240", 3, 1,30, 0 );
+			arrEAN128AI[14].SetData("241", 3, 1,30, 0 );
+			arrEAN128AI[15].SetData("242", 3, 1, 6, 1 );
+			arrEAN128AI[16].SetData("250", 3, 1,30, 0 );
+			arrEAN128AI[17].SetData("251", 3, 1,30, 0 );
+			arrEAN128AI[18].SetData("253", 3,13,30, 1 );
+			arrEAN128AI[19].SetData("254", 3, 1,20, 0 );
+			arrEAN128AI[20].SetData("30", 2, 1, 8, 1 );
+			arrEAN128AI[21].SetData("31", 4, 6, 6, 1 );
+			arrEAN128AI[22].SetData("32", 4, 6, 6, 1 );
+			arrEAN128AI[23].SetData("33", 4, 6, 6, 1 );
+			arrEAN128AI[24].SetData("34", 4, 6, 6, 1 );
+			arrEAN128AI[25].SetData("35", 4, 6, 6, 1 );
+			arrEAN128AI[26].SetData("36", 4, 6, 6, 1 );
 			// This entry is reached only through entry 2. On its own, CheckEx rejects it.
-			arrEAN128AI[27].setdata("37", 2, 1, 8, 2 );
-			arrEAN128AI[28].setdata("390", 4, 1,15, 1 );
-			arrEAN128AI[29].setdata("391", 4, 3,18, 1 );
-			arrEAN128AI[30].setdata("392", 4, 1,15, 1 );
-			arrEAN128AI[31].setdata("393", 4, 3,18, 1 );
-			arrEAN128AI[32].setdata("400", 3, 1,30, 0 );
-			arrEAN128AI[33].setdata("401", 3, 1,30, 0 );
-			arrEAN128AI[34].setdata("402", 3,17,17, 1 );
-			arrEAN128AI[35].setdata("403", 3, 1,30, 0 );
-			arrEAN128AI[36].setdata("41", 3,13,13, 1 );
-			arrEAN128AI[37].setdata("420", 3, 1,20, 0 );
-			arrEAN128AI[38].setdata("421", 3, 3,12, 2 );
-			arrEAN128AI[39].setdata("422", 3, 3, 3, 1 );
-			arrEAN128AI[40].setdata("423", 3, 3,15, 1 );
-			arrEAN128AI[41].setdata("424", 3, 3, 3, 1 );
-			arrEAN128AI[42].setdata("425", 3, 3, 3, 1 );
-			arrEAN128AI[43].setdata("426", 3, 3, 3, 1 );
-			arrEAN128AI[44].setdata("7001", 4,13,13, 1 );
-			arrEAN128AI[45].setdata("7002", 4, 1,30, 0 );
-			arrEAN128AI[46].setdata("703", 4, 3,30, 2 );
-			arrEAN128AI[47].setdata("7003", 4,10,10, 1 );
-			arrEAN128AI[48].setdata("8001", 4,14,14, 1 );
-			arrEAN128AI[49].setdata("8002", 4, 1,20, 0 );
-			arrEAN128AI[50].setdata("8003", 4,14,30, 2 );
-			arrEAN128AI[51].setdata("8004", 4, 1,30, 0 );
-			arrEAN128AI[52].setdata("8005", 4, 6, 6, 1 );
-			arrEAN128AI[53].setdata("8006", 4,18,18, 1 );
-			arrEAN128AI[54].setdata("8007", 4, 1,30, 0 );
-			arrEAN128AI[55].setdata("8008", 4, 8,12, 1 );
-			arrEAN128AI[56].setdata("8018", 4,18,18, 1 );
-			arrEAN128AI[57].setdata("8020", 4, 1,25, 0 );
-			arrEAN128AI[58].setdata("8100", 4, 6, 6, 1 );
-			arrEAN128AI[59].setdata("8101", 4,10,10, 1 );
-			arrEAN128AI[60].setdata("8102", 4, 2, 2, 1 );
-			arrEAN128AI[61].setdata("9", 2, 1,30, 0 );
+			arrEAN128AI[27].SetData("37", 2, 1, 8, 2 );
+			arrEAN128AI[28].SetData("390", 4, 1,15, 1 );
+			arrEAN128AI[29].SetData("391", 4, 3,18, 1 );
+			arrEAN128AI[30].SetData("392", 4, 1,15, 1 );
+			arrEAN128AI[31].SetData("393", 4, 3,18, 1 );
+			arrEAN128AI[32].SetData("400", 3, 1,30, 0 );
+			arrEAN128AI[33].SetData("401", 3, 1,30, 0 );
+			arrEAN128AI[34].SetData("402", 3,17,17, 1 );
+			arrEAN128AI[35].SetData("403", 3, 1,30, 0 );
+			arrEAN128AI[36].SetData("41", 3,13,13, 1 );
+			arrEAN128AI[37].SetData("420", 3, 1,20, 0 );
+			arrEAN128AI[38].SetData("421", 3, 3,12, 2 );
+			arrEAN128AI[39].SetData("422", 3, 3, 3, 1 );
+			arrEAN128AI[40].SetData("423", 3, 3,15, 1 );
+			arrEAN128AI[41].SetData("424", 3, 3, 3, 1 );
+			arrEAN128AI[42].SetData("425", 3, 3, 3, 1 );
+			arrEAN128AI[43].SetData("426", 3, 3, 3, 1 );
+			arrEAN128AI[44].SetData("7001", 4,13,13, 1 );
+			arrEAN128AI[45].SetData("7002", 4, 1,30, 0 );
+			arrEAN128AI[46].SetData("703", 4, 3,30, 2 );
+			arrEAN128AI[47].SetData("7003", 4,10,10, 1 );
+			arrEAN128AI[48].SetData("8001", 4,14,14, 1 );
+			arrEAN128AI[49].SetData("8002", 4, 1,20, 0 );
+			arrEAN128AI[50].SetData("8003", 4,14,30, 2 );
+			arrEAN128AI[51].SetData("8004", 4, 1,30, 0 );
+			arrEAN128AI[52].SetData("8005", 4, 6, 6, 1 );
+			arrEAN128AI[53].SetData("8006", 4,18,18, 1 );
+			arrEAN128AI[54].SetData("8007", 4, 1,30, 0 );
+			arrEAN128AI[55].SetData("8008", 4, 8,12, 1 );
+			arrEAN128AI[56].SetData("8018", 4,18,18, 1 );
+			arrEAN128AI[57].SetData("8020", 4, 1,25, 0 );
+			arrEAN128AI[58].SetData("8100", 4, 6, 6, 1 );
+			arrEAN128AI[59].SetData("8101", 4,10,10, 1 );
+			arrEAN128AI[60].SetData("8102", 4, 2, 2, 1 );
+			arrEAN128AI[61].SetData("9", 2, 1,30, 0 );
 		}
 
 		//

@@ -305,7 +305,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			uint ret = _Common.QR_RET_SUCCESS;
 			uint dwTotal = 0;
 			uint dwMax = 0;
-			int lpflg;
+			int loopFlag;
 			uint[] nLen = new uint[_Define.QR_SEGMENT_MAX];
 
 			QR_INFO_IN qrWrkIn = new QR_INFO_IN();
@@ -372,10 +372,10 @@ namespace Lorsavel.BarcodeStudio.TD
 						j++;
 					}
 
-					lpflg = 1;
+					loopFlag = 1;
 					backLen = qrWrkIn.CodeSize;
 
-					while (Convert.ToBoolean(lpflg))
+					while (Convert.ToBoolean(loopFlag))
 					{
 						if (dwTotal <= 0)
 						{
@@ -410,9 +410,9 @@ namespace Lorsavel.BarcodeStudio.TD
 							goto FUNC_END;
 						}
 
-						lpflg = cw.CheckBitCount(ref qrWrkIn, dwWork);
+						loopFlag = cw.CheckBitCount(ref qrWrkIn, dwWork);
 
-						if (Convert.ToBoolean(lpflg))
+						if (Convert.ToBoolean(loopFlag))
 						{
 							backLen = qrWrkIn.CodeSize;
 						}

@@ -755,7 +755,7 @@ namespace Lorsavel.BarcodeStudio.TD
         internal int UpdateCode(uint ucInputData, ref uint pusCRCcode)
         {
             uint Flag = 0u; // フラグ
-            uint earsch_bit = 128u;
+            uint inputBitMask = 128u;
             int bit = 0; // ビット
 
             // Shifts the byte into the register most significant bit first. The bit that drops out
@@ -768,10 +768,10 @@ namespace Lorsavel.BarcodeStudio.TD
                 // The shift carries bit 15 into bit 16, and POLY (0x11021) has that bit too, so the
                 // XOR clears it again and the register keeps to 16 bits.
                 pusCRCcode = pusCRCcode << 1;
-                if (Convert.ToBoolean(ucInputData & earsch_bit)) pusCRCcode = pusCRCcode + 1;
+                if (Convert.ToBoolean(ucInputData & inputBitMask)) pusCRCcode = pusCRCcode + 1;
 
                 if (Convert.ToBoolean(Flag)) pusCRCcode = (uint)((uint)pusCRCcode ^ _common.POLY);
-                earsch_bit >>= 1;
+                inputBitMask >>= 1;
             }
 
             return 0;

@@ -20,8 +20,8 @@ namespace Lorsavel.BarcodeStudio.TD
 			int x, y;	// ＱＲコード配列カウンタ
 			int i, j;	// カウンタ
 			int bit;	// ビットシフトカウンタ
-			int wsx;	// 作業用Ｘ座標
-			int wsy;	// 作業用Ｙ座標
+			int workX;	// 作業用Ｘ座標
+			int workY;	// 作業用Ｙ座標
 
 			wSide = (int)_Common.Get_CommonInstance().TypeToSide(pqrOut.dwType);
 
@@ -56,8 +56,8 @@ namespace Lorsavel.BarcodeStudio.TD
 
 
 			// 誤り訂正コードワードマッピング
-			wsx = wSide-1;
-			wsy = wSide-3;
+			workX = wSide-1;
+			workY = wSide-3;
 			int wrk;
 			int dof = 1;
 			wrk = 0;
@@ -73,7 +73,7 @@ namespace Lorsavel.BarcodeStudio.TD
 					}
 					if((pqrOut.lpbRsCode[j] & _MapData.Get_MapDataInstance().bRsByte[bit]) != 0) 
 					{
-						pqrOut.lpbQrSquare[wsx][wsy] = 1;
+						pqrOut.lpbQrSquare[workX][workY] = 1;
 					}
 					count++;
 					if(count > (_MapData.Get_MapDataInstance().wDataSizeByte1[pqrOut.dwType - 1]*8)-4) {
@@ -81,20 +81,20 @@ namespace Lorsavel.BarcodeStudio.TD
 					}
 
 					// １個左横に探索
-					if ((wsx >= wSide - 4) || (wsx <= 8)) {
+					if ((workX >= wSide - 4) || (workX <= 8)) {
 						if (dof != 0) {
-							wsx--;
+							workX--;
 							dof = 0;
 							continue;
 						}else {
 							// 横列の続きへ移動
-							if(wsy <= 0) {
+							if(workY <= 0) {
 								for (i=(wSide-1);i>= 0 ; i--) {
 									// A zero cell is free; nonzero cells belong to patterns
 									// already placed.
-									if (pqrOut.lpbQrSquare[wsx-1][i] == 0) {
-										wsx--;
-										wsy = i;
+									if (pqrOut.lpbQrSquare[workX-1][i] == 0) {
+										workX--;
+										workY = i;
 										dof = 1;
 										break;
 									}
@@ -107,10 +107,10 @@ namespace Lorsavel.BarcodeStudio.TD
 								}
 							}else {
 								// 右端に移動
-								for (i=wsy-1; i>=0; i--) {
-									if (pqrOut.lpbQrSquare[wsx+1][i] == 0) {
-										wsx++;
-										wsy = i;
+								for (i=workY-1; i>=0; i--) {
+									if (pqrOut.lpbQrSquare[workX+1][i] == 0) {
+										workX++;
+										workY = i;
 										dof = 1;
 										break;
 									}
@@ -120,14 +120,14 @@ namespace Lorsavel.BarcodeStudio.TD
 								}else {
 									// 次の横列に移動
 									for (i=wSide-1; i>=0; i--) {
-										if (pqrOut.lpbQrSquare[wsx-1][i] == 0) {
-											wsx--;
-											wsy = i;
+										if (pqrOut.lpbQrSquare[workX-1][i] == 0) {
+											workX--;
+											workY = i;
 											dof = 1;
 											break;
-										}else if (wsx == 7) {
-											wsx -= 2;
-											wsy = i;
+										}else if (workX == 7) {
+											workX -= 2;
+											workY = i;
 											dof = 1;
 											break;
 										}
@@ -143,14 +143,14 @@ namespace Lorsavel.BarcodeStudio.TD
 						}
 					}else {
 						if(wrk < 3) {
-							wsx--;
+							workX--;
 							wrk++;
 						}else {
-							if (wsy <= 0) {
+							if (workY <= 0) {
 								for (i=wSide-1; i>=0; i--) {
-									if (pqrOut.lpbQrSquare[wsx-1][i] == 0) {
-										wsx--;
-										wsy = i;
+									if (pqrOut.lpbQrSquare[workX-1][i] == 0) {
+										workX--;
+										workY = i;
 										wrk = 0;
 										break;
 									}
@@ -161,10 +161,10 @@ namespace Lorsavel.BarcodeStudio.TD
 								}
 							}else {
 								// 右一個上
-								for (i=wsy - 1; i>=0; i--) {
-									if (pqrOut.lpbQrSquare[wsx+3][i] == 0) {
-										wsx += 3;
-										wsy = i;
+								for (i=workY - 1; i>=0; i--) {
+									if (pqrOut.lpbQrSquare[workX+3][i] == 0) {
+										workX += 3;
+										workY = i;
 										wrk = 0;
 										break;
 									}
@@ -172,9 +172,9 @@ namespace Lorsavel.BarcodeStudio.TD
 								if (i < 0) {
 									// 左へ移動
 									for (i=wSide-1; i>= 0 ; i--) {
-										if (pqrOut.lpbQrSquare[wsx-1][i] == 0) {
-											wsx--;
-											wsy = i;
+										if (pqrOut.lpbQrSquare[workX-1][i] == 0) {
+											workX--;
+											workY = i;
 											wrk = 0;
 											break;
 										}
@@ -205,8 +205,8 @@ namespace Lorsavel.BarcodeStudio.TD
 			int i, j;	// カウンタ
 			int bit;	// ビットシフトカウンタ
 			int pdir;	// Ｙ軸方向
-			int wsx;	// 作業用Ｘ座標
-			int wsy;	// 作業用Ｙ座標
+			int workX;	// 作業用Ｘ座標
+			int workY;	// 作業用Ｙ座標
 			int hflg;
 
 			wSide = (int)_Common.Get_CommonInstance().TypeToSide(pqrOut.dwType);
@@ -265,8 +265,8 @@ namespace Lorsavel.BarcodeStudio.TD
 			}
 
 			// 誤り訂正コードワードマッピング
-			wsx = wSide-1;
-			wsy = wSide-1;
+			workX = wSide-1;
+			workY = wSide-1;
 			int dof = 1;
 			hflg = 1;
 			ushort count = 1;
@@ -279,7 +279,7 @@ namespace Lorsavel.BarcodeStudio.TD
 					}
 					if((pqrOut.lpbRsCode[j] & _MapData.Get_MapDataInstance().bRsByte[bit]) != 0)
 					{
-						pqrOut.lpbQrSquare[wsy][wsx] = 1;
+						pqrOut.lpbQrSquare[workY][workX] = 1;
 					}
 					count++;
 					if(count > _MapData.Get_MapDataInstance().wDataSizeByte2[pqrOut.dwType - 1]*8) {
@@ -291,15 +291,15 @@ namespace Lorsavel.BarcodeStudio.TD
 					if (dof != 0) {
 						if (hflg != 0) {
 
-							if(pqrOut.lpbQrSquare[wsy - 1][wsx] == 0) {
-								wsy--;
+							if(pqrOut.lpbQrSquare[workY - 1][workX] == 0) {
+								workY--;
 								hflg = 0;
 								continue;
 							}else {
-								if(wsx > 0) {
-									for(pdir=wsx-1; pdir>=0; pdir--) {
-										if(pqrOut.lpbQrSquare[wsy][pdir] == 0) {
-											wsx = pdir;
+								if(workX > 0) {
+									for(pdir=workX-1; pdir>=0; pdir--) {
+										if(pqrOut.lpbQrSquare[workY][pdir] == 0) {
+											workX = pdir;
 											break;
 										}
 									}
@@ -313,17 +313,17 @@ namespace Lorsavel.BarcodeStudio.TD
 							}
 
 						}else {
-							if(wsx <= 0) {
+							if(workX <= 0) {
 								for(i=0; i< wSide; i++) {
-									if(pqrOut.lpbQrSquare[wsy - 1][i] == 0) {
-										wsy--;
-										wsx = i;
+									if(pqrOut.lpbQrSquare[workY - 1][i] == 0) {
+										workY--;
+										workX = i;
 										hflg = 1;
 										dof = 0;
 										break;
-									}else if(pqrOut.lpbQrSquare[wsy - 2][i] == 0) {
-										wsy -= 2;
-										wsx = i;
+									}else if(pqrOut.lpbQrSquare[workY - 2][i] == 0) {
+										workY -= 2;
+										workX = i;
 										hflg = 0;
 										dof = 0;
 										break;
@@ -340,35 +340,35 @@ namespace Lorsavel.BarcodeStudio.TD
 							else
 							{		
 								// 左１個上
-								for( pdir = (wsx-1) ; pdir >= 0 ; pdir-- ){			
-									if(pqrOut.lpbQrSquare[wsy+1][pdir] == 0) {	
-										wsy++;
-										wsx = pdir;
+								for( pdir = (workX-1) ; pdir >= 0 ; pdir-- ){			
+									if(pqrOut.lpbQrSquare[workY+1][pdir] == 0) {	
+										workY++;
+										workX = pdir;
 										hflg = 1;
 										break;
 									}					
-									else if(pqrOut.lpbQrSquare[wsy][pdir] == 0) {	
-										wsx = pdir;
+									else if(pqrOut.lpbQrSquare[workY][pdir] == 0) {	
+										workX = pdir;
 										break;
 									}
 								}
 								if (pdir < 0) {
 									// 左向きが存在しない場合、右向きに行って上に移動します。
 									for(i=0; i < wSide; i++) {
-										if(pqrOut.lpbQrSquare[wsy - 1][i] == 0) {
-											wsy--;
-											wsx = i;
+										if(pqrOut.lpbQrSquare[workY - 1][i] == 0) {
+											workY--;
+											workX = i;
 											hflg = 1;
 											dof = 0;
 											break;
-										}else if(pqrOut.lpbQrSquare[wsy - 2][i] == 0) {
-											wsy -= 2;
-											wsx = i;
+										}else if(pqrOut.lpbQrSquare[workY - 2][i] == 0) {
+											workY -= 2;
+											workX = i;
 											hflg = 0;
 											dof = 0;
 											// Row 5 lies next to the timing pattern at row 6, so
 											// the pair is adjusted to skip it.
-											if (wsy == 5){
+											if (workY == 5){
 												// 縦のタイミングパターンは飛ばす
 												hflg = 1;
 											}
@@ -389,15 +389,15 @@ namespace Lorsavel.BarcodeStudio.TD
 						// dof ==0
 						if (hflg != 0) {
 							// 下向き
-							if(pqrOut.lpbQrSquare[wsy - 1][wsx] == 0) {
-								wsy--;
+							if(pqrOut.lpbQrSquare[workY - 1][workX] == 0) {
+								workY--;
 								hflg = 0;
 								continue;
 							}else {
-								if(wsx < wSide - 1) {
-									for(i=wsx+1; i<wSide; i++) {
-										if(pqrOut.lpbQrSquare[wsy][i] == 0) {
-											wsx = i;
+								if(workX < wSide - 1) {
+									for(i=workX+1; i<wSide; i++) {
+										if(pqrOut.lpbQrSquare[workY][i] == 0) {
+											workX = i;
 											break;
 										}
 									}
@@ -408,17 +408,17 @@ namespace Lorsavel.BarcodeStudio.TD
 								}
 							}
 						}else {
-							if (wsx >= wSide - 1) {
+							if (workX >= wSide - 1) {
 								for(i=wSide-1; i >= 0; i--) {
-									if(pqrOut.lpbQrSquare[wsy - 1][i] == 0) {
-										wsy--;
-										wsx = i;
+									if(pqrOut.lpbQrSquare[workY - 1][i] == 0) {
+										workY--;
+										workX = i;
 										hflg = 1;
 										dof = 1;
 										break;
-									}else if(pqrOut.lpbQrSquare[wsy - 2][i] == 0) {
-										wsy -= 2;
-										wsx = i;
+									}else if(pqrOut.lpbQrSquare[workY - 2][i] == 0) {
+										workY -= 2;
+										workX = i;
 										hflg = 0;
 										dof = 1;
 										break;
@@ -431,31 +431,31 @@ namespace Lorsavel.BarcodeStudio.TD
 									return dwRet;
 								}
 							}else {
-								for(i=wsx+1; i < wSide; i++) {
-									if(pqrOut.lpbQrSquare[wsy+1][i] == 0) {
-										wsy++;
-										wsx = i;
+								for(i=workX+1; i < wSide; i++) {
+									if(pqrOut.lpbQrSquare[workY+1][i] == 0) {
+										workY++;
+										workX = i;
 										hflg = 1;
 										break;
-									}else if(pqrOut.lpbQrSquare[wsy][i] == 0){
-										wsx = i;
+									}else if(pqrOut.lpbQrSquare[workY][i] == 0){
+										workX = i;
 										break;
 									}
 								}
 								if (i >= wSide) {
 									for(i=wSide-1; i >= 0; i--) {
-										if(pqrOut.lpbQrSquare[wsy - 1][i] == 0) {
-											wsy--;
-											wsx = i;
+										if(pqrOut.lpbQrSquare[workY - 1][i] == 0) {
+											workY--;
+											workX = i;
 											hflg = 1;
 											dof = 1;
 											break;
-										}else if(pqrOut.lpbQrSquare[wsy - 2][i] == 0) {
-											wsy -= 2;
-											wsx = i;
+										}else if(pqrOut.lpbQrSquare[workY - 2][i] == 0) {
+											workY -= 2;
+											workX = i;
 											hflg = 0;
 											dof = 1;
-											if (wsy == 5) {
+											if (workY == 5) {
 												// 縦のタイミングパターンは飛ばす
 												hflg = 1;
 											}

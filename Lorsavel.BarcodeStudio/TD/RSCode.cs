@@ -271,7 +271,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			uint i = 0;		// ループ用変数
 			uint index, cnts = 0;	// 作業用
 			byte[] pRsCode;		// 作業用
-			byte dmy;	// 作業用
+			byte padByte;	// 作業用
 
 			//ブロックが無い
 			if (pRSBlock == null)
@@ -304,7 +304,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			}
 
 			//埋め草コードワード
-			dmy = 0xEC;
+			padByte = 0xEC;
 
 			//残りがあれば処理をする
 			for (i = 0; i < _RSCode.Get_RSCodeInstance().NumOfModel1Remains[pqrOut.dwType][pqrIn.Level]; i++)
@@ -312,17 +312,17 @@ namespace Lorsavel.BarcodeStudio.TD
 				
 				// Pad codewords alternate 0xEC and 0x11, starting with 0xEC. Their count comes
 				// from NumOfModel1Remains for this type and level.
-				if (dmy == 0x11)
+				if (padByte == 0x11)
 				{
-					pRsCode[cnts] = dmy;
+					pRsCode[cnts] = padByte;
 					cnts++;
-					dmy = 0xEC;
+					padByte = 0xEC;
 				}
 				else
 				{
-					pRsCode[cnts] = dmy;
+					pRsCode[cnts] = padByte;
 					cnts = cnts + 1;
-					dmy = 0x11;
+					padByte = 0x11;
 				}
 			}
 			return 0;
