@@ -218,7 +218,7 @@ namespace Lorsavel.BarcodeStudio.TD
             {
                 do
                 {
-                    if (Convert.ToBoolean(MCWCheckSuuji(Code[dwDummy_Code_Offset])))
+                    if (MCWCheckSuuji(Code[dwDummy_Code_Offset]) != 0)
                     {
                         dwCount++;
                         dwCodeSize--;
@@ -233,7 +233,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     dwRetCode = 101;
                     break;
                 }
-                while (Convert.ToBoolean(dwCodeSize));
+                while (dwCodeSize != 0);
 
                 // Numeric cost: 10 bits per three digits, plus 7 or 4 for a remainder of 2 or 1.
                 // Then the count field (10/12/14) and the 4-bit mode indicator are added. For
@@ -297,7 +297,7 @@ namespace Lorsavel.BarcodeStudio.TD
             {
                 do
                 {
-                    if (!Convert.ToBoolean(MCWCheckEisuuji(Code[dwDummy_Code_Offset])))
+                    if (MCWCheckEisuuji(Code[dwDummy_Code_Offset]) == 0)
                     {
                         if ((pqrIn.Flags != _Common.Get_CommonInstance().QR_FLAG_FNC1) || (Code[dwDummy_Code_Offset] != 29))
                         {
@@ -306,7 +306,7 @@ namespace Lorsavel.BarcodeStudio.TD
                         }
                     }
 
-                    if ((pqrIn.Mode == 0) && Convert.ToBoolean(MCWChangeMode_JIS9_4_c(ref Code, ref dwDummy_Code_Offset, dwSymbolType)))
+                    if ((pqrIn.Mode == 0) && (MCWChangeMode_JIS9_4_c(ref Code, ref dwDummy_Code_Offset, dwSymbolType) != 0))
                     {
                         dwRetCode = 101;
                         break;
@@ -328,13 +328,13 @@ namespace Lorsavel.BarcodeStudio.TD
                         dwCount++;
                     }
                 }
-                while (Convert.ToBoolean(dwCodeSize));
+                while (dwCodeSize != 0);
 
                 // Alphanumeric cost: 11 bits per pair plus 6 for an odd last character, then the
                 // count field and mode indicator. For example, 5 characters at version 1 give 22 +
                 // 6 + 9 + 4 = 41 bits.
                 dwBitCount += dwCount / 2 * 11;
-                if (Convert.ToBoolean(dwCount % 2))
+                if ((dwCount % 2) != 0)
                 {
                     dwBitCount += 6;
                 }
@@ -392,13 +392,13 @@ namespace Lorsavel.BarcodeStudio.TD
                 {
                     if (pqrIn.Mode == 0)
                     {
-                        if (Convert.ToBoolean(MCWChangeMode_JIS9_3_b(ref Code, ref dwDummy_Code_Offset, dwSymbolType)))
+                        if (MCWChangeMode_JIS9_3_b(ref Code, ref dwDummy_Code_Offset, dwSymbolType) != 0)
                         {
                             dwRetCode = 101;
                             break;
                         }
 
-                        if (Convert.ToBoolean(MCWChangeMode_JIS9_3_c(ref Code, ref dwDummy_Code_Offset, dwSymbolType)))
+                        if (MCWChangeMode_JIS9_3_c(ref Code, ref dwDummy_Code_Offset, dwSymbolType) != 0)
                         {
                             dwRetCode = 101;
                             break;
@@ -468,7 +468,7 @@ namespace Lorsavel.BarcodeStudio.TD
             {
                 do
                 {
-                    if (Convert.ToBoolean(MCWCheckKanji(Code[dwDummy_Code_Offset])))
+                    if (MCWCheckKanji(Code[dwDummy_Code_Offset]) != 0)
                     {
                         if (dwCodeSize < 2)
                         {
@@ -489,7 +489,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     dwRetCode = 101;
                     break;
                 }
-                while (Convert.ToBoolean(dwCodeSize));
+                while (dwCodeSize != 0);
 
                 if (dwRetCode != 1)
                 {
@@ -627,12 +627,12 @@ namespace Lorsavel.BarcodeStudio.TD
                 // Digits are packed three at a time into 10 bits. A final group of 1 or 2 digits
                 // uses 4 or 7 bits. For example, "12345" becomes 123 in 10 bits plus 45 in 7 bits,
                 // for 17 bits in total.
-                while (Convert.ToBoolean(dwCodeSize))
+                while (dwCodeSize != 0)
                 {
                     dwValue = 0;
                     if (dwCodeSize == 1)
                     {
-                        if (!Convert.ToBoolean(MCWCheckSuuji(Code[dwDummy_Code_Offset])))
+                        if (MCWCheckSuuji(Code[dwDummy_Code_Offset]) == 0)
                         {
                             dwRetCode = 101;
                             break;
@@ -646,13 +646,13 @@ namespace Lorsavel.BarcodeStudio.TD
 
                     if (dwCodeSize == 2)
                     {
-                        if (!Convert.ToBoolean(MCWCheckSuuji(Code[dwDummy_Code_Offset])))
+                        if (MCWCheckSuuji(Code[dwDummy_Code_Offset]) == 0)
                         {
                             dwRetCode = 101;
                             break;
                         }
 
-                        if (!Convert.ToBoolean(MCWCheckSuuji(Code[dwDummy_Code_Offset + 1])))
+                        if (MCWCheckSuuji(Code[dwDummy_Code_Offset + 1]) == 0)
                         {
                             // The second of the last two characters is not a digit, so only the
                             // first digit is emitted (4 bits). The 101 code tells the auto-mode
@@ -676,7 +676,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     int i;
                     for (i = 0; i < 3; i++)
                     {
-                        if (!Convert.ToBoolean(MCWCheckSuuji(Code[dwDummy_Code_Offset])))
+                        if (MCWCheckSuuji(Code[dwDummy_Code_Offset]) == 0)
                         {
                             // A non-digit in the middle of a triple ends the numeric run. The
                             // digits already read are re-emitted as a short group (4 or 7 bits). i
@@ -727,7 +727,7 @@ namespace Lorsavel.BarcodeStudio.TD
 
                     for (i = 9; i >= 0; i--)
                     {
-                        if (Convert.ToBoolean(dwValue & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[i]))
+                        if ((dwValue & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[i]) != 0)
                         {
                             lpbCodeWord[dwDummy_lpbCodeWord_Offset] |= (byte)_CodeWord.Get_CodeWordInstance().dwMaskByte[dwMaskByteCnt];
                         }
@@ -745,7 +745,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 // digits divided evenly into triples.
                 for (int i = nLastBitCnt - 1; i >= 0; i--)
                 {
-                    if (Convert.ToBoolean(dwValue & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[i]))
+                    if ((dwValue & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[i]) != 0)
                     {
                         lpbCodeWord[dwDummy_lpbCodeWord_Offset] |= (byte)_CodeWord.Get_CodeWordInstance().dwMaskByte[dwMaskByteCnt];
                     }
@@ -767,7 +767,7 @@ namespace Lorsavel.BarcodeStudio.TD
             uint dwMaskByteCnt_1 = pdwMaskByteCnt;
             for (int j = 3; j >= 0; j--)
             {
-                if (Convert.ToBoolean(1 & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[j]))
+                if ((1 & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[j]) != 0)
                 {
                     lpbCodeWord_1[dwDummy_lpbCodeWord_Offset_1] |= (byte)_CodeWord.Get_CodeWordInstance().dwMaskByte[dwMaskByteCnt_1];
                 }
@@ -785,7 +785,7 @@ namespace Lorsavel.BarcodeStudio.TD
             int EisuujiBitCnt = (int)MCWCalcCharCnt(pqrIn.Type, 10, 12, 14);
             for (int j = EisuujiBitCnt - 1; j >= 0; j--)
             {
-                if (Convert.ToBoolean(dwCount & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[j]))
+                if ((dwCount & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[j]) != 0)
                 {
                     lpbCodeWord_1[dwDummy_lpbCodeWord_Offset_1] |= (byte)_CodeWord.Get_CodeWordInstance().dwMaskByte[dwMaskByteCnt_1];
                 }
@@ -850,13 +850,13 @@ namespace Lorsavel.BarcodeStudio.TD
                 // Alphanumeric pairs are packed as first*45 + second in 11 bits. A single trailing
                 // character takes 6 bits. Values come from bChangeEisuujiCode indexed by character
                 // code minus 32.
-                while (Convert.ToBoolean(dwCodeSize))
+                while (dwCodeSize != 0)
                 {
                     dwValue = 0;
 
                     if (dwCodeSize == 1)
                     {
-                        if (!Convert.ToBoolean(MCWCheckEisuuji(Code[dwDummy_Code_Offset])))
+                        if (MCWCheckEisuuji(Code[dwDummy_Code_Offset]) == 0)
                         {
                             if ((pqrIn.Flags != _Common.Get_CommonInstance().QR_FLAG_FNC1) || (Code[dwDummy_Code_Offset] != 29))
                             {
@@ -896,7 +896,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     int i;
                     for (i = 0; i < 2; i++)
                     {
-                        if (!Convert.ToBoolean(MCWCheckEisuuji(Code[dwDummy_Code_Offset])))
+                        if (MCWCheckEisuuji(Code[dwDummy_Code_Offset]) == 0)
                         {
                             if ((pqrIn.Flags != _Common.Get_CommonInstance().QR_FLAG_FNC1) || (Code[dwDummy_Code_Offset] != 29))
                             {
@@ -922,7 +922,7 @@ namespace Lorsavel.BarcodeStudio.TD
                         // In automatic mode, a run of digits long enough is worth switching to
                         // numeric. The pair is cut short, and a first character already read is
                         // emitted alone in 6 bits.
-                        if ((pqrIn.Mode == 0) && Convert.ToBoolean(MCWChangeMode_JIS9_4_c(ref Code, ref dwDummy_Code_Offset, dwSymbolType)))
+                        if ((pqrIn.Mode == 0) && (MCWChangeMode_JIS9_4_c(ref Code, ref dwDummy_Code_Offset, dwSymbolType) != 0))
                         {
                             if (i == 1)
                             {
@@ -990,7 +990,7 @@ namespace Lorsavel.BarcodeStudio.TD
 
                     for (i = 10; i >= 0; i--)
                     {
-                        if (Convert.ToBoolean(dwValue & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[i]))
+                        if ((dwValue & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[i]) != 0)
                         {
                             lpbCodeWord[dwDummy_lpbCodeWord_Offset] |= (byte)_CodeWord.Get_CodeWordInstance().dwMaskByte[dwMaskByteCnt];
                         }
@@ -1006,7 +1006,7 @@ namespace Lorsavel.BarcodeStudio.TD
 
                 for (int i = nLastBitCnt - 1; i >= 0; i--)
                 {
-                    if (Convert.ToBoolean(dwValue & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[i]))
+                    if ((dwValue & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[i]) != 0)
                     {
                         lpbCodeWord[dwDummy_lpbCodeWord_Offset] |= (byte)_CodeWord.Get_CodeWordInstance().dwMaskByte[dwMaskByteCnt];
                     }
@@ -1028,7 +1028,7 @@ namespace Lorsavel.BarcodeStudio.TD
             {
                 // Mode indicator 2 (0010) means alphanumeric. It is ORed into the header bits
                 // skipped at the start.
-                if (Convert.ToBoolean(2 & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[j]))
+                if ((2 & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[j]) != 0)
                 {
                     lpbCodeWord_2[dwDummy_lpbCodeWord_Offset_1] |= (byte)_CodeWord.Get_CodeWordInstance().dwMaskByte[dwMaskByteCnt_1];
                 }
@@ -1044,7 +1044,7 @@ namespace Lorsavel.BarcodeStudio.TD
             int EisuujiBitCnt = (int)MCWCalcCharCnt(pqrIn.Type, 9, 11, 13);
             for (int j = EisuujiBitCnt - 1; j >= 0; j--)
             {
-                if (Convert.ToBoolean(dwCount & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[j]))
+                if ((dwCount & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[j]) != 0)
                 {
                     lpbCodeWord_2[dwDummy_lpbCodeWord_Offset_1] |= (byte)_CodeWord.Get_CodeWordInstance().dwMaskByte[dwMaskByteCnt_1];
                 }
@@ -1103,7 +1103,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     }
                 }
 
-                while (Convert.ToBoolean(dwCodeSize))
+                while (dwCodeSize != 0)
                 {
                     uint dwValue = 0;
                     // In automatic mode, the byte run stops before a digit run or alphanumeric run
@@ -1111,13 +1111,13 @@ namespace Lorsavel.BarcodeStudio.TD
                     // for the caller to encode in the other mode.
                     if (pqrIn.Mode == 0)
                     {
-                        if (Convert.ToBoolean(MCWChangeMode_JIS9_3_b(ref Code, ref dwDummy_Code_Offset, dwSymbolType)))
+                        if (MCWChangeMode_JIS9_3_b(ref Code, ref dwDummy_Code_Offset, dwSymbolType) != 0)
                         {
                             dwRetCode = 101;
                             break;
                         }
 
-                        if (Convert.ToBoolean(MCWChangeMode_JIS9_3_c(ref Code, ref dwDummy_Code_Offset, dwSymbolType)))
+                        if (MCWChangeMode_JIS9_3_c(ref Code, ref dwDummy_Code_Offset, dwSymbolType) != 0)
                         {
                             dwRetCode = 101;
                             break;
@@ -1134,7 +1134,7 @@ namespace Lorsavel.BarcodeStudio.TD
 
                     for (int i = 7; i >= 0; i--)
                     {
-                        if (Convert.ToBoolean(dwValue & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[i]))
+                        if ((dwValue & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[i]) != 0)
                         {
                             lpbCodeWord[dwDummy_lpbCodeWord_Offset] |= (byte)_CodeWord.Get_CodeWordInstance().dwMaskByte[dwMaskByteCnt];
                         }
@@ -1156,7 +1156,7 @@ namespace Lorsavel.BarcodeStudio.TD
             for (int j = 3; j >= 0; j--)
             {
                 // Mode indicator 4 (0100) means 8-bit byte mode.
-                if (Convert.ToBoolean(4 & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[j]))
+                if ((4 & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[j]) != 0)
                 {
                     lpbCodeWord_2[dwDummy_lpbCodeWord_Offset_1] |= (byte)_CodeWord.Get_CodeWordInstance().dwMaskByte[dwMaskByteCnt_1];
                 }
@@ -1172,7 +1172,7 @@ namespace Lorsavel.BarcodeStudio.TD
             int BitCnt_1 = (int)MCWCalcCharCnt(pqrIn.Type, 8, 16, 16);
             for (int j = BitCnt_1 - 1; j >= 0; j--)
             {
-                if (Convert.ToBoolean(dwCount & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[j]))
+                if ((dwCount & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[j]) != 0)
                 {
                     lpbCodeWord_2[dwDummy_lpbCodeWord_Offset_1] |= (byte)_CodeWord.Get_CodeWordInstance().dwMaskByte[dwMaskByteCnt_1];
                 }
@@ -1231,10 +1231,10 @@ namespace Lorsavel.BarcodeStudio.TD
                     }
                 }
 
-                while (Convert.ToBoolean(dwCodeSize))
+                while (dwCodeSize != 0)
                 {
                     uint dwValue = 0;
-                    if (!Convert.ToBoolean(MCWCheckKanji(Code[dwDummy_Code_Offset])))
+                    if (MCWCheckKanji(Code[dwDummy_Code_Offset]) == 0)
                     {
                         dwRetCode = 101;
                         break;
@@ -1275,7 +1275,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     // A kanji character is always written as 13 bits, most significant bit first.
                     for (int i = 12; i >= 0; i--)
                     {
-                        if (Convert.ToBoolean(dwValue & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[i]))
+                        if ((dwValue & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[i]) != 0)
                         {
                             lpbCodeWord[dwDummy_lpbCodeWord_Offset] |= (byte)_CodeWord.Get_CodeWordInstance().dwMaskByte[dwMaskByteCnt];
                         }
@@ -1297,7 +1297,7 @@ namespace Lorsavel.BarcodeStudio.TD
             for (int j = 3; j >= 0; j--)
             {
                 // Mode indicator 8 (1000) means kanji.
-                if (Convert.ToBoolean(8 & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[j]))
+                if ((8 & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[j]) != 0)
                 {
                     lpbCodeWord_2[dwDummy_lpbCodeWord_Offset_1] |= (byte)_CodeWord.Get_CodeWordInstance().dwMaskByte[dwMaskByteCnt_1];
                 }
@@ -1313,7 +1313,7 @@ namespace Lorsavel.BarcodeStudio.TD
             int BitCnt_1 = (int)MCWCalcCharCnt(pqrIn.Type, 8, 10, 12);
             for (int j = BitCnt_1 - 1; j >= 0; j--)
             {
-                if (Convert.ToBoolean(dwCount & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[j]))
+                if ((dwCount & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[j]) != 0)
                 {
                     lpbCodeWord_2[dwDummy_lpbCodeWord_Offset_1] |= (byte)_CodeWord.Get_CodeWordInstance().dwMaskByte[dwMaskByteCnt_1];
                 }
@@ -1356,13 +1356,13 @@ namespace Lorsavel.BarcodeStudio.TD
                 {
                     case 0:
                         nStep = 1;
-                        if (!Convert.ToBoolean(MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset])))
+                        if (MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) == 0)
                         {
-                            if (!Convert.ToBoolean(MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset])) && !Convert.ToBoolean(MCWCheckEisuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset])))
+                            if ((MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) == 0) && (MCWCheckEisuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) == 0))
                             {
                                 nStep = 2;
                             }
-                            else if (Convert.ToBoolean(MCWCheckEisuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset])) && !Convert.ToBoolean(MCWCheckSuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset])))
+                            else if ((MCWCheckEisuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) != 0) && (MCWCheckSuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) == 0))
                             {
                                 // An alphanumeric, non-digit start opens alphanumeric mode only if
                                 // 6, 7 or 8 alphanumerics follow, or the run ends next to kanji or
@@ -1376,14 +1376,14 @@ namespace Lorsavel.BarcodeStudio.TD
                                         break;
                                     }
 
-                                    if (!Convert.ToBoolean(MCWCheckEisuuji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)])))
+                                    if (MCWCheckEisuuji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)]) == 0)
                                     {
                                         k = 0;
                                         break;
                                     }
                                 }
 
-                                if (Convert.ToBoolean(k) || Convert.ToBoolean(MCWCheckKanji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)])) || Convert.ToBoolean(MCWCheckEisuuji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)])))
+                                if ((k != 0) || (MCWCheckKanji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)]) != 0) || (MCWCheckEisuuji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)]) != 0))
                                 {
                                     nStep = 3;
                                 }
@@ -1392,7 +1392,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                     nStep = 2;
                                 }
                             }
-                            else if (Convert.ToBoolean(MCWCheckSuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset])))
+                            else if (MCWCheckSuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) != 0)
                             {
                                 // A leading digit run shorter than 4 or 5 that then meets a
                                 // byte-only character goes to byte mode. A longer run is tested
@@ -1407,14 +1407,14 @@ namespace Lorsavel.BarcodeStudio.TD
                                         break;
                                     }
 
-                                    if (!Convert.ToBoolean(MCWCheckSuuji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)])))
+                                    if (MCWCheckSuuji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)]) == 0)
                                     {
                                         k = 0;
                                         break;
                                     }
                                 }
 
-                                if (!Convert.ToBoolean(k) && !Convert.ToBoolean(MCWCheckKanji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)])) && !Convert.ToBoolean(MCWCheckEisuuji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)])))
+                                if ((k == 0) && (MCWCheckKanji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)]) == 0) && (MCWCheckEisuuji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)]) == 0))
                                 {
                                     nStep = 2;
                                 }
@@ -1429,14 +1429,14 @@ namespace Lorsavel.BarcodeStudio.TD
                                             break;
                                         }
 
-                                        if (!Convert.ToBoolean(MCWCheckSuuji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)])))
+                                        if (MCWCheckSuuji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)]) == 0)
                                         {
                                             k = 0;
                                             break;
                                         }
                                     }
 
-                                    if (Convert.ToBoolean(k) || Convert.ToBoolean(MCWCheckSuuji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)])) || !Convert.ToBoolean(MCWCheckEisuuji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)])))
+                                    if ((k != 0) || (MCWCheckSuuji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)]) != 0) || (MCWCheckEisuuji(pqrIn.Code[(uint)(pqrIn.Dummy_Code_Offset + i)]) == 0))
                                     {
                                         nStep = 4;
                                     }
@@ -1451,7 +1451,7 @@ namespace Lorsavel.BarcodeStudio.TD
                         break;
 
                     case 1:
-                        if (Convert.ToBoolean(MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset])))
+                        if (MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) != 0)
                         {
                             k = 1;
                             if (dwCountOrMake == 0)
@@ -1482,7 +1482,7 @@ namespace Lorsavel.BarcodeStudio.TD
                         break;
 
                     case 2:
-                        if (!Convert.ToBoolean(MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset])) && !Convert.ToBoolean(MCWCheckEisuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset])) || (Convert.ToBoolean(MCWCheck8bit(pqrIn.Code[pqrIn.Dummy_Code_Offset])) && (k == 0)))
+                        if ((MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) == 0) && (MCWCheckEisuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) == 0) || ((MCWCheck8bit(pqrIn.Code[pqrIn.Dummy_Code_Offset]) != 0) && (k == 0)))
                         {
                             k = 1;
                             if (dwCountOrMake == 0)
@@ -1498,15 +1498,15 @@ namespace Lorsavel.BarcodeStudio.TD
                             {
                                 nStep = 5;
                             }
-                            else if (Convert.ToBoolean(MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset])))
+                            else if (MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) != 0)
                             {
                                 nStep = 1;
                             }
-                            else if (Convert.ToBoolean(MCWChangeMode_JIS9_3_b(ref pqrIn.Code, ref pqrIn.Dummy_Code_Offset, dwTypeTmp)))
+                            else if (MCWChangeMode_JIS9_3_b(ref pqrIn.Code, ref pqrIn.Dummy_Code_Offset, dwTypeTmp) != 0)
                             {
                                 nStep = 4;
                             }
-                            else if (!Convert.ToBoolean(MCWChangeMode_JIS9_3_c(ref pqrIn.Code, ref pqrIn.Dummy_Code_Offset, dwTypeTmp)))
+                            else if (MCWChangeMode_JIS9_3_c(ref pqrIn.Code, ref pqrIn.Dummy_Code_Offset, dwTypeTmp) == 0)
                             {
                                 nStep = 2;
                             }
@@ -1523,7 +1523,7 @@ namespace Lorsavel.BarcodeStudio.TD
                         break;
 
                     case 3:
-                        if (!Convert.ToBoolean(MCWCheckSuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset])) && Convert.ToBoolean(MCWCheckEisuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset])) || (Convert.ToBoolean(MCWCheckEisuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset])) && (k == 0)))
+                        if ((MCWCheckSuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) == 0) && (MCWCheckEisuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) != 0) || ((MCWCheckEisuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) != 0) && (k == 0)))
                         {
                             k = 1;
                             if (dwCountOrMake == 0)
@@ -1539,11 +1539,11 @@ namespace Lorsavel.BarcodeStudio.TD
                             {
                                 nStep = 5;
                             }
-                            else if (Convert.ToBoolean(MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset])))
+                            else if (MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) != 0)
                             {
                                 nStep = 1;
                             }
-                            else if (!Convert.ToBoolean(MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset])) && !Convert.ToBoolean(MCWCheckEisuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset])) || !Convert.ToBoolean(MCWChangeMode_JIS9_4_c(ref pqrIn.Code, ref pqrIn.Dummy_Code_Offset, dwTypeTmp)))
+                            else if ((MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) == 0) && (MCWCheckEisuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) == 0) || (MCWChangeMode_JIS9_4_c(ref pqrIn.Code, ref pqrIn.Dummy_Code_Offset, dwTypeTmp) == 0))
                             {
                                 nStep = 2;
                             }
@@ -1560,7 +1560,7 @@ namespace Lorsavel.BarcodeStudio.TD
                         break;
 
                     case 4:
-                        if (Convert.ToBoolean(MCWCheckSuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset])))
+                        if (MCWCheckSuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) != 0)
                         {
                             k = 1;
                             if (dwCountOrMake == 0)
@@ -1576,11 +1576,11 @@ namespace Lorsavel.BarcodeStudio.TD
                             {
                                 nStep = 5;
                             }
-                            else if (Convert.ToBoolean(MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset])))
+                            else if (MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) != 0)
                             {
                                 nStep = 1;
                             }
-                            else if (!Convert.ToBoolean(MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset])) && !Convert.ToBoolean(MCWCheckEisuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset])) || !Convert.ToBoolean(MCWCheckEisuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset])) || !Convert.ToBoolean(MCWCheckSuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset])))
+                            else if ((MCWCheckKanji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) == 0) && (MCWCheckEisuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) == 0) || (MCWCheckEisuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) == 0) || (MCWCheckSuuji(pqrIn.Code[pqrIn.Dummy_Code_Offset]) == 0))
                             {
                                 nStep = 2;
                             }
@@ -1913,7 +1913,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     }
 
                     pqrOut.dwCodeWord = dwCntBit_Tmp / 8;
-                    if (Convert.ToBoolean(dwCntBit_Tmp % 8))
+                    if ((dwCntBit_Tmp % 8) != 0)
                     {
                         pqrOut.dwCodeWord++;
                     }
@@ -1946,7 +1946,7 @@ namespace Lorsavel.BarcodeStudio.TD
                         int i;
                         for (i = 19; i >= 0; i--)
                         {
-                            if (Convert.ToBoolean(dwCode & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[i]))
+                            if ((dwCode & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[i]) != 0)
                             {
                                 lpbCode[dwCodePos] |= (byte)_CodeWord.Get_CodeWordInstance().dwMaskByte[dwMaskByteCnt];
                             }
@@ -1972,7 +1972,7 @@ namespace Lorsavel.BarcodeStudio.TD
                         int i;
                         for (i = 3; i >= 0; i--)
                         {
-                            if (Convert.ToBoolean(dwCode & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[i]))
+                            if ((dwCode & _CodeWord.Get_CodeWordInstance().dwBitChangerMask[i]) != 0)
                             {
                                 lpbCode[dwCodePos] |= (byte)_CodeWord.Get_CodeWordInstance().dwMaskByte[dwMaskByteCnt];
                             }
@@ -2089,7 +2089,7 @@ namespace Lorsavel.BarcodeStudio.TD
                             int l;
                             for (l = 0; l < dwDiff; l++)
                             {
-                                if (!Convert.ToBoolean(l % 2))
+                                if ((l % 2) == 0)
                                 {
                                     // Each Model 1 pad codeword straddles two bytes: the low
                                     // nibble of one byte and the high nibble of the next. 0xE in
@@ -2114,7 +2114,7 @@ namespace Lorsavel.BarcodeStudio.TD
                             int l;
                             for (l = 0; l < dwDiff; l++)
                             {
-                                if (!Convert.ToBoolean(l % 2))
+                                if ((l % 2) == 0)
                                 {
                                     // Model 2 pad codewords alternate 236 and 17 (0x11), as the QR
                                     // standard requires, starting with 236 right after the aligned

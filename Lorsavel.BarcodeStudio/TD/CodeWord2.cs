@@ -56,7 +56,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			// character, so its second byte is skipped and the pair counts once.
 			for (dwMax = 0; dwMax < pqrIn.CodeSize; dwMax++)
 			{
-				if (Convert.ToBoolean(cw.MCWCheckKanji(temp[dwMax])))
+				if (cw.MCWCheckKanji(temp[dwMax]) != 0)
 				{
 					dwMax++;
 				}
@@ -77,7 +77,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				}
 			}
 			dwDummyPos = dwTotal % pqrIn.SegmentTotal;
-			if (Convert.ToBoolean(dwDummyPos))
+			if (dwDummyPos != 0)
 			{
 				dwWork = pqrIn.Dummy_Code_Offset;
 
@@ -93,9 +93,9 @@ namespace Lorsavel.BarcodeStudio.TD
 					{
 						for (n = 0; n < nLen[dwMax] - (_Define.QR_NUMERIC_SEGMENT_MIN - 1); n++)
 						{
-							if ((Convert.ToBoolean(cw.MCWCheckSuuji(temp[n + dwWork])))
-								&& (Convert.ToBoolean(cw.MCWCheckSuuji(temp[n + 1 + dwWork])))
-								&& (Convert.ToBoolean(cw.MCWCheckSuuji(temp[n + 2 + dwWork]))))
+							if ((cw.MCWCheckSuuji(temp[n + dwWork]) != 0)
+								&& (cw.MCWCheckSuuji(temp[n + 1 + dwWork]) != 0)
+								&& (cw.MCWCheckSuuji(temp[n + 2 + dwWork]) != 0))
 							{
 								nLen[dwMax]++;
 								dwDummyPos--;
@@ -103,7 +103,7 @@ namespace Lorsavel.BarcodeStudio.TD
 							}
 							// Steps over the second byte of a two-byte character so the scan stays
 							// on character boundaries.
-							if (Convert.ToBoolean(cw.MCWCheckKanji(temp[n + dwWork])))
+							if (cw.MCWCheckKanji(temp[n + dwWork]) != 0)
 							{
 								n++;
 							}
@@ -127,14 +127,14 @@ namespace Lorsavel.BarcodeStudio.TD
 					{
 						for (n = 0; n < nLen[dwMax] - (_Define.QR_ALPHANUMERIC_SEGMENT_MIN - 1); n++)
 						{
-							if ((Convert.ToBoolean(cw.MCWCheckEisuuji(temp[n + dwWork])))
-								&& (Convert.ToBoolean(cw.MCWCheckEisuuji(temp[n + 1 + dwWork]))))
+							if ((cw.MCWCheckEisuuji(temp[n + dwWork]) != 0)
+								&& (cw.MCWCheckEisuuji(temp[n + 1 + dwWork]) != 0))
 							{
 								nLen[dwMax]++;
 								dwDummyPos--;
 								break;
 							}
-							if (Convert.ToBoolean(cw.MCWCheckKanji(temp[n + dwWork])))
+							if (cw.MCWCheckKanji(temp[n + dwWork]) != 0)
 							{
 								n++;
 							}
@@ -173,7 +173,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				// adds one to nLen[i] and skips its second byte.
 				for (dwMax = 0; dwMax < nLen[i]; dwMax++)
 				{
-					if (Convert.ToBoolean(cw.MCWCheckKanji(temp[dwSegPos.Offset + dwMax + dwWork])))
+					if (cw.MCWCheckKanji(temp[dwSegPos.Offset + dwMax + dwWork]) != 0)
 					{
 						n++;
 						dwMax++;
@@ -325,7 +325,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			// 合計文字数を数える
 			for (dwMax = 0; dwMax < pqrIn.CodeSize; dwMax++)
 			{
-				if (Convert.ToBoolean(cw.MCWCheckKanji(pSJIS[dwMax])))
+				if (cw.MCWCheckKanji(pSJIS[dwMax]) != 0)
 				{
 					dwMax++;
 				}
@@ -363,7 +363,7 @@ namespace Lorsavel.BarcodeStudio.TD
 					i = j = 0;
 					while (i < nLen[dwMax])
 					{
-						if (Convert.ToBoolean(cw.MCWCheckKanji(pSJIS[dwDummyPos + j])))
+						if (cw.MCWCheckKanji(pSJIS[dwDummyPos + j]) != 0)
 						{
 							qrWrkIn.CodeSize++;
 							j++;
@@ -375,7 +375,7 @@ namespace Lorsavel.BarcodeStudio.TD
 					loopFlag = 1;
 					backLen = qrWrkIn.CodeSize;
 
-					while (Convert.ToBoolean(loopFlag))
+					while (loopFlag != 0)
 					{
 						if (dwTotal <= 0)
 						{
@@ -384,7 +384,7 @@ namespace Lorsavel.BarcodeStudio.TD
 						qrWrkIn.CodeSize++;
 						// A two-byte character grows the byte size by two while the character
 						// count grows by one.
-						if (Convert.ToBoolean(cw.MCWCheckKanji(pSJIS[dwDummyPos + qrWrkIn.CodeSize - 1])))
+						if (cw.MCWCheckKanji(pSJIS[dwDummyPos + qrWrkIn.CodeSize - 1]) != 0)
 						{
 							qrWrkIn.CodeSize++;
 						}
@@ -412,7 +412,7 @@ namespace Lorsavel.BarcodeStudio.TD
 
 						loopFlag = cw.CheckBitCount(ref qrWrkIn, dwWork);
 
-						if (Convert.ToBoolean(loopFlag))
+						if (loopFlag != 0)
 						{
 							backLen = qrWrkIn.CodeSize;
 						}
@@ -449,7 +449,7 @@ namespace Lorsavel.BarcodeStudio.TD
 						n = 0;
 						for (j = 0; j < nLen[k]; j++)
 						{
-							if (Convert.ToBoolean(cw.MCWCheckKanji(pSJIS[qrSegPos.Offset + j + dwDummyPos])))
+							if (cw.MCWCheckKanji(pSJIS[qrSegPos.Offset + j + dwDummyPos]) != 0)
 							{
 								n++;
 								j++;

@@ -124,7 +124,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			pnEncodeDataSize = 0;
 			nDataTempSize = 0;
 
-			while(System.Convert.ToBoolean(_common.TRUE))
+			while(true)
 			{
 				if(nInputSize <= nRemainderCount)
 				{
@@ -522,7 +522,7 @@ namespace Lorsavel.BarcodeStudio.TD
 										{
 											nValue = Get_Value_Mode(pucInputData[nDataOffset+nTempCount], ref pcMode);
 
-											if((MODE_D == pcMode) && (((nValue < 11) || (nValue > 14)) && (((nValue < 16) || (nValue > 19)) && nValue != 22)) || (MODE_B == pcMode) || (MODE_A == pcMode) || !Convert.ToBoolean(ESCAPE_MODE_A))
+											if((MODE_D == pcMode) && (((nValue < 11) || (nValue > 14)) && (((nValue < 16) || (nValue > 19)) && nValue != 22)) || (MODE_B == pcMode) || (MODE_A == pcMode) || (ESCAPE_MODE_A == 0))
 											{
 												break;
 											}										
@@ -842,7 +842,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			}
 
 			// 데이터가 초과될때까지 진행.
-			while(Convert.ToBoolean(_common.TRUE))
+			while(true)
 			{
 				// 오토모드일 때 어떤 서브모드가 가능한지.
 				// DATA INPUT SIZE
@@ -872,7 +872,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				if(unNumeric >= 13)				
 				{
 					nNumericDataSize = (int)unNumeric * 2;
-					while(Convert.ToBoolean(_common.TRUE))
+					while(true)
 					{
 						pnNumericData = new int[nNumericDataSize];
 						nEncodeTemp = 0;
@@ -966,7 +966,7 @@ namespace Lorsavel.BarcodeStudio.TD
 					if(nNumericDataCount >= 5)	
 					{
 						nDataAddress = (int)nNumericDataCount * 2;
-						while(Convert.ToBoolean(_common.TRUE))
+						while(true)
 						{
 							pnNumericData = new int[nDataAddress];
 							nEncodeTemp = 0;
@@ -1071,7 +1071,7 @@ namespace Lorsavel.BarcodeStudio.TD
 						if((unByte == 1) && (nSubMode == AUTO_SUB_MODE.TEXT))
 						{
 							nDataAddress = (int)unByte*2;
-							while(Convert.ToBoolean(_common.TRUE))
+							while(true)
 							{
 								pnNumericData = new int[nDataAddress];
 								nEncodeTemp = 0;
@@ -1124,7 +1124,7 @@ namespace Lorsavel.BarcodeStudio.TD
 						else
 						{
 							nDataAddress = (int)unByte * 2;
-							while(Convert.ToBoolean(_common.TRUE))
+							while(true)
 							{
 								pnNumericData = new int[nDataAddress];
 								nEncodeTemp = 0;
@@ -1260,7 +1260,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				return nErrorStatus;
 			}
 
-			if(pInfoIn.MacroInfoIn.Use == Convert.ToBoolean(_common.TRUE))
+			if(pInfoIn.MacroInfoIn.Use)
 			{
 				nSegmentCount = pInfoIn.MacroInfoIn.SegmentCount;
 			}
@@ -1276,7 +1276,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			// 최적값의 용이한 계산을 위해서는 배열의 크기는 2배 정도를 주어 진행한다. => 데이터가 input * 2가 최대이므로.
 			nSetSize = nInputSize * 2;
 
-			while(Convert.ToBoolean(_common.TRUE))
+			while(true)
 			{
 				nMaxSize = (int)nSetSize;
 				pnDataBuffer = new int[nMaxSize];
@@ -1329,7 +1329,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				return -142;
 			}
 
-			if(pInfoIn.MacroInfoIn.Use == Convert.ToBoolean(_common.TRUE))
+			if(pInfoIn.MacroInfoIn.Use)
 			{
 				segment.PDFMacroSegment = 0 ;
 				pnMacroTemp = new int[_common.MAX_CODEWORD_NUM];
@@ -1363,9 +1363,9 @@ namespace Lorsavel.BarcodeStudio.TD
 				}
 			}
 
-			if(pInfoIn.MacroInfoIn.Use == Convert.ToBoolean(_common.TRUE))
+			if(pInfoIn.MacroInfoIn.Use)
 			{
-				if(pInfoIn.MacroInfoIn.SegmentCountFlag == Convert.ToBoolean(_common.TRUE))
+				if(pInfoIn.MacroInfoIn.SegmentCountFlag)
 				{
 					// Total = one length codeword per segment + mode codeword + data + full macro
 					// block, plus for each further segment the macro block minus its optional
@@ -1405,7 +1405,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			// the smallest that fits. The original share is kept in nEncodeSizeTemp to choose
 			// the split rule below.
 			nEncodeSizeTemp = nEncodeSize;
-			if((pInfoIn.MacroInfoIn.Use == Convert.ToBoolean(_common.TRUE)) && (nEncodeSize < nMacroSize + 3))
+			if((pInfoIn.MacroInfoIn.Use) && (nEncodeSize < nMacroSize + 3))
 			{
 				nEncodeSize = _common.CODE_WORD_SIZE+_common.FUNC_MODE_SIZE+nMacroSize+1;
 			}
@@ -1452,7 +1452,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			for(int nCount = 0; nCount < nSegmentCount;nCount++)
 			{
 				// 매크로 사용시에
-				if(pInfoIn.MacroInfoIn.Use == Convert.ToBoolean(_common.TRUE))
+				if(pInfoIn.MacroInfoIn.Use)
 				{
 					segment = new PDF417_SEGMENT_CONTROL_INFO();
 					segment.PDFMacroSegment = nCount;
@@ -1628,7 +1628,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				Array.Copy(pnDataTemp, nMacroEncodeSize, pnCodeWordData, nOutputPos, nDataCount);
 				nOutputPos = nOutputPos + nDataCount;
 
-				if(pInfoIn.MacroInfoIn.Use == Convert.ToBoolean(_common.TRUE))
+				if(pInfoIn.MacroInfoIn.Use)
 				{
 					nSegmentTotalSize = _common.CODE_WORD_SIZE + nDataCount + nSegmentMacroSize + nErrorCorrectCodewordNum;
 				}
@@ -1663,7 +1663,7 @@ namespace Lorsavel.BarcodeStudio.TD
 					}
 				}
 				
-				if(pInfoIn.MacroInfoIn.Use == Convert.ToBoolean(_common.TRUE))
+				if(pInfoIn.MacroInfoIn.Use)
 				{
 					// Encode Size 체크
 					if(_common.MAX_CODEWORD_NUM < nSegmentTotalSize + nPadCount)
@@ -1704,7 +1704,7 @@ namespace Lorsavel.BarcodeStudio.TD
 
 				PDF417_Free_Memory(pnCodeWordData);
 
-				if(pInfoIn.MacroInfoIn.Use == Convert.ToBoolean(_common.TRUE))
+				if(pInfoIn.MacroInfoIn.Use)
 				{
 					// 디폴트 값 할당.
 					pInfoOut[nCount].MacroInfoOut.Use = pInfoIn.MacroInfoIn.Use;
@@ -1723,7 +1723,7 @@ namespace Lorsavel.BarcodeStudio.TD
 						{
 							Array.Copy(segment.TimeStamp, pInfoOut[nCount].MacroInfoOut.TimeStamp, _necpdf417.LEN_TIMESTAMP);
 						}
-						if(pInfoIn.MacroInfoIn.FileSize == Convert.ToBoolean(_common.TRUE))
+						if(pInfoIn.MacroInfoIn.FileSize)
 						{
 							pInfoOut[nCount].MacroInfoOut.FileSize = (uint)pInfoIn.InputSize;
 						}
@@ -1731,7 +1731,7 @@ namespace Lorsavel.BarcodeStudio.TD
 						{
 							pInfoOut[nCount].MacroInfoOut.FileSize = (uint)_common.FALSE;
 						}
-						if(pInfoIn.MacroInfoIn.CheckSum == Convert.ToBoolean(_common.TRUE))
+						if(pInfoIn.MacroInfoIn.CheckSum)
 						{
 							pInfoOut[nCount].MacroInfoOut.CheckSum = segment.CheckSum;
 						}
@@ -1753,7 +1753,7 @@ namespace Lorsavel.BarcodeStudio.TD
 
 					pInfoOut[nCount].MacroInfoOut.Position = 1;
 					pInfoOut[nCount].MacroInfoOut.SegmentCount = 1;
-					pInfoOut[nCount].MacroInfoOut.SegmentCountFlag = Convert.ToBoolean(0);
+					pInfoOut[nCount].MacroInfoOut.SegmentCountFlag = false;
 					pInfoOut[nCount].MacroInfoOut.TimeStamp = new byte[_necpdf417.LEN_TIMESTAMP];
 
 					pInfoOut[nCount].MacroInfoOut.FileSize = (uint)Convert.ToInt32(_common.FALSE);

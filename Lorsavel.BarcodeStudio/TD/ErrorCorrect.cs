@@ -258,7 +258,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				
 				level = _common.MODE_AUTO; 
 				// 何回か試行することで、設定出来るｉを取る
-				while (Convert.ToBoolean(_common.TRUE))
+				while (true)
 				{
 					// The search counts up from MODE_AUTO until a level overflows, then steps back
 					// one; this takes MODE_AUTO + 1 to be level 0.

@@ -227,7 +227,7 @@ namespace Lorsavel.BarcodeStudio.TD
             }
 
             // セグメントカウント
-            if (pInfoIn.MacroInfoIn.SegmentCountFlag == Convert.ToBoolean(_common.TRUE))
+            if (pInfoIn.MacroInfoIn.SegmentCountFlag)
             {
                 if (pInfoIn.MacroInfoIn.SegmentCount >= 1 && pInfoIn.MacroInfoIn.SegmentCount <= 99999)
                 {
@@ -316,7 +316,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 pSegmentControlInfo.Optional += 1;
 
                 // タイムスタンプ作成
-                if (!Convert.ToBoolean(string.Compare(pInfoIn.MacroInfoIn.TimeStamp, "AUTO", false)))
+                if (string.Compare(pInfoIn.MacroInfoIn.TimeStamp, "AUTO", false) == 0)
                 {			// ｵｰﾄ
                     // 2038問題対応
                     TimeSpan span = dtime.ToUniversalTime() - dtime_1970;
@@ -578,7 +578,7 @@ namespace Lorsavel.BarcodeStudio.TD
 
             // ファイルサイズ
             if (pSegmentControlInfo.PDFMacroSegment == 0 &&
-                 pInfoIn.MacroInfoIn.FileSize == Convert.ToBoolean(_common.TRUE))
+                 pInfoIn.MacroInfoIn.FileSize)
             {
                 if (nCodeWordNum < _common.MAX_CODEWORD_NUM)
                 {
@@ -629,7 +629,7 @@ namespace Lorsavel.BarcodeStudio.TD
 
             // チェックサム
             if (pSegmentControlInfo.PDFMacroSegment == 0 &&
-                 pInfoIn.MacroInfoIn.CheckSum == Convert.ToBoolean(_common.TRUE))
+                 pInfoIn.MacroInfoIn.CheckSum)
             {
                 if (nCodeWordNum < _common.MAX_CODEWORD_NUM)
                 {
@@ -762,15 +762,15 @@ namespace Lorsavel.BarcodeStudio.TD
             // of position 15 decides whether POLY is XORed in.
             for (bit = 0; bit < 8; bit++)
             {
-                if (Convert.ToBoolean(pusCRCcode & 0x8000)) Flag = 1u;
+                if ((pusCRCcode & 0x8000) != 0) Flag = 1u;
                 else Flag = 0u;
 
                 // The shift carries bit 15 into bit 16, and POLY (0x11021) has that bit too, so the
                 // XOR clears it again and the register keeps to 16 bits.
                 pusCRCcode = pusCRCcode << 1;
-                if (Convert.ToBoolean(ucInputData & inputBitMask)) pusCRCcode = pusCRCcode + 1;
+                if ((ucInputData & inputBitMask) != 0) pusCRCcode = pusCRCcode + 1;
 
-                if (Convert.ToBoolean(Flag)) pusCRCcode = (uint)((uint)pusCRCcode ^ _common.POLY);
+                if (Flag != 0) pusCRCcode = (uint)((uint)pusCRCcode ^ _common.POLY);
                 inputBitMask >>= 1;
             }
 
@@ -791,11 +791,11 @@ namespace Lorsavel.BarcodeStudio.TD
             // affects the result.
             for (bit = 0; bit < 16; bit++)
             {
-                if (Convert.ToBoolean(pusCRCcode & 0x8000)) Flag = 1u;
+                if ((pusCRCcode & 0x8000) != 0) Flag = 1u;
                 else Flag = 0u;
 
                 pusCRCcode = pusCRCcode << 1;
-                if (Convert.ToBoolean(Flag)) pusCRCcode = (uint)((uint)pusCRCcode ^ _common.POLY);
+                if (Flag != 0) pusCRCcode = (uint)((uint)pusCRCcode ^ _common.POLY);
             }
 
             return 0;

@@ -181,7 +181,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 case 0x01:
                 case 0x04:
                     //	1)マクロ情報あり？
-                    if (pIn.MacroInfoIn.Use == true)
+                    if (pIn.MacroInfoIn.Use)
                     {
                         // nCnt is both the number of output buffers and the count returned through
                         // index.
@@ -510,7 +510,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			pdfiiLibInfoIn.MacroInfoIn = pMacroIn;
 
 			//マクロ情報は使わない
-			pdfiiLibInfoIn.MacroInfoIn.Use = System.Convert.ToBoolean(_Common_PDF417.Get_CommonInstance().FALSE);
+			pdfiiLibInfoIn.MacroInfoIn.Use = false;
 
 			// Whatever the caller passed, the copy keeps macro use off and a single segment.
 			pdfiiLibInfoIn.MacroInfoIn.SegmentCount = 1; //デフォルトで1。
