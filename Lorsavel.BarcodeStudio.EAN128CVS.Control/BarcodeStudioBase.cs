@@ -139,7 +139,7 @@ namespace Lorsavel.BarcodeStudio.EAN128CVS.Control
 			switch (pb)
 			{
 				case GraphicsUnit.Display:
-					tmpvar = var / (decimal)75 ; 
+					tmpvar = var / 75; 
 					break;
 				case GraphicsUnit.Pixel:
 					// DPI must not be zero here, because decimal division by zero throws
@@ -147,13 +147,13 @@ namespace Lorsavel.BarcodeStudio.EAN128CVS.Control
 					tmpvar = var / (decimal)DPI; 
 					break;
 				case GraphicsUnit.Point:
-					tmpvar = var / (decimal)72 ; 
+					tmpvar = var / 72; 
 					break;
 				case GraphicsUnit.Inch:
 					tmpvar = var ; 
 					break;
 				case GraphicsUnit.Document:
-					tmpvar = var / (decimal)300 ; 
+					tmpvar = var / 300; 
 					break;
 				case GraphicsUnit.Millimeter:
 					tmpvar = var / (decimal)25.4 ; 
@@ -166,7 +166,7 @@ namespace Lorsavel.BarcodeStudio.EAN128CVS.Control
 			switch (pa)
 			{
 				case GraphicsUnit.Display:
-					tmpvar *= (decimal)75 ; 
+					tmpvar *= 75; 
 					break;
 				case GraphicsUnit.Pixel:
 					if(bflag)
@@ -181,12 +181,12 @@ namespace Lorsavel.BarcodeStudio.EAN128CVS.Control
 					}
 					break;
 				case GraphicsUnit.Point:
-					tmpvar *= (decimal)72 ;
+					tmpvar *= 72;
 					break;
 				case GraphicsUnit.Inch:
 					break;
 				case GraphicsUnit.Document:
-					tmpvar *= (decimal)300 ; 
+					tmpvar *= 300; 
 					break;
 				case GraphicsUnit.Millimeter:
 					tmpvar *= (decimal)25.4 ; 

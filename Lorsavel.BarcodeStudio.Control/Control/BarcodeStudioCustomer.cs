@@ -24,7 +24,7 @@ namespace Lorsavel.BarcodeStudio.Control
 			InitializeComponent();
 
 			//ユーザーコントロールで使用されるバーコード本体のインスタンスを生成
-			barcode = (Barcode)new CustomerBarcode();
+			barcode = new CustomerBarcode();
 		}
 
 		protected override void Dispose( bool disposing )

@@ -164,7 +164,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			dwSegPos.Offset = 0;
 			dwSegPos.Size = 0;
 
-			for (uint i = 0; i < (uint)pqrIn.SegmentTotal; i++)
+			for (uint i = 0; i < pqrIn.SegmentTotal; i++)
 			{
 				temp = pqrIn.Code;
 				dwWork = pqrIn.Dummy_Code_Offset;
@@ -527,7 +527,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			// Packs the indicator as mode << 16, zero-based index << 12, zero-based total << 8,
 			// and an 8-bit XOR parity of all the data bytes in the low byte; segment 2 of 4 puts 1
 			// and 3 in the two middle nibbles.
-			pRenketuSijisi = (uint)(_Common.QR_MODE_STRUCTURE << 16);
+			pRenketuSijisi = _Common.QR_MODE_STRUCTURE << 16;
 			// Segment and SegmentTotal must be 1..16, or they spill into the neighbouring field.
 			pRenketuSijisi |= ((pqrIn.Segment - 1) << 4 * 3);
 			pRenketuSijisi |= ((pqrIn.SegmentTotal - 1) << 4 * 2);

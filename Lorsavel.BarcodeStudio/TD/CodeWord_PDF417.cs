@@ -945,12 +945,12 @@ namespace Lorsavel.BarcodeStudio.TD
 								continue;
 							}
 							// 연속된 숫자가 13개 이상인 경우는 한계를 넘어간것으로 생각하고
-							nNumericDataCount = (int)(nNumericDataCount - nCount + 1);
-							nDataCount = (nDataCount - (int)nCount + 1);
+							nNumericDataCount = nNumericDataCount - nCount + 1;
+							nDataCount = (nDataCount - nCount + 1);
 							nCount = 0;
 							break;
 						}
-						nSubCount = nDataOffset + (int)nNumericDataCount;
+						nSubCount = nDataOffset + nNumericDataCount;
 
 						if(check.Check_Text_Mode(ref pucInputData, ref nSubCount, 1) != 0)
 						{
@@ -965,7 +965,7 @@ namespace Lorsavel.BarcodeStudio.TD
 					// 텍스처 모드가 5자 이상시.
 					if(nNumericDataCount >= 5)	
 					{
-						nDataAddress = (int)nNumericDataCount * 2;
+						nDataAddress = nNumericDataCount * 2;
 						while(true)
 						{
 							pnNumericData = new int[nDataAddress];
@@ -1725,7 +1725,7 @@ namespace Lorsavel.BarcodeStudio.TD
 						}
 						if(pInfoIn.MacroInfoIn.FileSize)
 						{
-							pInfoOut[nCount].MacroInfoOut.FileSize = (uint)pInfoIn.InputSize;
+							pInfoOut[nCount].MacroInfoOut.FileSize = pInfoIn.InputSize;
 						}
 						else
 						{

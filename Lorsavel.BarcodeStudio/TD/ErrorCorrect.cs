@@ -82,8 +82,8 @@ namespace Lorsavel.BarcodeStudio.TD
 				// Polynomial division mod TOPERRORNUM: each data word plus the top remainder term
 				// feeds back through the generator coefficients, taken from the highest index
 				// down.
-				n = (((int)(pnData[nIndex]))
-				     + ((int)(pnCodeWord[nDataAdd])))
+				n = (pnData[nIndex]
+				     + pnCodeWord[nDataAdd])
 				    % _common.TOPERRORNUM;
 
 				for (j = 0; j < _common.ErrorCorrectCodewordNO[level]; j++)
@@ -106,7 +106,7 @@ namespace Lorsavel.BarcodeStudio.TD
 						nDataAdd += (j + 1);
 						// Shifts the remainder one place down while adding the feedback term, and
 						// the last term gets only the feedback.
-						d = ((int)(pnCodeWord[nDataAdd] + (f))) % _common.TOPERRORNUM;
+						d = (pnCodeWord[nDataAdd] + (f)) % _common.TOPERRORNUM;
 						nDataAdd--;
                         pnCodeWord[nDataAdd] = d;
 						nDataAdd = nK;
@@ -115,7 +115,7 @@ namespace Lorsavel.BarcodeStudio.TD
 					else
 					{
 						nDataAdd += (j);
-						d = (((int)(f))) % _common.TOPERRORNUM;
+						d = f % _common.TOPERRORNUM;
 						pnCodeWord[nDataAdd] = d;
 						nDataAdd = nK;
 					}
@@ -132,7 +132,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				// TOPERRORNUM minus itself and zero stays zero.
 				if (pnCodeWord[nDataAdd + i] != 0)
 				{
-					nData = (int)_common.TOPERRORNUM - pnCodeWord[nDataAdd + i];
+					nData = _common.TOPERRORNUM - pnCodeWord[nDataAdd + i];
 				}
 				else
 				{

@@ -79,10 +79,10 @@ namespace Lorsavel.BarcodeStudio.TD
             int nCreateSecond = 0;
 
             // ﾃﾝﾎﾟﾗﾘﾊﾞｯﾌｧの初期化
-            nCodeWordBuf = new int[(int)_common.MAX_CODEWORD_NUM];
+            nCodeWordBuf = new int[_common.MAX_CODEWORD_NUM];
             // Each encoder call refills this scratch buffer; nTempNum says how many of its entries
             // are valid after that call.
-            nTempBuf = new int[(int)_common.MAX_CODEWORD_NUM];
+            nTempBuf = new int[_common.MAX_CODEWORD_NUM];
 
             // マクロ制御情報の初期化
             pSegmentControlInfo.TimeStamp = new byte[_necpdf417.LEN_TIMESTAMP];
@@ -118,7 +118,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                             ref nInputsize,
                                                             _common.ARR_SEGMENT_ID_MAX - 1,
                                                             ref nTempBuf,
-                                                            (int)_common.MAX_CODEWORD_NUM,
+                                                            _common.MAX_CODEWORD_NUM,
                                                             ref nTempNum);												// リターンコード
                 if (nRetCode != 0) return -401;			// エンコードエラー
 
@@ -150,7 +150,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                         ref nInputsize,
                                                         pInfoIn.MacroInfoIn.FileID.Length,
                                                         ref nTempBuf,
-                                                        (int)_common.MAX_CODEWORD_NUM,
+                                                        _common.MAX_CODEWORD_NUM,
                                                         ref nTempNum);												// リターンコード
                 if (nRetCode != 0) return -402;			// エンコードエラー
                 // コードワードにコピー
@@ -206,7 +206,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                         ref nInputsize,
                                                         pInfoIn.MacroInfoIn.FileName.Length,
                                                         ref nTempBuf,
-                                                        (int)_common.MAX_CODEWORD_NUM,
+                                                        _common.MAX_CODEWORD_NUM,
                                                         ref nTempNum);											// リターンコード
 
                 if (nRetCode != 0) return -403;			// エンコードエラー
@@ -267,7 +267,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                                 ref nInputsize,
                                                                 _common.ARR_SEGMENT_COUNT_MAX - 1,
                                                                 ref nTempBuf,
-                                                                (int)_common.MAX_CODEWORD_NUM,
+                                                                _common.MAX_CODEWORD_NUM,
                                                                 ref nTempNum);													// リターンコード
                     if (nRetCode != 0) return -404;        // エンコードエラー
 
@@ -456,7 +456,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                             ref nInputsize,
                                                             _common.ARR_TIME_STAMP_MAX - 1,
                                                             ref nTempBuf,
-                                                            (int)_common.MAX_CODEWORD_NUM,
+                                                            _common.MAX_CODEWORD_NUM,
                                                             ref nTempNum);												// リターンコード
                 if (nRetCode != 0) return -405;			// エンコードエラー
 
@@ -506,7 +506,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                         ref nInputsize,
                                                         pInfoIn.MacroInfoIn.Sender.Length,
                                                         ref nTempBuf,
-                                                        (int)_common.MAX_CODEWORD_NUM,
+                                                        _common.MAX_CODEWORD_NUM,
                                                         ref nTempNum);												// リターンコード
                 if (nRetCode != 0) return -406;			// エンコードエラー
 
@@ -556,7 +556,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                         ref nInputsize,
                                                         pInfoIn.MacroInfoIn.Addressee.Length,
                                                         ref nTempBuf,
-                                                        (int)_common.MAX_CODEWORD_NUM,
+                                                        _common.MAX_CODEWORD_NUM,
                                                         ref nTempNum);												// リターンコード
                 if (nRetCode != 0) return -407;			// エンコードエラー
 
@@ -607,7 +607,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                             ref nInputsize,
                                                             temp_char_segment.Length,
                                                             ref nTempBuf,
-                                                            (int)_common.MAX_CODEWORD_NUM,
+                                                            _common.MAX_CODEWORD_NUM,
                                                             ref nTempNum);												// リターンコード
                 if (nRetCode != 0) return -408;			// エンコードエラー
 
@@ -663,7 +663,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                             ref nInputsize,
                                                             temp_char_segment.Length,
                                                             ref nTempBuf,
-                                                            (int)_common.MAX_CODEWORD_NUM,
+                                                            _common.MAX_CODEWORD_NUM,
                                                             ref nTempNum);												// リターンコード
                 if (nRetCode != 0) return -413;		// エンコードエラー
 
@@ -770,7 +770,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 pusCRCcode = pusCRCcode << 1;
                 if ((ucInputData & inputBitMask) != 0) pusCRCcode = pusCRCcode + 1;
 
-                if (Flag != 0) pusCRCcode = (uint)((uint)pusCRCcode ^ _common.POLY);
+                if (Flag != 0) pusCRCcode = pusCRCcode ^ _common.POLY;
                 inputBitMask >>= 1;
             }
 
@@ -795,7 +795,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 else Flag = 0u;
 
                 pusCRCcode = pusCRCcode << 1;
-                if (Flag != 0) pusCRCcode = (uint)((uint)pusCRCcode ^ _common.POLY);
+                if (Flag != 0) pusCRCcode = pusCRCcode ^ _common.POLY;
             }
 
             return 0;

@@ -176,7 +176,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				{
 					// Codewordが作成できていたら、続けてRSコードを作成する
 					// 3) Reed-Solomonコードを生成
-					nRet = (uint)RSCode.Get_RSCodeInstance().AddRSCode(ref pqrIn, ref qrCodeOut);
+					nRet = RSCode.Get_RSCodeInstance().AddRSCode(ref pqrIn, ref qrCodeOut);
 
 					// nullでない場合全ての情報チェック後に動的メモリ確保
 					if (qrCodeOut.dwRsCode != 0 && nRet == (uint)QRERROR.CODEWORD_LENGTH_RESET)
@@ -226,7 +226,7 @@ namespace Lorsavel.BarcodeStudio.TD
 									}
 
 									// QrSquare作成
-									qrCodeOut.dwQrSquare = (uint)(nQrSquareLength * nQrSquareLength);
+									qrCodeOut.dwQrSquare = nQrSquareLength * nQrSquareLength;
 									qrCodeOut.lpbQrSquare = qrsQrSquare;
 
 									// 2) Codewordの生成
@@ -234,12 +234,12 @@ namespace Lorsavel.BarcodeStudio.TD
 									if (nRet == (uint)QRERROR.SUCCESS)
 									{
 										// 3) Reed-Solomonコードを生成
-										nRet = (uint)RSCode.Get_RSCodeInstance().AddRSCode(ref pqrIn, ref qrCodeOut);
+										nRet = RSCode.Get_RSCodeInstance().AddRSCode(ref pqrIn, ref qrCodeOut);
 										if (nRet == (uint)QRERROR.SUCCESS)
 										{
 											// 配置操作を全て行う
 											// 4) データモジュールを配置
-											nRet = (uint)MapData.Get_MapDataInstance().MapCodeWord(ref pqrIn, ref qrCodeOut);
+											nRet = MapData.Get_MapDataInstance().MapCodeWord(ref pqrIn, ref qrCodeOut);
 
 											if (nRet == (uint)QRERROR.SUCCESS)
 											{
@@ -248,7 +248,7 @@ namespace Lorsavel.BarcodeStudio.TD
 												if (nRet == (uint)QRERROR.SUCCESS)
 												{
 													// 6) フォーマット情報を付加
-													nRet = (uint)QRFormat.Get_QRFormatInstance().AddQRFormatInfo(ref pqrIn, ref qrCodeOut);
+													nRet = QRFormat.Get_QRFormatInstance().AddQRFormatInfo(ref pqrIn, ref qrCodeOut);
 
 													// 型番情報を付加する。
 													if (nRet == (uint)QRERROR.SUCCESS)
