@@ -77,25 +77,25 @@ namespace Lorsavel.BarcodeStudio.TD
 			// 에러체크.
 			if(pucInputData == null)
 			{
-				nErrorStatus = -101;
+				nErrorStatus = (int)PDF417ERROR_ENCODENUMERIC.INPUTPOINTNULL;
 				return nErrorStatus;
 			}
 
 			if(nInputSize <= 0)
 			{
-				nErrorStatus = -102;
+				nErrorStatus = (int)PDF417ERROR_ENCODENUMERIC.DATASIZE;
 				return nErrorStatus;
 			}
 
 			if(pnEncodeData == null)
 			{
-				nErrorStatus = -103;
+				nErrorStatus = (int)PDF417ERROR_ENCODENUMERIC.OUTBUFFERNULL;
 				return nErrorStatus;
 			}
 
 			if(nMaxSize <= 0)
 			{
-				nErrorStatus = -104;
+				nErrorStatus = (int)PDF417ERROR_ENCODENUMERIC.OUTBUFFERSIZE;
 				return nErrorStatus;
 			}
 
@@ -114,7 +114,7 @@ namespace Lorsavel.BarcodeStudio.TD
 
 			if(pnDataTemp == null)
 			{
-				nErrorStatus = -106;
+				nErrorStatus = (int)PDF417ERROR_ENCODENUMERIC.INVALIDMEMORY;
 				return nErrorStatus;
 			}
 
@@ -268,7 +268,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				return nReturn;
 			}
 
-			return -110;
+			return (int)PDF417ERROR_ENCODETEXT.CHAR_FIND;
 		}
 		#endregion
 
@@ -316,24 +316,24 @@ namespace Lorsavel.BarcodeStudio.TD
 			//에러체크.
 			if(pucInputData == null)
 			{
-				return -109;
+				return (int)PDF417ERROR_ENCODETEXT.DATA_NULL;
 			}
 
 			if(pnEncodeData == null)
 			{
-				return -109;
+				return (int)PDF417ERROR_ENCODETEXT.DATA_NULL;
 			}
 
 			pnEncodeDataSize = 0;
 
 			if(nMaxSize <= 0)
 			{
-				return -109;
+				return (int)PDF417ERROR_ENCODETEXT.DATA_NULL;
 			}
 
 			if(nInputSize <= 0)
 			{
-				return -109;
+				return (int)PDF417ERROR_ENCODETEXT.DATA_NULL;
 			}
 
 			// 텍스트 모드에 필요한 할당은 데이터크기의 2배에 대하여 한다.
@@ -341,7 +341,7 @@ namespace Lorsavel.BarcodeStudio.TD
 
 			if(pnTextTemp == null)
 			{
-				return -108;
+				return (int)PDF417ERROR_ENCODETEXT.MEMORY_NULL;
 			}
 
 			// 텍스처 모드테이블 또는 텍스처 모드테이블이 매핑되지 않는 문자를 찾기 위한 초기화.
@@ -359,14 +359,14 @@ namespace Lorsavel.BarcodeStudio.TD
 
 				nValue = Get_Value_Mode(cInputChar, ref pcMode);
 
-				if(nValue == -110)
+				if(nValue == (int)PDF417ERROR_ENCODETEXT.CHAR_FIND)
 				{
 					if(pnTextTemp != null)
 					{
 						pnTextTemp = null;
 					}
 
-					return -110;
+					return (int)PDF417ERROR_ENCODETEXT.CHAR_FIND;
 				}
 
 				if(pcMode == nCurrentMode)
@@ -701,22 +701,22 @@ namespace Lorsavel.BarcodeStudio.TD
 
 			if(pucInputData == null)
 			{
-				return -111;
+				return (int)PDF417ERROR_ENCODEBYTE.POINTNULL;
 			}
 
 			if(nInputSize <= 0)
 			{
-				return -142;
+				return (int)PDF417ERROR_ENCODEBYTE.DATASIZE;
 			}
 
 			if(pnEncodeData == null)
 			{
-				return -114;
+				return (int)PDF417ERROR_ENCODEBYTE.OUTBUFFERNULL;
 			}
 
 			if(nMaxSize <= 0)
 			{
-				return -115;
+				return (int)PDF417ERROR_ENCODEBYTE.OUTBUFFERSIZE;
 			}
 
 			pnEncodeDataSize = 0;
@@ -733,7 +733,7 @@ namespace Lorsavel.BarcodeStudio.TD
 
 			if(pnValueTemp == null)
 			{
-				return -113;
+				return (int)PDF417ERROR_ENCODEBYTE.MEMORY_NULL;
 			}
 
 			pnRemoveAddress = pnValueTemp;
@@ -815,19 +815,19 @@ namespace Lorsavel.BarcodeStudio.TD
 			// 에러 체크.
 			if(pucInputData == null || nInputDataSize <= 0)
 			{
-				nErrorStatus = -117;
+				nErrorStatus = (int)PDF417ERROR_AUTO.PARAM;
 				return nErrorStatus;
 			}
 
 			if(pnOutputData == null)
 			{
-				nErrorStatus = -117;
+				nErrorStatus = (int)PDF417ERROR_AUTO.PARAM;
 				return nErrorStatus;
 			}
 
 			if(nMaxSize <= 0)
 			{
-				nErrorStatus = -117;
+				nErrorStatus = (int)PDF417ERROR_AUTO.PARAM;
 				return nErrorStatus;
 			}
 
@@ -837,7 +837,7 @@ namespace Lorsavel.BarcodeStudio.TD
 
 			if(pnDataTemp == null)
 			{
-				nErrorStatus = -119;
+				nErrorStatus = (int)PDF417ERROR_AUTO.BUF_NULL;
 				return nErrorStatus;
 			}
 
@@ -881,7 +881,7 @@ namespace Lorsavel.BarcodeStudio.TD
 							PDF417_Free_Memory(pnDataTemp);
 							nDataCounter = 0;
 
-							nErrorStatus = -119;
+							nErrorStatus = (int)PDF417ERROR_AUTO.BUF_NULL;
 							return nErrorStatus;
 						}
 
@@ -910,7 +910,7 @@ namespace Lorsavel.BarcodeStudio.TD
 						nEncodeTemp = 0;
 						PDF417_Free_Memory(pnDataTemp);
 						nDataCounter = 0;
-						nErrorStatus = -118;
+						nErrorStatus = (int)PDF417ERROR_AUTO.BUF_FLOW;
 						return nErrorStatus;
 					}
 
@@ -975,7 +975,7 @@ namespace Lorsavel.BarcodeStudio.TD
 								PDF417_Free_Memory(pnDataTemp);
 								nDataCounter = 0;
 								// null 메모리 에러.
-								nErrorStatus = -119;
+								nErrorStatus = (int)PDF417ERROR_AUTO.BUF_NULL;
 								return nErrorStatus;
 							}
 
@@ -1006,7 +1006,7 @@ namespace Lorsavel.BarcodeStudio.TD
 								nEncodeTemp = 0;
 								PDF417_Free_Memory(pnDataTemp);
 								nDataCounter = 0;
-								nErrorStatus = -118;
+								nErrorStatus = (int)PDF417ERROR_AUTO.BUF_FLOW;
 								return nErrorStatus;
 							}
 							else
@@ -1023,7 +1023,7 @@ namespace Lorsavel.BarcodeStudio.TD
 							nEncodeTemp = 0;
 							PDF417_Free_Memory(pnDataTemp);
 							nDataCounter = 0;
-							nErrorStatus = -118;
+							nErrorStatus = (int)PDF417ERROR_AUTO.BUF_FLOW;
 							return nErrorStatus;
 						}
 						else
@@ -1079,7 +1079,7 @@ namespace Lorsavel.BarcodeStudio.TD
 								{
 									PDF417_Free_Memory(pnDataTemp);
 									nDataCounter = 0;
-									return nErrorStatus = -119;
+									return nErrorStatus = (int)PDF417ERROR_AUTO.BUF_NULL;
 								}
 
 								nErrorStatus = PDF417_Encode_Byte(ref pucInputData, ref nDataOffset, (int)unByte, ref pnNumericData, nDataAddress, ref nNumericCount);
@@ -1107,7 +1107,7 @@ namespace Lorsavel.BarcodeStudio.TD
 								nEncodeTemp = 0;
 								PDF417_Free_Memory(pnDataTemp);
 								nDataCounter = 0;
-								nErrorStatus = -118;
+								nErrorStatus = (int)PDF417ERROR_AUTO.BUF_FLOW;
 								return nErrorStatus;
 							}
 
@@ -1133,7 +1133,7 @@ namespace Lorsavel.BarcodeStudio.TD
 									PDF417_Free_Memory(pnDataTemp);
 									nDataCounter = 0;
 									// 메모리 할당 실패.
-									nErrorStatus = -119;
+									nErrorStatus = (int)PDF417ERROR_AUTO.BUF_NULL;
 									return nErrorStatus;
 								}
 
@@ -1174,7 +1174,7 @@ namespace Lorsavel.BarcodeStudio.TD
 								nEncodeTemp = 0;
 								PDF417_Free_Memory(pnDataTemp);
 								nDataCounter = 0;
-								nErrorStatus = -118;
+								nErrorStatus = (int)PDF417ERROR_AUTO.BUF_FLOW;
 								return nErrorStatus;
 							}
 							else
@@ -1282,7 +1282,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				pnDataBuffer = new int[nMaxSize];
 				if(pnDataBuffer == null)
 				{
-					return -124;
+					return (int)PDF417ERROR_MAKEWORD.MEMORY_NULL;
 				}
 				pnDataTemp = pnDataBuffer;
 				switch(nInputMode)
@@ -1301,7 +1301,7 @@ namespace Lorsavel.BarcodeStudio.TD
 						break;
 					default:
 						PDF417_Free_Memory(pnDataBuffer);
-						return -129;
+						return (int)PDF417ERROR_MAKEWORD.INPUTMODE;
 				}
 				
 				if(nErrorStatus == 0)
@@ -1318,7 +1318,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			if(nDMESize <= 0)
 			{
 				PDF417_Free_Memory(pnDataBuffer);
-				return -132;
+				return (int)PDF417ERROR_MAKEWORD.ENCODE_DATA_SIZE_NULL;
 			}
 
 			// Each segment must carry at least one data codeword, so there cannot be more segments
@@ -1326,7 +1326,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			if(nDMESize < nSegmentCount)
 			{
 				PDF417_Free_Memory(pnDataBuffer);
-				return -142;
+				return (int)PDF417ERROR_MAKEWORD.MACRO_SEGMENT_SIZE;
 			}
 
 			if(pInfoIn.MacroInfoIn.Use)
@@ -1337,7 +1337,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				if(pnMacroTemp == null)
 				{
 					PDF417_Free_Memory(pnDataBuffer);
-					return -124;
+					return (int)PDF417ERROR_MAKEWORD.MEMORY_NULL;
 				}
 
 				// The first macro encode is run only to learn the macro block size and its
@@ -1359,7 +1359,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				if((nMacroSize <= 0) || (nOptional < 0))
 				{
 					PDF417_Free_Memory(pnDataBuffer);
-					return -134;
+					return (int)PDF417ERROR_MAKEWORD.MACRO_DATA_SIZE_NULL;
 				}
 			}
 
@@ -1428,7 +1428,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			else
 			{
 				PDF417_Free_Memory(pnDataBuffer);
-				return -130;
+				return (int)PDF417ERROR_MAKEWORD.ERRCORRECT_LEV;
 			}
 
 			/// 로우, 칼럼의 DME크기
@@ -1465,7 +1465,7 @@ namespace Lorsavel.BarcodeStudio.TD
 					if(pnMacroTemp == null)
 					{
 						PDF417_Free_Memory(pnDataBuffer);
-						return -124;
+						return (int)PDF417ERROR_MAKEWORD.MEMORY_NULL;
 					}
 
 					nErrorStatus = macro.MacroPDF417Encode(ref pInfoIn, ref segment, ref pnMacroTemp);
@@ -1481,7 +1481,7 @@ namespace Lorsavel.BarcodeStudio.TD
 					{
 						PDF417_Free_Memory(pnDataBuffer);
 						PDF417_Free_Memory(pnMacroTemp);
-						return -134;
+						return (int)PDF417ERROR_MAKEWORD.MACRO_DATA_SIZE_NULL;
 					}
 
 					// Normal split: each segment gets its share minus its own macro size. Segments
@@ -1592,7 +1592,7 @@ namespace Lorsavel.BarcodeStudio.TD
 					default:
 						PDF417_Free_Memory(pnDataBuffer);
 						PDF417_Free_Memory(pnMacroTemp);
-						return -129;
+						return (int)PDF417ERROR_MAKEWORD.INPUTMODE;
 				}
 
 				pnCodeWordData = new int[_common.MAX_CODEWORD_NUM];
@@ -1601,7 +1601,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				{
 					PDF417_Free_Memory(pnDataBuffer);
 					PDF417_Free_Memory(pnMacroTemp);
-					return -124;
+					return (int)PDF417ERROR_MAKEWORD.MEMORY_NULL;
 				}
 
 				nOutputPos = 0;
@@ -1622,7 +1622,7 @@ namespace Lorsavel.BarcodeStudio.TD
 					PDF417_Free_Memory(pnDataBuffer);
 					PDF417_Free_Memory(pnMacroTemp);
 					PDF417_Free_Memory(pnCodeWordData);
-					return -123;
+					return (int)PDF417ERROR_MAKEWORD.MEMORY_FLOW;
 				}
 
 				Array.Copy(pnDataTemp, nMacroEncodeSize, pnCodeWordData, nOutputPos, nDataCount);
@@ -1653,7 +1653,7 @@ namespace Lorsavel.BarcodeStudio.TD
 						PDF417_Free_Memory(pnDataBuffer);
 						PDF417_Free_Memory(pnMacroTemp);
 						PDF417_Free_Memory(pnCodeWordData);
-						return -123;
+						return (int)PDF417ERROR_MAKEWORD.MEMORY_FLOW;
 					}
 
 					for(int nTempCount = 0; nTempCount < nPadCount; nTempCount++)
@@ -1671,7 +1671,7 @@ namespace Lorsavel.BarcodeStudio.TD
 						PDF417_Free_Memory(pnDataBuffer);
 						PDF417_Free_Memory(pnMacroTemp);
 						PDF417_Free_Memory(pnCodeWordData);
-						return -123;
+						return (int)PDF417ERROR_MAKEWORD.MEMORY_FLOW;
 					}
 
 					// 매크로 값 여기에 추가해서 올림.
@@ -1832,9 +1832,9 @@ namespace Lorsavel.BarcodeStudio.TD
 				dRemove	  = pInfoIn.SymbolAspectRatio;
 
 				nDimensionXY = PDF417_Get_DimensionXY(nErrorCorrectLevelTemp, nTotalSizeDME);
-				if(nDimensionXY == -137)
+				if(nDimensionXY == (int)PDF417ERROR_MAKEWORD.ERROR_LEVEL)
 				{
-					return -137;
+					return (int)PDF417ERROR_MAKEWORD.ERROR_LEVEL;
 				}
 
 				nDimensionSize = nDimensionXY;
@@ -1915,12 +1915,12 @@ namespace Lorsavel.BarcodeStudio.TD
 				}
 				else
 				{
-					return -126;
+					return (int)PDF417ERROR_MAKEWORD.ROW_NUM;
 				}
 			}
 			else
 			{
-				return -127;
+				return (int)PDF417ERROR_MAKEWORD.COLUMN_NUM;
 			}
 
 			// 최대값 초과시 가까운값으로 대치함.
@@ -1944,7 +1944,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			// 최대값 체크(에러)
 			if((pnDataNumMax > _common.MAX_CODEWORD_NUM) || (nTotalSizeDME > pnDataNumMax))
 			{
-				return -125;
+				return (int)PDF417ERROR_MAKEWORD.ROW_COLUMN_NUM;
 			}
 
 			pInfoIn.Rows = nRowTemp;
@@ -2044,7 +2044,7 @@ namespace Lorsavel.BarcodeStudio.TD
 					nDimensionSize = _common.DIMENSION_3X;
 					break;
 				default:
-					return -137;
+					return (int)PDF417ERROR_MAKEWORD.ERROR_LEVEL;
 			}
 			return nDimensionSize;
 		}

@@ -110,9 +110,9 @@ namespace Lorsavel.BarcodeStudio.TD {
 			
 			RowHeight = CodeWord_PDF417.GetCodeWordInstance().PDF417_Get_DimensionXY( nErrorECC, nCodeword );
 			// The sentinel from the dimension lookup is passed on unchanged.
-			if( RowHeight == -137 )				
+			if( RowHeight == (int)PDF417ERROR_MAKEWORD.ERROR_LEVEL )				
 			{
-				return -137;
+				return (int)PDF417ERROR_MAKEWORD.ERROR_LEVEL;
 			}
 			
 			nRowHeight = RowHeight;

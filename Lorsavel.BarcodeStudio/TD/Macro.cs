@@ -88,10 +88,10 @@ namespace Lorsavel.BarcodeStudio.TD
             pSegmentControlInfo.TimeStamp = new byte[_necpdf417.LEN_TIMESTAMP];
 
             // ｺﾝﾄﾛｰﾙﾌﾞﾛｯｸの確認
-            if (pnControlBlock == null) return -421;
+            if (pnControlBlock == null) return (int)PDF417ERROR_MACRO.MACRO_ININFO_PNCONTROLBLOCK_NULL;
 
             // マクロ情報の確認
-            if (pInfoIn.MacroInfoIn.Use == false) return -442;
+            if (pInfoIn.MacroInfoIn.Use == false) return (int)PDF417ERROR_MACRO.MACRO_ININFO_USE;
 
             // マクロスタート
             nCodeWordBuf[nCodeWordNum++] = 928;
@@ -106,12 +106,12 @@ namespace Lorsavel.BarcodeStudio.TD
                 // a width of 5, segment 42 becomes "00042".
                 for (int i = temp_char_segment.Length; i < _common.ARR_SEGMENT_ID_MAX - 1; i++)
                 {
-                    if (_common.ARR_SEGMENT_ID_MAX - temp_char_count.Length - 1 < "0".Length) return -409;
+                    if (_common.ARR_SEGMENT_ID_MAX - temp_char_count.Length - 1 < "0".Length) return (int)PDF417ERROR_MACRO.MACRO_STRNCAT;
                     temp_char_count += "0";
                 }
                 // If the number has more digits than the padded width allows, the method returns
                 // -409 before anything is encoded.
-                if (_common.ARR_SEGMENT_ID_MAX - temp_char_count.Length - 1 < temp_char_segment.Length) return -409;
+                if (_common.ARR_SEGMENT_ID_MAX - temp_char_count.Length - 1 < temp_char_segment.Length) return (int)PDF417ERROR_MACRO.MACRO_STRNCAT;
                 temp_char_count += temp_char_segment;
                 byte[] b_temp_char_count = Encoding.ASCII.GetBytes(temp_char_count);
                 nRetCode = codeword.PDF417_Encode_Numeric(ref b_temp_char_count,
@@ -120,7 +120,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                             ref nTempBuf,
                                                             _common.MAX_CODEWORD_NUM,
                                                             ref nTempNum);												// リターンコード
-                if (nRetCode != 0) return -401;			// エンコードエラー
+                if (nRetCode != 0) return (int)PDF417ERROR_MACRO.MACRO_SEGMENT_INDEX_ENCODE;			// エンコードエラー
 
                 // コードワードにコピー
                 for (int i = 0; i < nTempNum; i++)
@@ -131,13 +131,13 @@ namespace Lorsavel.BarcodeStudio.TD
                     }
                     else
                     {
-                        return -423;
+                        return (int)PDF417ERROR_MACRO.MACRO_SEGMENT_INDEX_OVERFLOW;
                     }
                 }
             }
             else
             {
-                return -415;
+                return (int)PDF417ERROR_MACRO.MACRO_SEGMENTCONTROL_INFO_SEGMENT_INDEX;
             }
 
             // ファイルID
@@ -152,7 +152,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                         ref nTempBuf,
                                                         _common.MAX_CODEWORD_NUM,
                                                         ref nTempNum);												// リターンコード
-                if (nRetCode != 0) return -402;			// エンコードエラー
+                if (nRetCode != 0) return (int)PDF417ERROR_MACRO.MACRO_FILEID_ENCODE;			// エンコードエラー
                 // コードワードにコピー
                 for (int i = 0; i < nTempNum; i++)
                 {
@@ -162,13 +162,13 @@ namespace Lorsavel.BarcodeStudio.TD
                     }
                     else
                     {
-                        return -424;
+                        return (int)PDF417ERROR_MACRO.MACRO_FILEID_OVERFLOW;
                     }
                 }
             }
             else
             {
-                return -416;
+                return (int)PDF417ERROR_MACRO.MACRO_INFO_FILEID;
             }
 
             // ファイル名
@@ -184,7 +184,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 }
                 else
                 {
-                    return -433;
+                    return (int)PDF417ERROR_MACRO.MACRO_923_OVERFLOW;
                 }
                 // Optional counts every codeword after the file id: the 923 marker, the field
                 // number and the encoded payload.
@@ -196,7 +196,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 }
                 else
                 {
-                    return -434;
+                    return (int)PDF417ERROR_MACRO.MACRO_000_OVERFLOW;
                 }
                 pSegmentControlInfo.Optional += 1;
 
@@ -209,7 +209,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                         _common.MAX_CODEWORD_NUM,
                                                         ref nTempNum);											// リターンコード
 
-                if (nRetCode != 0) return -403;			// エンコードエラー
+                if (nRetCode != 0) return (int)PDF417ERROR_MACRO.MACRO_FILE_NAME_ENCODE;			// エンコードエラー
 
                 // コードワードにコピー
                 for (int i = 0; i < nTempNum; i++)
@@ -220,7 +220,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     }
                     else
                     {
-                        return -425;
+                        return (int)PDF417ERROR_MACRO.MACRO_FILE_NAME_OVERFLOW;
                     }
                 }
                 pSegmentControlInfo.Optional += nTempNum;
@@ -237,7 +237,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     }
                     else
                     {
-                        return -433;
+                        return (int)PDF417ERROR_MACRO.MACRO_923_OVERFLOW;
                     }
                     pSegmentControlInfo.Optional += 1;
 
@@ -247,7 +247,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     }
                     else
                     {
-                        return -435;
+                        return (int)PDF417ERROR_MACRO.MACRO_001_OVERFLOW;
                     }
                     pSegmentControlInfo.Optional += 1;
 
@@ -257,10 +257,10 @@ namespace Lorsavel.BarcodeStudio.TD
                     // index.
                     for (int i = temp_char_segment.Length; i < _common.ARR_SEGMENT_COUNT_MAX - 1; i++)
                     {
-                        if (_common.ARR_SEGMENT_COUNT_MAX - temp_char_segcount.Length - 1 < "0".Length) return -409;
+                        if (_common.ARR_SEGMENT_COUNT_MAX - temp_char_segcount.Length - 1 < "0".Length) return (int)PDF417ERROR_MACRO.MACRO_STRNCAT;
                         temp_char_segcount += "0";
                     }
-                    if (_common.ARR_SEGMENT_COUNT_MAX - temp_char_segcount.Length - 1 < temp_char_segment.Length) return -409;
+                    if (_common.ARR_SEGMENT_COUNT_MAX - temp_char_segcount.Length - 1 < temp_char_segment.Length) return (int)PDF417ERROR_MACRO.MACRO_STRNCAT;
                     temp_char_segcount += temp_char_segment;
                     byte[] b_temp_char_count = Encoding.ASCII.GetBytes(temp_char_segcount);
                     nRetCode = codeword.PDF417_Encode_Numeric(ref b_temp_char_count,
@@ -269,7 +269,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                                 ref nTempBuf,
                                                                 _common.MAX_CODEWORD_NUM,
                                                                 ref nTempNum);													// リターンコード
-                    if (nRetCode != 0) return -404;        // エンコードエラー
+                    if (nRetCode != 0) return (int)PDF417ERROR_MACRO.MACRO_SEGMENT_COUNT_ENCODE;        // エンコードエラー
 
                     // コードワードにコピー
                     for (int i = 0; i < nTempNum; i++)
@@ -280,14 +280,14 @@ namespace Lorsavel.BarcodeStudio.TD
                         }
                         else
                         {
-                            return -426;
+                            return (int)PDF417ERROR_MACRO.MACRO_SEGMENT_COUNT_OVERFLOW;
                         }
                     }
                     pSegmentControlInfo.Optional += nTempNum;
                 }
                 else
                 {
-                    return -417;
+                    return (int)PDF417ERROR_MACRO.MACRO_INFO_SEGMENT_COUNT;
                 }
             }
 
@@ -301,7 +301,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 }
                 else
                 {
-                    return -433;
+                    return (int)PDF417ERROR_MACRO.MACRO_923_OVERFLOW;
                 }
                 pSegmentControlInfo.Optional += 1;
 
@@ -311,7 +311,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 }
                 else
                 {
-                    return -436;
+                    return (int)PDF417ERROR_MACRO.MACRO_002_OVERFLOW;
                 }
                 pSegmentControlInfo.Optional += 1;
 
@@ -447,7 +447,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 }
                 else
                 {
-                    return -441;
+                    return (int)PDF417ERROR_MACRO.MACRO_SECONDS_OVERFLOW;
                 }
 
                 // TIMESTAMP文字列作成
@@ -458,7 +458,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                             ref nTempBuf,
                                                             _common.MAX_CODEWORD_NUM,
                                                             ref nTempNum);												// リターンコード
-                if (nRetCode != 0) return -405;			// エンコードエラー
+                if (nRetCode != 0) return (int)PDF417ERROR_MACRO.MACRO_TIME_STAMP_ENCODE;			// エンコードエラー
 
                 // コードワードにコピー
                 for (int i = 0; i < nTempNum; i++)
@@ -469,7 +469,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     }
                     else
                     {
-                        return -427;
+                        return (int)PDF417ERROR_MACRO.MACRO_TIME_STAMP_OVERFLOW;
                     }
                 }
                 // オプションブロックサイズ設定
@@ -486,7 +486,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 }
                 else
                 {
-                    return -433;
+                    return (int)PDF417ERROR_MACRO.MACRO_923_OVERFLOW;
                 }
                 pSegmentControlInfo.Optional += 1;
 
@@ -496,7 +496,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 }
                 else
                 {
-                    return -437;
+                    return (int)PDF417ERROR_MACRO.MACRO_003_OVERFLOW;
                 }
                 pSegmentControlInfo.Optional += 1;
 
@@ -508,7 +508,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                         ref nTempBuf,
                                                         _common.MAX_CODEWORD_NUM,
                                                         ref nTempNum);												// リターンコード
-                if (nRetCode != 0) return -406;			// エンコードエラー
+                if (nRetCode != 0) return (int)PDF417ERROR_MACRO.MACRO_SENDER_ENCODE;			// エンコードエラー
 
                 // コードワードにコピー
                 for (int i = 0; i < nTempNum; i++)
@@ -519,7 +519,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     }
                     else
                     {
-                        return -428;
+                        return (int)PDF417ERROR_MACRO.MACRO_SENDER_OVERFLOW;
                     }
                 }
                 // オプションブロックサイズ設定
@@ -536,7 +536,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 }
                 else
                 {
-                    return -433;
+                    return (int)PDF417ERROR_MACRO.MACRO_923_OVERFLOW;
                 }
                 pSegmentControlInfo.Optional += 1;
 
@@ -546,7 +546,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 }
                 else
                 {
-                    return -438;
+                    return (int)PDF417ERROR_MACRO.MACRO_004_OVERFLOW;
                 }
                 pSegmentControlInfo.Optional += 1;
 
@@ -558,7 +558,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                         ref nTempBuf,
                                                         _common.MAX_CODEWORD_NUM,
                                                         ref nTempNum);												// リターンコード
-                if (nRetCode != 0) return -407;			// エンコードエラー
+                if (nRetCode != 0) return (int)PDF417ERROR_MACRO.MACRO_ADDRESSEE_ENCODE;			// エンコードエラー
 
                 // コードワードにコピー
                 for (int i = 0; i < nTempNum; i++)
@@ -569,7 +569,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     }
                     else
                     {
-                        return -429;
+                        return (int)PDF417ERROR_MACRO.MACRO_ADDRESSEE_OVERFLOW;
                     }
                 }
                 // オプションブロックサイズ設定
@@ -586,7 +586,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 }
                 else
                 {
-                    return -433;
+                    return (int)PDF417ERROR_MACRO.MACRO_923_OVERFLOW;
                 }
                 pSegmentControlInfo.Optional += 1;
 
@@ -596,7 +596,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 }
                 else
                 {
-                    return -439;
+                    return (int)PDF417ERROR_MACRO.MACRO_005_OVERFLOW;
                 }
                 pSegmentControlInfo.Optional += 1;
 
@@ -609,7 +609,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                             ref nTempBuf,
                                                             _common.MAX_CODEWORD_NUM,
                                                             ref nTempNum);												// リターンコード
-                if (nRetCode != 0) return -408;			// エンコードエラー
+                if (nRetCode != 0) return (int)PDF417ERROR_MACRO.MACRO_FILESIZE_ENCODE;			// エンコードエラー
 
                 // コードワードにコピー
                 for (int i = 0; i < nTempNum; i++)
@@ -620,7 +620,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     }
                     else
                     {
-                        return -430;
+                        return (int)PDF417ERROR_MACRO.MACRO_FILESIZE_OVERFLOW;
                     }
                 }
                 // オプションブロックサイズ設定
@@ -637,7 +637,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 }
                 else
                 {
-                    return -433;
+                    return (int)PDF417ERROR_MACRO.MACRO_923_OVERFLOW;
                 }
                 pSegmentControlInfo.Optional += 1;
 
@@ -647,14 +647,14 @@ namespace Lorsavel.BarcodeStudio.TD
                 }
                 else
                 {
-                    return -440;
+                    return (int)PDF417ERROR_MACRO.MACRO_006_OVERFLOW;
                 }
 
                 pSegmentControlInfo.Optional += 1;
 
                 // チェックサム作成
                 nRetCode = ComputeChecksum(ref pInfoIn.InputData, (int)pInfoIn.InputSize, ref usCRCcode);
-                if (nRetCode != 0) return -412;	// チェックサムエラー
+                if (nRetCode != 0) return (int)PDF417ERROR_MACRO.MACRO_CHECKSUM_COMPUTE;	// チェックサムエラー
 
                 // チェックサム文字列作成
                 temp_char_segment = ((int)usCRCcode).ToString();
@@ -665,7 +665,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                                             ref nTempBuf,
                                                             _common.MAX_CODEWORD_NUM,
                                                             ref nTempNum);												// リターンコード
-                if (nRetCode != 0) return -413;		// エンコードエラー
+                if (nRetCode != 0) return (int)PDF417ERROR_MACRO.MACRO_CHECKSUM_ENCODE;		// エンコードエラー
 
                 // コードワードにコピー
                 for (int i = 0; i < nTempNum; i++)
@@ -676,7 +676,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     }
                     else
                     {
-                        return -432;
+                        return (int)PDF417ERROR_MACRO.MACRO_CHECKSUM_OVERFLOW;
                     }
                 }
                 // オプションブロックサイズ設定
@@ -694,7 +694,7 @@ namespace Lorsavel.BarcodeStudio.TD
                 }
                 else
                 {
-                    return -431;
+                    return (int)PDF417ERROR_MACRO.MACRO_922_OVERFLOW;
                 }
             }
 
@@ -710,7 +710,7 @@ namespace Lorsavel.BarcodeStudio.TD
             else
             {
                 pSegmentControlInfo.MacroSize = nCodeWordNum;
-                return -414;
+                return (int)PDF417ERROR_MACRO.MACRO_INSUFFICIENT_BUFFER;
             }
 
             return 0;
@@ -733,14 +733,14 @@ namespace Lorsavel.BarcodeStudio.TD
                 int nReturnCd = UpdateCode(pucInputData[Index], ref pusCRCcode);
                 if (nReturnCd != 0)
                 {
-                    return -410;
+                    return (int)PDF417ERROR_MACRO.MACRO_CHECKSUM_UPDATACODE;
                 }
             }
 
             int ret = AugmentForCRC(ref pusCRCcode);
             if (ret != 0)
             {
-                return -411;
+                return (int)PDF417ERROR_MACRO.MACRO_CHECKSUM_AUGMENT;
             }
 
             return 0;

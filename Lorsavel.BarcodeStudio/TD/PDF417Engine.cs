@@ -493,7 +493,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				FreeCopyOfMacroInfo(pMacroIn);
 				// A missing source buffer is reported as -501, after the partial macro copy is
 				// cleared.
-				return (-501);
+				return (int)PDF417ERROR.CHECKPARAM_DATANULL;
 			}
 
 			//値をコピー先に記録する
