@@ -230,7 +230,7 @@ namespace Lorsavel.BarcodeStudio.TD
                         continue;
                     }
 
-                    dwRetCode = 101;
+                    dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE;
                     break;
                 }
                 while (dwCodeSize != 0);
@@ -301,14 +301,14 @@ namespace Lorsavel.BarcodeStudio.TD
                     {
                         if ((pqrIn.Flags != _Common.Get_CommonInstance().QR_FLAG_FNC1) || (Code[dwDummy_Code_Offset] != 29))
                         {
-                            dwRetCode = 101;
+                            dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE;
                             break;
                         }
                     }
 
                     if ((pqrIn.Mode == 0) && (MCWChangeMode_JIS9_4_c(ref Code, ref dwDummy_Code_Offset, dwSymbolType) != 0))
                     {
-                        dwRetCode = 101;
+                        dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE;
                         break;
                     }
 
@@ -394,13 +394,13 @@ namespace Lorsavel.BarcodeStudio.TD
                     {
                         if (MCWChangeMode_JIS9_3_b(ref Code, ref dwDummy_Code_Offset, dwSymbolType) != 0)
                         {
-                            dwRetCode = 101;
+                            dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE;
                             break;
                         }
 
                         if (MCWChangeMode_JIS9_3_c(ref Code, ref dwDummy_Code_Offset, dwSymbolType) != 0)
                         {
-                            dwRetCode = 101;
+                            dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE;
                             break;
                         }
                     }
@@ -486,7 +486,7 @@ namespace Lorsavel.BarcodeStudio.TD
                         continue;
                     }
 
-                    dwRetCode = 101;
+                    dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE;
                     break;
                 }
                 while (dwCodeSize != 0);
@@ -634,7 +634,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     {
                         if (MCWCheckSuuji(Code[dwDummy_Code_Offset]) == 0)
                         {
-                            dwRetCode = 101;
+                            dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE;
                             break;
                         }
 
@@ -648,7 +648,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     {
                         if (MCWCheckSuuji(Code[dwDummy_Code_Offset]) == 0)
                         {
-                            dwRetCode = 101;
+                            dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE;
                             break;
                         }
 
@@ -661,7 +661,7 @@ namespace Lorsavel.BarcodeStudio.TD
                             dwCodeSize--;
                             dwDummy_Code_Offset++;
                             dwCount++;
-                            dwRetCode = 101;
+                            dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE;
                             nLastBitCnt = 4;
                             break;
                         }
@@ -692,7 +692,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                 nLastBitCnt = 7;
                             }
 
-                            dwRetCode = 101;
+                            dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE;
                             break;
                         }
 
@@ -860,7 +860,7 @@ namespace Lorsavel.BarcodeStudio.TD
                         {
                             if ((pqrIn.Flags != _Common.Get_CommonInstance().QR_FLAG_FNC1) || (Code[dwDummy_Code_Offset] != 29))
                             {
-                                dwRetCode = 101;
+                                dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE;
                                 break;
                             }
                         }
@@ -914,7 +914,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                     nLastBitCnt = 6;
                                 }
 
-                                dwRetCode = 101;
+                                dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE;
                                 break;
                             }
                         }
@@ -938,7 +938,7 @@ namespace Lorsavel.BarcodeStudio.TD
                                 nLastBitCnt = 6;
                             }
 
-                            dwRetCode = 101;
+                            dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE;
                             break;
                         }
 
@@ -1113,13 +1113,13 @@ namespace Lorsavel.BarcodeStudio.TD
                     {
                         if (MCWChangeMode_JIS9_3_b(ref Code, ref dwDummy_Code_Offset, dwSymbolType) != 0)
                         {
-                            dwRetCode = 101;
+                            dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE;
                             break;
                         }
 
                         if (MCWChangeMode_JIS9_3_c(ref Code, ref dwDummy_Code_Offset, dwSymbolType) != 0)
                         {
-                            dwRetCode = 101;
+                            dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE;
                             break;
                         }
                     }
@@ -1236,7 +1236,7 @@ namespace Lorsavel.BarcodeStudio.TD
                     uint dwValue = 0;
                     if (MCWCheckKanji(Code[dwDummy_Code_Offset]) == 0)
                     {
-                        dwRetCode = 101;
+                        dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE;
                         break;
                     }
 
@@ -1593,7 +1593,7 @@ namespace Lorsavel.BarcodeStudio.TD
                         {
                             // Reaching the numeric step on a non-digit gives code 100 and stops
                             // selection.
-                            dwRetCode = 100;
+                            dwRetCode = (uint)QR_ERROR.QR_ERR_CODEWORD;
                             nStep = 5;
                         }
 
@@ -1856,7 +1856,7 @@ namespace Lorsavel.BarcodeStudio.TD
                             // 102.
                             if (j > 13)
                             {
-                                return 102;
+                                return (uint)QR_ERROR.QR_ERR_CODEWORD_COUNTOVER;
                             }
 
                             if (dwTmpBitCount > _CodeWord.Get_CodeWordInstance().wCodeBitCntModel1[qrIn.Level - 1, j])
@@ -1869,31 +1869,31 @@ namespace Lorsavel.BarcodeStudio.TD
                         }
 
                         // A model other than 1 or 2 is rejected.
-                        return 1;
+                        return (uint)QRERROR.INVALID_PARAMETER;
                     }
 
                     if (qrIn.Type == 0)
                     {
-                        return 102;
+                        return (uint)QR_ERROR.QR_ERR_CODEWORD_COUNTOVER;
                     }
                 }
                 else if (qrIn.Model == 2)
                 {
                     if (dwTmpBitCount > _CodeWord.Get_CodeWordInstance().wCodeBitCntModel2[qrIn.Level - 1, qrIn.Type - 1])
                     {
-                        return 102;
+                        return (uint)QR_ERROR.QR_ERR_CODEWORD_COUNTOVER;
                     }
                 }
                 else if (qrIn.Model == 1)
                 {
                     if (dwTmpBitCount > _CodeWord.Get_CodeWordInstance().wCodeBitCntModel1[qrIn.Level - 1, qrIn.Type - 1])
                     {
-                        return 102;
+                        return (uint)QR_ERROR.QR_ERR_CODEWORD_COUNTOVER;
                     }
                 }
                 else
                 {
-                    return 1;
+                    return (uint)QRERROR.INVALID_PARAMETER;
                 }
 
                 pqrOut.dwType = qrIn.Type;

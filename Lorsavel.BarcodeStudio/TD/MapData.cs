@@ -100,7 +100,7 @@ namespace Lorsavel.BarcodeStudio.TD
 									}
 								}
 								if (i < 0) {
-									dwRet = 301;
+									dwRet = (uint)QR_ERROR.QR_ERR_MAPDATA_ERROR;
 									return dwRet;
 								}else {
 									continue;
@@ -135,7 +135,7 @@ namespace Lorsavel.BarcodeStudio.TD
 									if (i >= 0) {
 										continue;
 									}else {
-										dwRet = 301;
+										dwRet = (uint)QR_ERROR.QR_ERR_MAPDATA_ERROR;
 										return dwRet;
 									}
 								}
@@ -156,7 +156,7 @@ namespace Lorsavel.BarcodeStudio.TD
 									}
 								}
 								if (i < 0) {
-									dwRet = 301;
+									dwRet = (uint)QR_ERROR.QR_ERR_MAPDATA_ERROR;
 									return dwRet;
 								}
 							}else {
@@ -180,7 +180,7 @@ namespace Lorsavel.BarcodeStudio.TD
 										}
 									}
 									if (i < 0) {
-										dwRet = 301;
+										dwRet = (uint)QR_ERROR.QR_ERR_MAPDATA_ERROR;
 										return dwRet;
 									}
 								}
@@ -307,7 +307,7 @@ namespace Lorsavel.BarcodeStudio.TD
 										continue;
 									}
 								}else {
-									dwRet = 301;
+									dwRet = (uint)QR_ERROR.QR_ERR_MAPDATA_ERROR;
 									return dwRet;
 								}
 							}
@@ -332,7 +332,7 @@ namespace Lorsavel.BarcodeStudio.TD
 								if (i < wSide) {
 									continue;
 								}else {
-									dwRet = 301;
+									dwRet = (uint)QR_ERROR.QR_ERR_MAPDATA_ERROR;
 									return dwRet;
 								}
 								
@@ -378,7 +378,7 @@ namespace Lorsavel.BarcodeStudio.TD
 									if (i < wSide) {
 										continue;
 									}else {
-										dwRet = 301;
+										dwRet = (uint)QR_ERROR.QR_ERR_MAPDATA_ERROR;
 										return dwRet;
 									}
 								}	
@@ -403,7 +403,7 @@ namespace Lorsavel.BarcodeStudio.TD
 									}
 									continue;
 								}else {
-									dwRet = 301;
+									dwRet = (uint)QR_ERROR.QR_ERR_MAPDATA_ERROR;
 									return dwRet;
 								}
 							}
@@ -427,7 +427,7 @@ namespace Lorsavel.BarcodeStudio.TD
 								if (i >= 0) {
 									continue;
 								}else {
-									dwRet = 301;
+									dwRet = (uint)QR_ERROR.QR_ERR_MAPDATA_ERROR;
 									return dwRet;
 								}
 							}else {
@@ -463,7 +463,7 @@ namespace Lorsavel.BarcodeStudio.TD
 										}
 									}
 									if (i < 0) {
-										dwRet = 301;
+										dwRet = (uint)QR_ERROR.QR_ERR_MAPDATA_ERROR;
 										return dwRet;
 									}
 								}

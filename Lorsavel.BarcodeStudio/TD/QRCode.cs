@@ -126,7 +126,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			{
 				errorFlag = BS_Error.NOTHING;
 			}
-			else if (QRerrorflag == 1)
+			else if (QRerrorflag == (int)QRERROR.INVALID_PARAMETER)
 			{
 				Encoding sjisEnc = Encoding.GetEncoding("Shift_JIS");
 				string str0 = sjisEnc.GetString(qrinfoin.Code);
@@ -143,22 +143,22 @@ namespace Lorsavel.BarcodeStudio.TD
 					errorFlag = BS_Error.SEGMENT;
 				}
 			}
-			else if (QRerrorflag == 101)
+			else if (QRerrorflag == (int)QR_ERROR.QR_ERR_CODEWORD_INVALIDCODE)
 			{
 				errorFlag = BS_Error.CODECHAR; 
 			}
-			else if (QRerrorflag == 102)
+			else if (QRerrorflag == (int)QR_ERROR.QR_ERR_CODEWORD_COUNTOVER)
 			{
 				errorFlag = BS_Error.CODELENGTH;
 			}
-			else if (QRerrorflag == 103)
+			else if (QRerrorflag == (int)_Err.QR_ERR_TOO_LARGE)
 			{
 				errorFlag = BS_Error.SEGMENT;
 			}
 
 			// Success is judged by errorFlag, not by the engine result, so a flag set by either
 			// check above fails the call even when the engine succeeded.
-			return errorFlag == BS_Error.NOTHING ? true : false;
+			return errorFlag == BS_Error.NOTHING;
 		}
 
 		protected override bool DrawSymbol(System.Drawing.Graphics g)

@@ -92,7 +92,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			pRSP = new byte[(int)RSPSize];
 			if (pRSP == null)
 			{
-				return 3;
+				return (uint)RSCODE.NO_ALLOCATE_MEMORY;
 			}
 			System.Array.Copy(_RSCode.Get_RSCodeInstance().pRSPArray[(int)NumOfRSCode], pRSP, (int)RSPSize);
 			pnRSPSize = RSPSize;
