@@ -20,7 +20,6 @@ namespace Lorsavel.BarcodeStudio.TD {
 		private const float MAX_ASPECTRATIO = 10.0f;
 		private const int MIN_ERRORLEVEL = -1;
 		private const int MAX_ERRORLEVEL = 8;
-		private int PDF417errorflag;
 
 		private int index;
 		private bool bPDF417Encode = false;
@@ -149,7 +148,7 @@ namespace Lorsavel.BarcodeStudio.TD {
 			}
 			finally {
 			}
-			return (errorFlag==BS_Error.NOTHING) ? true : false;
+			return errorFlag == BS_Error.NOTHING;
 		}
 
 		protected override bool DrawSymbol(Graphics g) {
