@@ -125,12 +125,12 @@ namespace Lorsavel.BarcodeStudio
 		/// </summary>
 		protected decimal ConvertUnit(decimal value, GraphicsUnit from, GraphicsUnit to)
 		{
-			decimal from1 = UnitsPerInch(from), to1 = UnitsPerInch(to);
-			if (from1 == 0 || to1 == 0)
+			decimal fromPerInch = UnitsPerInch(from), toPerInch = UnitsPerInch(to);
+			if (fromPerInch == 0 || toPerInch == 0)
 			{
 				return value;
 			}
-			return value / from1 * to1;
+			return value / fromPerInch * toPerInch;
 		}
 
 		private decimal UnitsPerInch(GraphicsUnit unit)

@@ -221,7 +221,7 @@ namespace Lorsavel.BarcodeStudio.TD
 										qrsQrSquare[h] = new byte[nQrSquareLength];
 										if (qrsQrSquare[h] == null)
 										{
-											goto l0;
+											goto release;
 										}
 									}
 
@@ -301,7 +301,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				}
 			}
 			//所持しているメモリを開放
-l0:		if (qrCodeOut.lpbCodeWord != null)
+release:		if (qrCodeOut.lpbCodeWord != null)
 			{
 				qrCodeOut.lpbCodeWord = null;
 			}

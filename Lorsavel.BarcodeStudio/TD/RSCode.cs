@@ -535,7 +535,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				if (pRS == null)
 				{
 					nRet = (uint)QRERROR.NO_ALLOCATE_MEMORY;
-					goto l0;         //エラー処理のために途中抜け
+					goto release;         //エラー処理のために途中抜け
 				}
 				
 				//CODEワード1にいれる
@@ -561,7 +561,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				nRet = GetRSCorrectCode(pCodeWordOfDevide1, rsBlockDevide.dwBlockDataSize1, ref pRS, nRSLen);
 				if (nRet != 0)
 				{
-					goto l0;         //エラー処理のために途中抜け
+					goto release;         //エラー処理のために途中抜け
 				}
 
 				pRSBlock[index] = pRS;
@@ -578,7 +578,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				if (pRS == null)
 				{
 					nRet = (uint)QRERROR.NO_ALLOCATE_MEMORY;
-					goto l0;
+					goto release;
 				}
 
 				byte[] pCodeWordOfDevide2 = new byte[rsBlockDevide.dwBlockDataSize2];	//RS符号ブロック配列
@@ -602,7 +602,7 @@ namespace Lorsavel.BarcodeStudio.TD
 				nRet = GetRSCorrectCode(pCodeWordOfDevide2, rsBlockDevide.dwBlockDataSize2, ref pRS, nRSLen);
 				if (nRet != 0)
 				{
-					goto l0;
+					goto release;
 				}
 
 				pRSBlock[index] = pRS;
@@ -620,7 +620,7 @@ namespace Lorsavel.BarcodeStudio.TD
 			}
 
 // Reached on success and failure alike, with nRet carrying the result.
-l0:
+release:
 
 			if (pqrIn.Model == (uint)QR_MODEL.QR_MODEL_1 && pCodeWord != null)
 			{
